@@ -1,0 +1,5 @@
+using ResumePlease.UI.Start;
+
+public class ControllerMenu:MenuUI
+{
+}

@@ -1,0 +1,5 @@
+public enum ItemToPayType
+{
+    Bill,
+    Object
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum MailHeadType
+{
+    NONE,
+    Family,
+    Narrative,
+    DormManagement,
+}

@@ -1,0 +1,17 @@
+using System;
+using GardeRen.Interface;
+
+namespace ResumePlease.DormSystem.Commodity
+{
+    [Serializable]
+    public class CommodityBoughtEvent
+    {
+
+    }
+    
+    [Serializable]
+    public abstract class CommodityBoughtEventConfig
+    {
+        public abstract void Execute();
+    }
+}

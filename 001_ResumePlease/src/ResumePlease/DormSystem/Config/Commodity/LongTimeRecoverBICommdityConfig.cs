@@ -1,0 +1,8 @@
+namespace ResumePlease.DormSystem.Config.Commodity
+{
+    [System.Serializable]
+    public class LongTimeRecoverBICommdityConfig: BaseCommodityConfig
+    {
+        public int value;
+    }
+}

@@ -1,0 +1,11 @@
+namespace ResumePlease.DormSystem.Config.MailEvent
+{
+    public enum MailEventEnum
+    {
+        AddMoney = 1,
+        SubtractMoney,
+        ActiveMailEvent,
+        OpenUIPrefab,
+        CompleteAchievement
+    }
+}

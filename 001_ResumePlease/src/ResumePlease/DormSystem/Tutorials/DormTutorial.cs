@@ -1,0 +1,32 @@
+using System;
+using ResumePlease.DormSystem.UI;
+using ResumePlease.Interview.Tutorials;
+using UnityEngine;
+using GardeRen.Core.Singletons;
+using GardeRen.UI;
+
+namespace ResumePlease.DormSystem.Tutorials
+{
+    public class DormTutorial
+    {
+        private bool _inTutorialing;
+
+        public bool InTutorialing
+        {
+            get { return _inTutorialing; }
+        }
+
+        private BaseTutorial dormTutorial;
+
+        public void StartTutorial(DormTutorialLevel tutorialLevel, Action callback)
+        {
+            if (tutorialLevel == DormTutorialLevel.First)
+            {
+                _inTutorialing = true;
+                
+                var dormPanelUI = GameUIManager.Instance.GetTopmostPanel() as DormPanelUI;
+                dormPanelUI.dormTutorial1.TutorialStart(callback);
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ResumePlease
+{
+    public interface IRecord
+    {
+        string configID {get; set; }
+        
+        int recordDay {get; set; }
+    }
+}

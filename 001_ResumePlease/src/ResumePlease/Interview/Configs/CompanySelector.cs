@@ -1,0 +1,10 @@
+using System;
+
+namespace ResumePlease.Interview.Configs
+{
+    [Serializable]
+    public class CompanySelector
+    {
+        public string  companyId;
+    }
+}

@@ -1,0 +1,6 @@
+namespace ResumePlease.Interview.Configs
+{
+    public class FieldTemplateConfig
+    {
+    }
+}

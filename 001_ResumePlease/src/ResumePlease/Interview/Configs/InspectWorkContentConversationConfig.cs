@@ -1,0 +1,11 @@
+using System;
+
+namespace ResumePlease.Interview.Configs
+{
+    [Serializable]
+    public class InspectWorkContentConversationConfig
+    {
+        public CompanyAndDepartmentSelector companyAndDepartment;
+        public CompanyWorkContentConversationConfig workContentConversations = new CompanyWorkContentConversationConfig();
+    }
+}

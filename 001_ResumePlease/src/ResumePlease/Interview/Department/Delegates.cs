@@ -1,0 +1,4 @@
+namespace ResumePlease.Interview.Department
+{
+    public delegate void onReferral(bool isSuccessful);
+}

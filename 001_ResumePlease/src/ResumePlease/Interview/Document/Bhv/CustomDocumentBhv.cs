@@ -1,0 +1,11 @@
+using UnityEngine.EventSystems;
+
+namespace ResumePlease.Interview.Document.Bhv
+{
+    public class CustomDocumentBhv : GameUIComponentBhv, IPointerDownHandler
+    {
+        public void OnPointerDown(PointerEventData eventData)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using ResumePlease.Interview.Document.Enums;
+
+using UnityEngine;
+
+namespace ResumePlease.Interview.Document.Bhv
+{
+    public class InternCretDocumentBhv : BaseDocumentBhv<InternCretFieldEnum>
+    {
+        public InternCretDocument document;
+        public Transform tutorial1;
+    }
+}

@@ -1,0 +1,9 @@
+using ResumePlease.Interview.Document.Enums;
+
+namespace ResumePlease.Interview.Document.Bhv
+{
+    public class PermanentIDDocumentBhv : BaseDocumentBhv<PermanentIDFieldEnum>
+    {
+        public PermanentIDDocument document;
+    }
+}

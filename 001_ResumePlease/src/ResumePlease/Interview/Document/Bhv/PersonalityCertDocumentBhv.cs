@@ -1,0 +1,8 @@
+using ResumePlease.Interview.Document.Enums;
+
+namespace ResumePlease.Interview.Document.Bhv
+{
+    public class PersonalityCertDocumentBhv : BaseDocumentBhv<PersonalityCertFieldEnum>
+    {
+    }
+}

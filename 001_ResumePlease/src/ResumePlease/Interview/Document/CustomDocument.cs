@@ -1,0 +1,6 @@
+namespace ResumePlease.Interview.Document
+{
+    public class CustomDocument
+    {
+    }
+}

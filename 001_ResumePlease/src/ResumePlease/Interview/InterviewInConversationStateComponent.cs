@@ -1,0 +1,6 @@
+namespace ResumePlease.Interview
+{
+    public class InterviewInConversationStateComponent : IntervciewStateMachineComponent
+    {
+    }
+}

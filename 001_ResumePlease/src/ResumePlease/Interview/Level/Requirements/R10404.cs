@@ -1,0 +1,4 @@
+namespace ResumePlease.Interview.Level.Requirements
+{
+    //NOTE 语言文档不用
+}

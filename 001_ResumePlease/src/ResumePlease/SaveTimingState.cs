@@ -1,0 +1,8 @@
+namespace ResumePlease
+{
+    public enum SaveTimingState
+    {
+        OffDuty,
+        OnDuty
+    }
+}

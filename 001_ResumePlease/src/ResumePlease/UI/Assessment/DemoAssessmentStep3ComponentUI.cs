@@ -1,0 +1,6 @@
+namespace ResumePlease.UI.Assessment
+{
+    public class DemoAssessmentStep3ComponentUI : GameUIComponentBhv
+    {
+    }
+}

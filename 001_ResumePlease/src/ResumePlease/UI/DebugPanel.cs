@@ -1,0 +1,6 @@
+namespace ResumePlease.UI
+{
+    public class DebugPanel : GameUIPanelBhv
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using GardeRen;
+
+namespace ResumePlease.Utils
+{
+    public class SoltHeadDataBinder : XDataBinder<SoltHeadData>
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class UiSelectionDebug : MonoBehaviour
+{
+}

@@ -1,0 +1,11 @@
+namespace GardeRen.Attributes
+{
+    public class BigDoubleNumeric : Numeric<BigDoubleModifierCollection, BigDoubleModifier, BigDouble>
+    {
+        protected override void DoUpdate()
+        {
+            BigDouble final = (_baseValue + _finalAdd) * _finalPctAdd;
+            _value = final;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace GardeRen.Attributes
+{
+    public interface INumeric<Arithmetic>
+    {
+        Arithmetic SetBase(Arithmetic value);
+        Arithmetic GetBase();
+        void Update();
+    }
+}

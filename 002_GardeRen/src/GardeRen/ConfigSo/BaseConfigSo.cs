@@ -1,0 +1,9 @@
+namespace GardeRen.ConfigSo
+{
+    public interface BaseConfigSo
+    {
+        string GetID();
+
+        bool IsEnable();
+    }
+}

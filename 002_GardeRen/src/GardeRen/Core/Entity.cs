@@ -1,0 +1,6 @@
+using GardeRen.Core;
+
+namespace GardeRen.Core
+{
+    public delegate void EntityEvent(Entity entity);
+}

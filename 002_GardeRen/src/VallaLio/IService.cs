@@ -1,0 +1,8 @@
+namespace VallaLio;
+
+public interface IService
+{
+    bool Initialize();
+    void Destroy();
+    void Update();
+}

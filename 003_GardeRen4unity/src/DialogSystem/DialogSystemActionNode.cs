@@ -1,0 +1,16 @@
+using GardeRen.UTrigger;
+using GardeRen4unity.Configs;
+
+namespace GardeRen4unity.DialogSystem
+{
+    public abstract class DialogSystemActionNode:DialogSystemNode
+    {
+        public Empty last;
+        public Empty next;
+        public abstract void DoAction();
+
+        public virtual bool AutoNext => true;
+
+        public override object GetValue(XNode.NodePort port)=>null;
+    }
+}

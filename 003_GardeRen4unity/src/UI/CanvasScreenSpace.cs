@@ -1,0 +1,8 @@
+namespace GardeRen4unity.UI
+{
+    public enum CanvasScreenSpace
+    {
+        ScreenSpaceOverlay,
+        ScreenSpaceCamera,
+    }
+}
