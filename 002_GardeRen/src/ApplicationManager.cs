@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using System.Runtime.CompilerServices;
-using Sirenix.Serialization;
 
 public class ApplicationManager
 {

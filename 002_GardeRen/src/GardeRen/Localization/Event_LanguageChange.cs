@@ -1,4 +1,3 @@
-using GardeRen.LocalizationInternal;
 
 namespace GardeRen.Localization
 {

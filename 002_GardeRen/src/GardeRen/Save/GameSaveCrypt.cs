@@ -69,7 +69,7 @@ namespace GardeRen.Save
                            new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read))
                     {
                         var tempByte = new byte[data.Length];
-                        var readLength = csDecrypt.Read(tempByte, 0, tempByte.Length);
+                        var readLength = csDecrypt.ReadAtLeast(tempByte, tempByte.Length, false);
 
                         var trimedByte = new ArraySegment<byte>(tempByte, 0, readLength);
                         return trimedByte.ToArray();

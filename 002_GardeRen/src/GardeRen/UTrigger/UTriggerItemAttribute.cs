@@ -14,7 +14,7 @@ namespace GardeRen.UTrigger
         private readonly ItemGroup itemGroup;
 
         /// <summary>
-        /// The group defaults to Default, the only value the enum has.
+        /// The group defaults to Default.
         /// </summary>
         public UTriggerItemAttribute(string itemType, ItemGroup itemGroup = ItemGroup.Default)
         {
@@ -35,6 +35,7 @@ namespace GardeRen.UTrigger
         public enum ItemGroup
         {
             Default,
+            Init,
         }
     }
 }

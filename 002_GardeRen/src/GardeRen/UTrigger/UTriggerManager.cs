@@ -5,10 +5,7 @@ using GardeRen;
 using GardeRen.Core;
 using GardeRen.Core.Singletons;
 using GardeRen.Localization;
-using GardeRen.ManagerProvider.Save;
 using GardeRen.Serialization;
-using GardeRen.Tables;
-using GardeRen.UGraph;
 using GardeRen.Utils;
 
 

@@ -1,0 +1,8 @@
+using GardeRen.Core;
+
+namespace GardeRen.Ability
+{
+    public class AbilityEntity : Entity
+    {
+    }
+}

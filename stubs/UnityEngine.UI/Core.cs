@@ -1,0 +1,251 @@
+// Stand-in for UnityEngine.UI's core widgets: Graphic and Image hold their colour and sprite; Selectable
+// and Button hold their interactable state and raise onClick on a pointer click or submit, honouring
+// parent CanvasGroups. Nothing is drawn and no layout is computed.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    public enum AdditionalCanvasShaderChannels { None = 0 }
+
+    public sealed class Canvas : Behaviour
+    {
+        [SerializeField] private RenderMode m_RenderMode;
+        [SerializeField] private int m_SortingOrder;
+        [SerializeField] private bool m_OverrideSorting;
+
+        public RenderMode renderMode { get => m_RenderMode; set => m_RenderMode = value; }
+        public int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }
+        public bool overrideSorting { get => m_OverrideSorting; set => m_OverrideSorting = value; }
+        public Camera worldCamera { get; set; }
+        public float scaleFactor { get; set; } = 1f;
+        public float planeDistance { get; set; } = 100f;
+        public int sortingLayerID { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public bool isRootCanvas => rootCanvas == this;
+        public Canvas rootCanvas
+        {
+            get
+            {
+                Canvas root = this;
+                for (var t = transform.parent; t != null; t = t.parent)
+                    if (t.GetComponent<Canvas>() is Canvas c && c) root = c;
+                return root;
+            }
+        }
+
+        public static void ForceUpdateCanvases() { }
+    }
+
+    public sealed class CanvasRenderer : Component
+    {
+        public void SetAlpha(float alpha) { }
+        public float GetAlpha() => 1f;
+        public bool cull { get; set; }
+    }
+
+    public sealed class CanvasGroup : Behaviour
+    {
+        [SerializeField] private float m_Alpha = 1f;
+        [SerializeField] private bool m_Interactable = true;
+        [SerializeField] private bool m_BlocksRaycasts = true;
+        [SerializeField] private bool m_IgnoreParentGroups;
+
+        public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
+        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
+        public bool blocksRaycasts { get => m_BlocksRaycasts; set => m_BlocksRaycasts = value; }
+        public bool ignoreParentGroups { get => m_IgnoreParentGroups; set => m_IgnoreParentGroups = value; }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField] protected Color m_Color = Color.white;
+        [SerializeField] private bool m_RaycastTarget = true;
+        [SerializeField] protected Material m_Material;
+
+        public virtual Color color { get => m_Color; set => m_Color = value; }
+        public virtual bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
+        public virtual Material material { get => m_Material; set => m_Material = value; }
+        public RectTransform rectTransform => transform as RectTransform;
+        public Canvas canvas => GetComponentInParent<Canvas>(true);
+        public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>();
+
+        public virtual void SetAllDirty() { }
+        public virtual void SetVerticesDirty() { }
+        public virtual void SetLayoutDirty() { }
+        public virtual void SetMaterialDirty() { }
+        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => m_Color.a = alpha;
+        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) => m_Color = targetColor;
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+        [SerializeField] private bool m_Maskable = true;
+        public bool maskable { get => m_Maskable; set => m_Maskable = value; }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+
+        [SerializeField] private Sprite m_Sprite;
+        [SerializeField] private Type m_Type;
+        [SerializeField] private bool m_PreserveAspect;
+        [SerializeField] private float m_FillAmount = 1f;
+        [SerializeField] private FillMethod m_FillMethod;
+
+        public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
+        public Sprite overrideSprite { get => m_Sprite; set => m_Sprite = value; }
+        public Type type { get => m_Type; set => m_Type = value; }
+        public bool preserveAspect { get => m_PreserveAspect; set => m_PreserveAspect = value; }
+        public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
+        public FillMethod fillMethod { get => m_FillMethod; set => m_FillMethod = value; }
+        public float alphaHitTestMinimumThreshold { get; set; }
+
+        public void SetNativeSize() { }
+    }
+
+    public class CanvasScaler : UIBehaviour
+    {
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
+
+        [SerializeField] private ScaleMode m_UiScaleMode;
+        [SerializeField] private Vector2 m_ReferenceResolution = new Vector2(800, 600);
+        [SerializeField] private ScreenMatchMode m_ScreenMatchMode;
+        [SerializeField] private float m_MatchWidthOrHeight;
+
+        public ScaleMode uiScaleMode { get => m_UiScaleMode; set => m_UiScaleMode = value; }
+        public Vector2 referenceResolution { get => m_ReferenceResolution; set => m_ReferenceResolution = value; }
+        public ScreenMatchMode screenMatchMode { get => m_ScreenMatchMode; set => m_ScreenMatchMode = value; }
+        public float matchWidthOrHeight { get => m_MatchWidthOrHeight; set => m_MatchWidthOrHeight = value; }
+    }
+
+    public class GraphicRaycaster : UIBehaviour { }
+
+    [Serializable]
+    public struct Navigation
+    {
+        public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
+
+        public Mode mode { get; set; }
+        public Selectable selectOnUp { get; set; }
+        public Selectable selectOnDown { get; set; }
+        public Selectable selectOnLeft { get; set; }
+        public Selectable selectOnRight { get; set; }
+        public bool wrapAround { get; set; }
+
+        public static Navigation defaultNavigation => new() { mode = Mode.Automatic };
+    }
+
+    [Serializable]
+    public struct SpriteState
+    {
+        public Sprite highlightedSprite { get; set; }
+        public Sprite pressedSprite { get; set; }
+        public Sprite selectedSprite { get; set; }
+        public Sprite disabledSprite { get; set; }
+    }
+
+    [Serializable]
+    public struct ColorBlock
+    {
+        public Color normalColor { get; set; }
+        public Color highlightedColor { get; set; }
+        public Color pressedColor { get; set; }
+        public Color selectedColor { get; set; }
+        public Color disabledColor { get; set; }
+        public float colorMultiplier { get; set; }
+        public float fadeDuration { get; set; }
+
+        public static ColorBlock defaultColorBlock => new() { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white, selectedColor = Color.white, disabledColor = Color.white, colorMultiplier = 1, fadeDuration = 0.1f };
+    }
+
+    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
+    {
+        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+
+        [SerializeField] private bool m_Interactable = true;
+        [SerializeField] private Graphic m_TargetGraphic;
+        [SerializeField] private Transition m_Transition = Transition.ColorTint;
+        [SerializeField] private Navigation m_Navigation = Navigation.defaultNavigation;
+        [SerializeField] private SpriteState m_SpriteState;
+        [SerializeField] private ColorBlock m_Colors = ColorBlock.defaultColorBlock;
+
+        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
+        public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
+        public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
+        public Transition transition { get => m_Transition; set => m_Transition = value; }
+        public Navigation navigation { get => m_Navigation; set => m_Navigation = value; }
+        public SpriteState spriteState { get => m_SpriteState; set => m_SpriteState = value; }
+        public ColorBlock colors { get => m_Colors; set => m_Colors = value; }
+
+        protected override void Awake()
+        {
+            if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>();
+        }
+
+        /// <summary>False when the widget or a CanvasGroup above it is not interactable.</summary>
+        public virtual bool IsInteractable()
+        {
+            if (!m_Interactable) return false;
+            for (var t = transform; t != null; t = t.parent)
+            {
+                foreach (var g in t.GetComponents<CanvasGroup>())
+                {
+                    if (!g.enabled) continue;
+                    if (!g.interactable) return false;
+                    if (g.ignoreParentGroups) return true;
+                }
+            }
+            return true;
+        }
+
+        public virtual void Select()
+        {
+            if (EventSystem.current != null && !EventSystem.current.alreadySelecting)
+                EventSystem.current.SetSelectedGameObject(gameObject);
+        }
+
+        public virtual void OnPointerDown(PointerEventData eventData) { }
+        public virtual void OnPointerUp(PointerEventData eventData) { }
+        public virtual void OnPointerEnter(PointerEventData eventData) { }
+        public virtual void OnPointerExit(PointerEventData eventData) { }
+        public virtual void OnSelect(BaseEventData eventData) { }
+        public virtual void OnDeselect(BaseEventData eventData) { }
+
+        public Selectable FindSelectableOnUp() => m_Navigation.selectOnUp;
+        public Selectable FindSelectableOnDown() => m_Navigation.selectOnDown;
+        public Selectable FindSelectableOnLeft() => m_Navigation.selectOnLeft;
+        public Selectable FindSelectableOnRight() => m_Navigation.selectOnRight;
+    }
+
+    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent { }
+
+        [SerializeField] private ButtonClickedEvent m_OnClick = new();
+
+        public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+
+        private void Press()
+        {
+            if (!IsActive() || !IsInteractable()) return;
+            m_OnClick.Invoke();
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left) return;
+            Press();
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData) => Press();
+    }
+}
