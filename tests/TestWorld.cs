@@ -12,9 +12,9 @@ namespace Tests
     {
         public static string RepoData => Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "001_ResumePlease", "data"));
 
-        public static string Start(string dataPath = null)
+        public static string Start(string dataPath = null, string save = null)
         {
-            string save = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            save ??= Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             var game = typeof(GardeRen4unity.EntityUpdater).Assembly;
             EngineHost.Start(game, dataPath ?? RepoData, save);
             EngineHost.SceneStarted(game);

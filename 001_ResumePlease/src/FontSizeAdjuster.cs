@@ -44,23 +44,23 @@ public class FontSizeAdjuster : MonoBehaviour
 
         switch (currentLanguage)
         {
-            case Language.EN:
+            case Language.English:
                 newFontSize = originalFontSize - adjustValueEnglish;
                 break;
-            case Language.JA:
+            case Language.Japanese:
                 newFontSize = originalFontSize - adjustValueJapanese;
                 break;
-            case Language.KO:
+            case Language.Korean:
                 newFontSize = originalFontSize - adjustValueKorean;
                 break;
-            case Language.DE:
+            case Language.German:
                 newFontSize = originalFontSize - adjustValueGerman;
                 break;
-            case Language.FR:
+            case Language.French:
                 newFontSize = originalFontSize - adjustValueFrench;
                 break;
-            case Language.ZH:
-            case Language.ZH_TW:
+            case Language.Chinese:
+            case Language.ChineseTraditional:
                 newFontSize = originalFontSize;
                 break;
             default:

@@ -51,17 +51,17 @@ public class ImageLocalization : MonoBehaviour
         Sprite newSprite = null;
         switch (currentLanguage)
         {
-            case Language.EN:
+            case Language.English:
                 newSprite = spriteEnglish;
                 break;
-            case Language.JA:
+            case Language.Japanese:
                 newSprite = spriteJapanese;
                 break;
-            case Language.ZH:
+            case Language.Chinese:
                 // 简体中文使用简体中文图片
                 newSprite = spriteChinese;
                 break;
-            case Language.ZH_TW:
+            case Language.ChineseTraditional:
                 // 繁体中文使用繁体中文图片
                 newSprite = spriteChineseTraditional;
                 break;

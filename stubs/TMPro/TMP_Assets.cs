@@ -4,4 +4,9 @@ namespace TMPro
     public class TMP_SpriteAsset : UnityEngine.Object
     {
     }
+
+    public class TMP_FontAsset : UnityEngine.Object
+    {
+        public UnityEngine.Material material { get; set; } = new UnityEngine.Material();
+    }
 }

@@ -28,6 +28,13 @@ namespace UnityEngine
         public Rect rect => new Rect(0, 0, texture.width, texture.height);
     }
 
+    public class TextAsset : Object
+    {
+        public TextAsset() : this("") { }
+        public TextAsset(string text) => this.text = text;
+        public string text { get; }
+    }
+
     public class Camera : Behaviour
     {
         public static Camera main => FindObjectOfType<Camera>();

@@ -3,6 +3,7 @@
 // [Serializable] classes, "$type" for [SerializeReference] and subclasses, enums by name).
 //   ScriptableObject: {"$type": "Full.Type.Name", "name": "...", ...fields}
 //   prefab:           {"name": "...", "active": true, "components": [{"$type": "...", ...}], "children": [...]}
+//   text:             a TextAsset is the file's text, unparsed.
 //   references:       "#Child/Grandchild" into the same prefab ("#" is its root), "@folder/name" to another
 //                     asset; any other string for an art type (Sprite, AudioClip, ...) is a blank placeholder.
 // A field that is missing keeps its initial value; a public settable property may stand for a field.
@@ -30,6 +31,8 @@ namespace UnityEngine
             string file = Path.Combine(Application.dataPath, path + ".json");
             if (!File.Exists(file))
                 return IsArt(type) ? Placeholder(type, Path.GetFileName(path)) : null;
+            if (type == typeof(TextAsset))
+                return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
             var json = JObject.Parse(File.ReadAllText(file));
             var asset = Read(json, type, path);
             return type.IsInstanceOfType(asset) ? asset : null;

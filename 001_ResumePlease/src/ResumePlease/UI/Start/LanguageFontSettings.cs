@@ -27,13 +27,13 @@ namespace ResumePlease.UI.Start
 
             // Each button passes a fixed Language value as an int, and SetLanguage casts it back.
             // The int must therefore be a valid Language member.
-            englishButton.onClick.AddListener(() => SetLanguage((int)Language.en));
-            simplifiedChineseButton.onClick.AddListener(() => SetLanguage((int)Language.zh_SimpHANS));
-            traditionalChineseButton.onClick.AddListener(() => SetLanguage((int)Language.zh_TradHANT));
-            japaneseButton.onClick.AddListener(() => SetLanguage((int)Language.ja));
-            koreanButton.onClick.AddListener(() => SetLanguage((int)Language.ko));
-            germanButton.onClick.AddListener(() => SetLanguage((int)Language.de));
-            frenchButton.onClick.AddListener(() => SetLanguage((int)Language.fr));
+            englishButton.onClick.AddListener(() => SetLanguage((int)Language.English));
+            simplifiedChineseButton.onClick.AddListener(() => SetLanguage((int)Language.Chinese));
+            traditionalChineseButton.onClick.AddListener(() => SetLanguage((int)Language.ChineseTraditional));
+            japaneseButton.onClick.AddListener(() => SetLanguage((int)Language.Japanese));
+            koreanButton.onClick.AddListener(() => SetLanguage((int)Language.Korean));
+            germanButton.onClick.AddListener(() => SetLanguage((int)Language.German));
+            frenchButton.onClick.AddListener(() => SetLanguage((int)Language.French));
         }
         void SetLanguage(int index)
         {
