@@ -174,12 +174,12 @@ namespace ResumePlease
             SGA.SwitchBgm(BGMTagEnum.None, true);
             var data = SGM.LoadGameData(id);
             AddBI(0f); // 刷新BILevel
-            data.id = new Guid().ToString();
+            data.id = Guid.NewGuid().ToString();
             data.version = Application.version;
             UTM.RemoveAllUTriggerModel();
             UTM.Load(data.uTriggerSaveData);
             UTM.InitializeUTriggerEntities();
-            GameSceneManager.Instance.LoadScene("DormScene", unloadProgress: () => GUM.DisposeAllPanel());
+            GameSceneManager.Instance.LoadScene("DormScene", readyLoadCallBack: () => GUM.DisposeAllPanel());
         }
 
         public void NewGame(GameModeEnum mode, bool skipTutorial, bool keepLevel)
@@ -209,7 +209,7 @@ namespace ResumePlease
                 SGM.PlayerData.hasClearedGame = true;
                 SGM.PlayerData.clearedMaxLevel = Math.Max(SGM.PlayerData.clearedMaxLevel, SGM.GameData.level);
             }
-            GameSceneManager.Instance.LoadScene(endSceneConfig.sceneName, unloadProgress: () =>
+            GameSceneManager.Instance.LoadScene(endSceneConfig.sceneName, readyLoadCallBack: () =>
             {
                 GUM.DisposeAllPanel();
                 if (DormContext.HasInstance())

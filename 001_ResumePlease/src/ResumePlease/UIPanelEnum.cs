@@ -3,6 +3,7 @@ namespace ResumePlease
     public enum UIPanelEnum
     {
         None = 0,
+        FailSafe = -1,
         //开始界面
         Start = 1,
         //面试界面

@@ -17,7 +17,7 @@ namespace ResumePlease.StorySystem.DialogNode
         public override void DoAction()
         {
             SingletonEntity<DialogSystemManager>.Instance.CompleteDialog();
-            SingletonEntity<GameSceneManager>.Instance.LoadScene("DormScene",onComplete: (() =>
+            SingletonEntity<GameSceneManager>.Instance.LoadScene("DormScene",loadCompleteCallBack: (() =>
             {
                 SingletonEntity<GameUIManager>.Instance.DisposeAllPanel();
             }));
