@@ -8,7 +8,6 @@ using ResumePlease.Interview;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Level;
 using ResumePlease.Statistic;
-using ResumePlease.Techs;
 using ResumePlease.UI;
 using VallaLio;
 using UnityEngine;

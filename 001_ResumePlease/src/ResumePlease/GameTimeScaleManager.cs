@@ -1,7 +1,5 @@
 using GardeRen.Core;
-using GardeRen.Core.EventSystem;
 using GardeRen.Core.Singletons;
-using Event = GardeRen.Core.EventSystem.Event;
 
 namespace ResumePlease
 {

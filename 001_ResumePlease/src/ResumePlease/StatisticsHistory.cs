@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ResumePlease.Interview;
-using ResumePlease.Interview.Configs.GameConfig;
-using GardeRen.Initialization;
+using static ResumePlease.Interview.Configs.GameConfig;
 
 namespace ResumePlease
 {

@@ -1,7 +1,4 @@
 using CommandLine;
-using ResumePlease.Core.UI;
-using ResumePlease.Role.ControllerObjects;
-using ResumePlease.UI.CommandWindow;
 using UnityEngine;
 using GardeRen;
 using GardeRen.Core;

@@ -1,5 +1,5 @@
 using GardeRen;
-using Statistics;
+using static ResumePlease.Statistics;
 using UnityEngine;
 using GardeRen.Core.Singletons;
 using ResumePlease.Interview.Configs;

@@ -164,5 +164,24 @@ namespace ResumePlease.Statistic
         /// D 结算评级
         /// </summary>
         EndD = 409,
+
+        // GameStatisticManager中引用的其他统计项
+        RatingA = 500,
+        RatingB = 501,
+        RatingC = 502,
+        RatingD = 503,
+        EndE = 504,
+        EndF = 505,
+        EndG = 506,
+        EndPass = 507,
+        End1_2 = 508,
+        MaxProduct = 600,
+        MaxTech = 601,
+        MaxMarket = 602,
+        MaxStaff = 603,
+        MaxCapital = 604,
+        MaxSalary = 605,
+        MaxHR = 606,
+        MaxDept = 607,
     }
 }
