@@ -8,10 +8,10 @@ using XNode;
 [Node.NodeWidth(250)]
 public class SwitchPerformanceConditionNode : DialogSystemConditionNode
 {
-    public DialogSystemNode.Empty AOut;
-    public DialogSystemNode.Empty BOut;
-    public DialogSystemNode.Empty COut;
-    public DialogSystemNode.Empty DOut;
+    [Output(typeConstraint = TypeConstraint.Strict)]public DialogSystemNode.Empty AOut;
+    [Output(typeConstraint = TypeConstraint.Strict)]public DialogSystemNode.Empty BOut;
+    [Output(typeConstraint = TypeConstraint.Strict)]public DialogSystemNode.Empty COut;
+    [Output(typeConstraint = TypeConstraint.Strict)]public DialogSystemNode.Empty DOut;
 
     public override NodePort GetPassPort()
     {

@@ -6,6 +6,8 @@
 //   text:             a TextAsset is the file's text, unparsed.
 //   references:       "#Child/Grandchild" into the same prefab ("#" is its root), "@folder/name" to another
 //                     asset; any other string for an art type (Sprite, AudioClip, ...) is a blank placeholder.
+//   in place:         a JSON object where an Object is expected (e.g. a graph's nodes) is made there, filled
+//                     like an asset; an ISerializationCallbackReceiver is told once it is filled.
 // A field that is missing keeps its initial value; a public settable property may stand for a field.
 using System;
 using System.Collections;
@@ -17,6 +19,13 @@ using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
+    /// <summary>Told after the reader has filled the object.</summary>
+    public interface ISerializationCallbackReceiver
+    {
+        void OnBeforeSerialize();
+        void OnAfterDeserialize();
+    }
+
     public static class AssetReader
     {
         private static readonly Dictionary<string, Object> s_cache = new(StringComparer.OrdinalIgnoreCase);
@@ -124,6 +133,7 @@ namespace UnityEngine
                 }
                 Debug.LogWarning($"AssetReader: {type.FullName} has no serialized field '{prop.Name}'");
             }
+            (target as ISerializationCallbackReceiver)?.OnAfterDeserialize();
         }
 
         private sealed class Deferred { }
@@ -133,6 +143,13 @@ namespace UnityEngine
             if (token == null || token.Type == JTokenType.Null) return type.IsValueType ? Activator.CreateInstance(type) : null;
             if (typeof(Object).IsAssignableFrom(type))
             {
+                if (token is JObject inline)
+                {
+                    var o = (Object)SerializedFields.NewInstance(inline["$type"] != null ? ResolveType((string)inline["$type"]) : type);
+                    o.name = (string)inline["name"];
+                    Fill(o, inline, refs);
+                    return o;
+                }
                 string s = (string)token;
                 if (s.StartsWith("#"))
                 {

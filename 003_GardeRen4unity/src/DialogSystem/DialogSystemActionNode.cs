@@ -5,8 +5,8 @@ namespace GardeRen4unity.DialogSystem
 {
     public abstract class DialogSystemActionNode:DialogSystemNode
     {
-        public Empty last;
-        public Empty next;
+        [Input(typeConstraint = TypeConstraint.Strict)]public Empty last;
+        [Output(typeConstraint = TypeConstraint.Strict)]public Empty next;
         public abstract void DoAction();
 
         public virtual bool AutoNext => true;

@@ -2,8 +2,8 @@ namespace GardeRen4unity.DialogSystem
 {
     public abstract class DialogSystemBoolConditionNode : DialogSystemConditionNode
     {
-        public Empty trueOut;
-        public Empty falseOut;
+        [Output(typeConstraint = TypeConstraint.Strict)]public Empty trueOut;
+        [Output(typeConstraint = TypeConstraint.Strict)]public Empty falseOut;
         public override object GetValue(XNode.NodePort port) => null;
         public abstract bool GetCondition();
         public override XNode.NodePort GetPassPort()

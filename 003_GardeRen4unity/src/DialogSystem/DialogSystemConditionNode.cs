@@ -4,7 +4,7 @@ namespace GardeRen4unity.DialogSystem
 {
     public abstract class DialogSystemConditionNode : DialogSystemNode
     {
-        public Empty last;
+        [Input(typeConstraint = TypeConstraint.Strict)]public Empty last;
         public override object GetValue(NodePort port) => null;
         public abstract NodePort GetPassPort();
     }

@@ -57,7 +57,7 @@ namespace GardeRen4unity.DialogSystem
     [NodeWidth(250)]
     public class DialogSystemEndNode : DialogSystemNode
     {
-        public Empty last;
+        [Input(typeConstraint = TypeConstraint.Strict)]public Empty last;
 
         public override object GetValue(NodePort port)
         {
@@ -239,8 +239,8 @@ namespace GardeRen4unity.DialogSystem
 
         public float time = 0.5f;
 
-        public Empty last;
-        public Empty next;
+        [Input(typeConstraint = TypeConstraint.Strict)]public Empty last;
+        [Output(typeConstraint = TypeConstraint.Strict)]public Empty next;
 
         protected virtual DialogTextConfig GetDialogTextConfig() {
             return new DialogTextConfig()

@@ -68,7 +68,7 @@ namespace GardeRen4unity.DialogSystem
                         if (nextNodePort!=null&&nextNodePort.IsConnected&& nextNodePort.Connection.node  == endNode)
                         {
                             dialogNode.AddTempDynamicNext().Connect(lastPort);
-                        }else if (lastNodePort!=null && lastNodePort.IsConnected && lastNodePort.Connection.node == startNode)
+                        }if (lastNodePort!=null && lastNodePort.IsConnected && lastNodePort.Connection.node == startNode)
                         {
                             dialogNode.AddTempDynamicLast().Connect(nextport);
                         }

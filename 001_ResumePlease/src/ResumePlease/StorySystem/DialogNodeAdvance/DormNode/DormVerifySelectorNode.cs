@@ -18,11 +18,11 @@ namespace ResumePlease.StorySystem.DialogNodeAdvance.DormNode
             public CommodityConfig itemConfig;
         }
         
-        public Empty last;
+        [Input(typeConstraint = TypeConstraint.Strict)]public Empty last;
         public LocalizationLabel1 backLabel;
-        public Empty next;
+        [Output(typeConstraint = TypeConstraint.Strict)]public Empty next;
         public DialogSystemNodeGraph nextGraph;
-        public Empty back;
+        [Output(typeConstraint = TypeConstraint.Strict)]public Empty back;
         
         private List<DialogSystemSelectorOption> _options;
         public override object GetValue(NodePort port)
