@@ -18,6 +18,8 @@ namespace UnityEngine
         private static readonly List<Scheduled> s_scheduled = new();
         private static readonly List<Object> s_destroyQueue = new();
 
+        /// <summary>Raised at the start of each frame, before Start and Update (the input stand-in hooks here).</summary>
+        public static event Action onBeforeUpdate;
         /// <summary>Raised after the Update messages of each frame (DOTween and other libraries hook here).</summary>
         public static event Action onUpdate;
         public static event Action onLateUpdate;
@@ -36,6 +38,7 @@ namespace UnityEngine
         public static void Step()
         {
             Time.Advance(FrameTime);
+            Guard(onBeforeUpdate);
             foreach (var mb in s_behaviours.ToArray())
             {
                 if (!mb.started && mb.isActiveAndEnabled)
@@ -244,6 +247,7 @@ namespace UnityEngine
             s_coroutines.Clear();
             s_scheduled.Clear();
             s_destroyQueue.Clear();
+            onBeforeUpdate = null;
             onUpdate = null;
             onLateUpdate = null;
             onEndOfFrame = null;
