@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's core widgets: Graphic and Image hold their colour and sprite; Selectable
+// Stand-in for UnityEngine.UI's core widgets: Graphic, Image and RawImage hold their colour and art; Selectable
 // and Button hold their interactable state and raise onClick on a pointer click or submit, honouring
 // parent CanvasGroups. Nothing is drawn and no layout is computed.
 using System;
@@ -35,6 +35,16 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The canvas's pixel area: its rect scaled by scaleFactor (an overlay canvas spans the screen).</summary>
+        public Rect pixelRect
+        {
+            get
+            {
+                var r = transform is RectTransform rt ? rt.rect : default;
+                return new Rect(0, 0, r.width * scaleFactor, r.height * scaleFactor);
+            }
+        }
+
         public static void ForceUpdateCanvases() { }
     }
 
@@ -61,6 +71,7 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
+    [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour
     {
         [SerializeField] protected Color m_Color = Color.white;
@@ -108,6 +119,15 @@ namespace UnityEngine.UI
         public float alphaHitTestMinimumThreshold { get; set; }
 
         public void SetNativeSize() { }
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField] private Texture m_Texture;
+        [SerializeField] private Rect m_UVRect = new(0f, 0f, 1f, 1f);
+
+        public Texture texture { get => m_Texture; set => m_Texture = value; }
+        public Rect uvRect { get => m_UVRect; set => m_UVRect = value; }
     }
 
     public class CanvasScaler : UIBehaviour
