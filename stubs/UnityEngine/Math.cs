@@ -1,5 +1,5 @@
 // Stand-in for Unity's math and colour value types: Vector2/3, Vector2Int, Quaternion, Color,
-// Color32, Rect, Mathf and Random, with the plain arithmetic their callers use.
+// Color32, Rect, Bounds, Mathf and Random, with the plain arithmetic their callers use.
 using System;
 
 namespace UnityEngine
@@ -84,6 +84,8 @@ namespace UnityEngine
         public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => new(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
         public static Vector3 ClampMagnitude(Vector3 v, float max) => v.magnitude > max ? v.normalized * max : v;
+        public static Vector3 Min(Vector3 a, Vector3 b) => new(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
+        public static Vector3 Max(Vector3 a, Vector3 b) => new(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
         {
             var d = target - current;
@@ -220,6 +222,11 @@ namespace UnityEngine
 
         public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
         public bool Overlaps(Rect o) => o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax;
+
+        /// <summary>With allowInverse, a negative width or height counts as its flipped rect.</summary>
+        public bool Overlaps(Rect o, bool allowInverse) => allowInverse ? Normalized(this).Overlaps(Normalized(o)) : Overlaps(o);
+
+        private static Rect Normalized(Rect r) => new(Math.Min(r.x, r.xMax), Math.Min(r.y, r.yMax), Math.Abs(r.width), Math.Abs(r.height));
     }
 
     [Serializable]
@@ -229,6 +236,16 @@ namespace UnityEngine
         public Vector3 size;
 
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+
+        public Vector3 extents => size * 0.5f;
+        public Vector3 min => center - extents;
+        public Vector3 max => center + extents;
+
+        public void SetMinMax(Vector3 min, Vector3 max)
+        {
+            size = max - min;
+            center = min + size * 0.5f;
+        }
     }
 
     [Serializable]
@@ -285,18 +302,46 @@ namespace UnityEngine
         public static float PerlinNoise(float x, float y) => 0.5f + 0.5f * MathF.Sin(x * 12.9898f + y * 78.233f);
     }
 
+    /// <summary>Xorshift128, as Unity's; its state can be read and restored.</summary>
     public static class Random
     {
-        private static System.Random s_random = new();
+        [Serializable]
+        public struct State
+        {
+            [SerializeField] internal uint s0, s1, s2, s3;
+        }
 
-        public static void InitState(int seed) => s_random = new System.Random(seed);
+        private static State s_state;
+
+        static Random() => InitState(Environment.TickCount);
+
+        public static State state { get => s_state; set => s_state = value; }
+
+        public static void InitState(int seed)
+        {
+            s_state.s0 = (uint)seed;
+            s_state.s1 = s_state.s0 * 1812433253u + 1;
+            s_state.s2 = s_state.s1 * 1812433253u + 1;
+            s_state.s3 = s_state.s2 * 1812433253u + 1;
+        }
+
+        private static uint Next()
+        {
+            uint t = s_state.s0 ^ (s_state.s0 << 11);
+            s_state.s0 = s_state.s1;
+            s_state.s1 = s_state.s2;
+            s_state.s2 = s_state.s3;
+            s_state.s3 = s_state.s3 ^ (s_state.s3 >> 19) ^ t ^ (t >> 8);
+            return s_state.s3;
+        }
 
         /// <summary>Inclusive of both ends, as Unity's float Range is.</summary>
-        public static float Range(float min, float max) => min + (float)s_random.NextDouble() * (max - min);
+        public static float Range(float min, float max) => min + value * (max - min);
 
         /// <summary>Max is exclusive, as Unity's int Range is.</summary>
-        public static int Range(int min, int max) => max <= min ? min : s_random.Next(min, max);
+        public static int Range(int min, int max) => max <= min ? min : (int)(min + (long)(Next() % (ulong)((long)max - min)));
 
-        public static float value => (float)s_random.NextDouble();
+        /// <summary>In [0, 1], both ends included.</summary>
+        public static float value => (Next() & 0x7FFFFF) / 8388607f;
     }
 }

@@ -1,0 +1,93 @@
+// Stand-in for UnityEngine.Screen, Resolution, QualitySettings, Cursor, the legacy Input class, KeyCode
+// and SystemInfo: plain values that keep what they were set to. The screen is 1920x1080 until
+// SetResolution; the legacy Input reports no key and only the mouse buttons that the host (or an
+// input stand-in) sets.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public struct Resolution
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1920;
+        public static int height { get; private set; } = 1080;
+        public static bool fullScreen { get; set; } = true;
+
+        /// <summary>The display's own resolution, which SetResolution does not change.</summary>
+        public static Resolution currentResolution { get; set; } = new Resolution { width = 1920, height = 1080 };
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+            fullScreen = fullscreen;
+        }
+    }
+
+    public static class QualitySettings
+    {
+        public static int vSyncCount { get; set; }
+    }
+
+    public enum CursorLockMode { None, Locked, Confined }
+
+    public enum CursorMode { Auto, ForceSoftware }
+
+    public static class Cursor
+    {
+        public static bool visible { get; set; } = true;
+        public static CursorLockMode lockState { get; set; }
+
+        /// <summary>No cursor is drawn.</summary>
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Escape = 27
+    }
+
+    /// <summary>Legacy input manager: answers from the state the host sets (nothing pressed by default).</summary>
+    public static class Input
+    {
+        private static readonly HashSet<int> s_held = new();
+        private static readonly HashSet<int> s_down = new();
+        private static readonly HashSet<int> s_up = new();
+        private static int s_frame = -1;
+
+        public static Vector3 mousePosition { get; set; }
+
+        /// <summary>Stand-in: a mouse button goes down (or up) this frame.</summary>
+        public static void SetMouseButton(int button, bool pressed)
+        {
+            Sync();
+            if (pressed && s_held.Add(button)) s_down.Add(button);
+            if (!pressed && s_held.Remove(button)) s_up.Add(button);
+        }
+
+        public static bool GetMouseButton(int button) => s_held.Contains(button);
+        public static bool GetMouseButtonDown(int button) { Sync(); return s_down.Contains(button); }
+        public static bool GetMouseButtonUp(int button) { Sync(); return s_up.Contains(button); }
+        public static bool GetKeyUp(KeyCode key) => false;
+
+        // The this-frame sets hold only for the frame in which they were set.
+        private static void Sync()
+        {
+            if (s_frame == Time.frameCount) return;
+            s_frame = Time.frameCount;
+            s_down.Clear();
+            s_up.Clear();
+        }
+    }
+
+    public static class SystemInfo
+    {
+        public static bool SupportsTextureFormat(TextureFormat format) => true;
+    }
+}
