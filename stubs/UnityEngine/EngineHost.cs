@@ -1,10 +1,22 @@
 // Stand-in for the engine's start-up and its player window: sets the paths, calls the game's
 // [RuntimeInitializeOnLoadMethod] methods as Unity does, and runs a text console on a reader that
-// steps the frame loop:  wait <seconds>  |  quit  (end of input quits too).
+// steps the frame loop, in place of the window and the player's hands:
+//   show                 the active UI: object paths with their text, toggle/slider/dropdown value
+//                        and interactable state
+//   click <path>         a pointer click on the object (its path, or the end of it), through ExecuteEvents
+//   key <name>           presses a key or an input action for one frame
+//   set <path> <value>   drags a slider, or picks a dropdown option by index, as the user would
+//   wait <seconds>       steps the game;  quit  ends it (so does end of input).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using TMPro;
+using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
+using UnityEngine.UI;
 
 namespace UnityEngine
 {
@@ -37,6 +49,34 @@ namespace UnityEngine
                 string arg = parts.Length > 1 ? parts[1].Trim() : "";
                 switch (parts[0])
                 {
+                    case "show":
+                        Show(output);
+                        break;
+                    case "click":
+                        if (Find(arg, output) is GameObject target)
+                        {
+                            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1 };
+                            ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
+                            ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerUpHandler);
+                            ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
+                            EngineLoop.Step();
+                        }
+                        break;
+                    case "key":
+                        if (InputSystem.InputSystem.QueuePress(arg)) EngineLoop.Step(2);
+                        else output.WriteLine($"no key or action named {arg}");
+                        break;
+                    case "set":
+                        int cut = arg.LastIndexOf(' ');
+                        if (cut > 0 && Find(arg[..cut], output) is GameObject widget)
+                        {
+                            string value = arg[(cut + 1)..];
+                            if (widget.GetComponent<Slider>() is Slider slider && slider) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
+                            else if (widget.GetComponent<TMP_Dropdown>() is TMP_Dropdown dropdown && dropdown) dropdown.value = int.Parse(value);
+                            else output.WriteLine("set works on a slider or a dropdown");
+                            EngineLoop.Step();
+                        }
+                        break;
                     case "wait":
                         EngineLoop.RunSeconds(arg.Length == 0 ? EngineLoop.FrameTime : float.Parse(arg, CultureInfo.InvariantCulture));
                         break;
@@ -50,6 +90,44 @@ namespace UnityEngine
                 output.Flush();
             }
             if (!Application.isQuitting) Application.Quit();
+        }
+
+        private static string PathOf(Transform t) => t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
+
+        private static IEnumerable<GameObject> ActiveObjects() => GameObject.SceneObjects().Where(g => g.activeInHierarchy);
+
+        /// <summary>The active object whose path is the given one or ends with it.</summary>
+        private static GameObject Find(string path, TextWriter output)
+        {
+            var found = ActiveObjects().Where(g => { var p = PathOf(g.transform); return p == path || p.EndsWith("/" + path); }).ToList();
+            if (found.Count == 1) return found[0];
+            output.WriteLine(found.Count == 0 ? $"no active object at {path}" : $"{path} is ambiguous: " + string.Join(", ", found.Select(g => PathOf(g.transform))));
+            return null;
+        }
+
+        /// <summary>Prints every active widget with its state, and every text outside a widget.</summary>
+        public static void Show(TextWriter output)
+        {
+            foreach (var go in ActiveObjects())
+            {
+                string label = go.GetComponentInChildren<TMP_Text>()?.text;
+                string line = go.GetComponent<Selectable>() switch
+                {
+                    Toggle t => $"[Toggle] {(t.isOn ? "on" : "off")} \"{label}\"",
+                    Slider s => $"[Slider] {s.value.ToString(CultureInfo.InvariantCulture)}",
+                    TMP_Dropdown d => $"[Dropdown] {d.value}: \"{(d.value < d.options.Count ? d.options[d.value].text : "")}\" of {d.options.Count}",
+                    Selectable b => $"[{b.GetType().Name}] \"{label}\"",
+                    _ => null
+                };
+                if (line != null)
+                {
+                    var selectable = go.GetComponent<Selectable>();
+                    if (!selectable.IsInteractable()) line += " (not interactable)";
+                }
+                else if (go.GetComponent<TMP_Text>() is TMP_Text text && text && !string.IsNullOrEmpty(text.text) && go.GetComponentInParent<Selectable>() == null)
+                    line = $"\"{text.text}\"";
+                if (line != null) output.WriteLine($"{PathOf(go.transform)} {line}");
+            }
         }
     }
 }
