@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ResumePlease.Interview.Character.HeadImg;
+using static ResumePlease.Interview.Character.HeadImg;
 using UnityEngine;
 using GardeRen.ConfigSo;
 using GardeRen4unity;

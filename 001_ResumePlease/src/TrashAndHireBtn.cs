@@ -164,7 +164,7 @@ public class TrashAndHireBtn : MonoBehaviour
             return;
         }
 
-        var ui = SingletonEntity<GameUIManager>.Instance.GetTopmostPanel() as InterviewUIPanel;
+        var ui = SingletonEntity<ResumePlease.GameUIManager>.Instance.GetTopmostPanel() as InterviewUIPanel;
         if (ui.documentsGroup.CVDocument == null)
         {
             return;

@@ -14,7 +14,6 @@ using UnityEngine;
 using UnityEngine.AddressableAssets;
 using GardeRen;
 using GardeRen.Core;
-using GardeRen.Core.Addressable;
 using GardeRen.Core.Singletons;
 using GardeRen.Utils.Extensions;
 

@@ -9,7 +9,6 @@ using GardeRen.Core;
 using GardeRen.Core.Singletons;
 using GardeRen.Utils;
 using GardeRen.Utils.Extensions;
-using InspectPointType = Configs.Configs.InspectPointType;
 using Log = GardeRen.Log;
 using Time = UnityEngine.Time;
 
@@ -174,7 +173,7 @@ namespace ResumePlease.Interview
                     point.conversationLabels,
                     id
                 );
-            _inspectsNotShowLastConversationId[documentEnum] = conversation.GetID();
+            _inspectsNotShowLastConversationId[documentEnum] = conversation?.GetID();
             if (conversation == null)
             {
                 Log.Error(string.Format("角色对话{0} 有空", documentEnum));
@@ -225,7 +224,7 @@ namespace ResumePlease.Interview
 
             _inspectsLastConversationId.TryGetValue(pointType, out var id);
             var conversation = GetRandomConversation(results.conversationLabels, id);
-            _inspectsLastConversationId[pointType] = conversation.GetID();
+            _inspectsLastConversationId[pointType] = conversation?.GetID();
             if (conversation == null)
             {
                 Log.Error(string.Format("角色对话{0} 有空", pointType));

@@ -14,7 +14,6 @@ using GardeRen4unity;
 using VallaLio;
 using UnityEngine;
 using UnityEngine.UI;
-using GardeRen.AudioSpace;
 using GardeRen.Core;
 using GardeRen.Core.Singletons;
 using GardeRen.UI;
@@ -99,7 +98,7 @@ namespace ResumePlease.Interview
                     throw new ArgumentOutOfRangeException(nameof(inspectType), inspectType, null);
             }
 
-            onStateChanged.Invoke(oldState, inspectType);
+            onStateChanged?.Invoke(oldState, inspectType);
         }
 
         private void InterviewOperate(Event_InterviewOperate operate)

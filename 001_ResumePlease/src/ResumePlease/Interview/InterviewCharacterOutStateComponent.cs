@@ -95,14 +95,14 @@ namespace ResumePlease.Interview
                 else
                 {
                     record.resultType = InterviewRecord.ResultType.FaultHire;
-                    ConversationManager.Instance.PlayHire(character);
+                    ConversationManager.Instance.PlayHire(character, false);
                 }
             }
             // 角色无错误
             else
             {
                 record.resultType = InterviewRecord.ResultType.PerfectionHire;
-                ConversationManager.Instance.PlayHire(character);
+                ConversationManager.Instance.PlayHire(character, false);
             }
 
             record.accurate = LevelManager.Instance.CheckRecordIsAccurate(record);

@@ -1,12 +1,8 @@
-using ResumePlease.Character;
-using ResumePlease.Dialog.Events;
-using ResumePlease.Document;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Document;
 using ResumePlease.Interview.Document.Fields;
 using ResumePlease.Interview.Document.Fields.Bhv;
 using ResumePlease.Interview.InspectPoints;
-using ResumePlease.Level;
 using UnityEngine;
 using UnityEngine.Timeline;
 using GardeRen.Core;

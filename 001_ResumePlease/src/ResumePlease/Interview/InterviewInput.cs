@@ -3,11 +3,6 @@ using ResumePlease.Interview.Level;
 using ResumePlease.UI.Interview;
 using ResumePlease.UI.Interview.Components;
 using DG.Tweening;
-using ResumePlease.InterviewServices;
-using ResumePlease.UI.Interview.Components.CurtainShowWorld;
-using ResumePlease.UI.Interview.Components.TimerClock;
-using ResumePlease.UI.Interview.Letter;
-using ResumePlease.UI.Interview.RightToolbarUIPages;
 using GardeRen4unity;
 using UnityEngine.InputSystem;
 
@@ -17,9 +12,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using GardeRen.Core;
 using GardeRen.Core.Singletons;
-using GardeRen.Inputs;
 using GardeRen.UI;
-using GardeRen.UI.Common;
 using GardeRen.Utils;
 
 using ResumePlease.DormSystem.Config;

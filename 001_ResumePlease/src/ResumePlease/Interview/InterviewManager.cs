@@ -11,40 +11,19 @@ using GardeRen.Core.Singletons;
 using GardeRen.Utils.Extensions;
 using ResumePlease.Interview;
 using ResumePlease.Interview.Configs;
-using ResumePlease.Interview.Requirement;
-using ResumePlease.Interview.Condition;
-using ResumePlease.Interview.Requirement.Template;
-using ResumePlease.Interview.Condition.Template;
 using ResumePlease.Interview.Document;
 using ResumePlease.Interview.Level;
-using ResumePlease.Interview.Document.Task;
-using ResumePlease.Interview.Requirement.Format;
-using ResumePlease.Interview.Source;
-using ResumePlease.Interview.Document.Introduction;
-using ResumePlease.Interview.Document.Task.Template;
-using ResumePlease.Interview.Resume;
 using GardeRen;
-using ResumePlease.Interview.Document.Blacklist;
-using ResumePlease.Interview.Document.Blacklist.Template;
-using ResumePlease.Interview.Document.Letter;
-using ResumePlease.Interview.Document.Letter.Template;
-using ResumePlease.FakePumpkin;
-using ResumePlease.Interview.Document.Mail;
 using ResumePlease.Interview.Department;
 using ResumePlease.Statistic;
-using ResumePlease.Interview.Saves;
-using Unity.VisualScripting.FullSerializer;
 using ResumePlease.UI.Settlement;
-using VallaLio.Steamwork;
 using VallaLio;
-using ResumePlease.Interview.Department.Competition;
 using ResumePlease.UI;
 using GardeRen.Localization;
 using DG.Tweening.Core.Easing;
 using ResumePlease.UI.Interview;
 using GardeRen4unity;
 using GardeRen4unity.Localization;
-using static ResumePlease.Interview.Document.ClockRecordDocument;
 
 namespace ResumePlease.Interview
 {
@@ -176,7 +155,7 @@ namespace ResumePlease.Interview
                     }
                 }
 
-                if (GameManager.Instance.GameMode == GameMode.Easy)
+                if (GameManager.Instance.GameMode == GameModeEnum.Easy)
                 {
                     easyModeBonus += GameManager.Setting.easyModeConfig.bonus;
                     salary += GameManager.Setting.easyModeConfig.bonus;

@@ -1,7 +1,6 @@
 using GardeRen.Core;
 using GardeRen.Core.Singletons;
 using ResumePlease.Interview.Document;
-using ResumePlease.Interview.Document.Task;
 using ResumePlease.Interview.Level;
 
 namespace ResumePlease.Interview

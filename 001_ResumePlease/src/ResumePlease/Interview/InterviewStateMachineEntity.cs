@@ -8,7 +8,6 @@ using GardeRen.Core.Singletons;
 using ResumePlease.Interview.Document;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Level;
-using ResumePlease.Interview.Document.Task;
 using GardeRen.UI;
 namespace ResumePlease.Interview
 {

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using RPUtils;
 using ResumePlease.Interview.Configs;
 using UnityEngine;
 using UnityEngine.UI;
 using GardeRen;
 using GardeRen.Core.Singletons;
-using GardeRen.Randomer;
 using GardeRen.Utils.Extensions;
 
 using Random = UnityEngine.Random;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using System;
-using ResumePlease.DataCalculate;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Document.Fields;
 using GardeRen.Utils.Extensions;

@@ -2,7 +2,6 @@ using System;
 using ResumePlease.Interview.Configs;
 using GardeRen.ConfigSo;
 using GardeRen.Core;
-using GardeRen.Core.Repository;
 using GardeRen4unity.Localization;
 using UnityEngine;
 using GardeRen4unity;

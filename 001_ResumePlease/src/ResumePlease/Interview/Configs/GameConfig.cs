@@ -5,7 +5,7 @@ using ResumePlease.Interview.Character;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Document;
 using ResumePlease.Interview.Helpers;
-using ResumePlease.Statistics;
+using static ResumePlease.Statistics;
 using UnityEngine;
 using GardeRen.ConfigSo;
 using GardeRen.Core.Singletons;

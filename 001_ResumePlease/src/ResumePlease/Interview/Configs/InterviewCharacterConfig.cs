@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ResumePlease.Interview.Character;
 using ResumePlease.Interview.Document;
 using GardeRen.ConfigSo;
-using GardeRen.SerializeField;
 using GardeRen4unity.Configs;
 using UnityEngine;
 
@@ -98,7 +97,7 @@ namespace ResumePlease.Interview.Configs
         #region Conversation
         public InterviewCharacterConversationsConfig conversationsConfig;
 
-        public LevelCharacterGenerateConfig.CharacterGenerateConfig generate;
+        public CharacterGenerateConfig generate;
         
         #endregion
 

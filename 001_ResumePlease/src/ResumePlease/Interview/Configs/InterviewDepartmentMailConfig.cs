@@ -1,5 +1,4 @@
 using System;
-using ResumePlease.Interview.Common;
 using UnityEngine;
 using GardeRen4unity.Configs;
 using GardeRen.ConfigSo;

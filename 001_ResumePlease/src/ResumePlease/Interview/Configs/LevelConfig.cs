@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ResumePlease.Interview.Document;
 using ResumePlease.Interview.Document.Bhv;
-using ResumePlease.Interview.Document.Requirements;
 using ResumePlease.Interview.Level;
 using ResumePlease.Interview.QA;
 using Sirenix.OdinInspector;

@@ -1,11 +1,9 @@
 using System;
 using JetBrains.Annotations;
-using ResumePlease.Interview.Document.Requirements;
 using ResumePlease.Interview.Level;
 using ResumePlease.Interview.Level.Requirements;
 using UnityEngine;
 using GardeRen4unity.Configs;
-using GardeRen.SerializeField;
 using GardeRen4unity.Localization;
 
 namespace ResumePlease.Interview.Configs

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using JetBrains.Annotations;
 using ResumePlease.Interview.Document;
 using ResumePlease.Interview.Document.Bhv;
-using ResumePlease.Interview.Document.Requirements;
 using ResumePlease.Interview.Level;
 using ResumePlease.Interview.QA;
 using Sirenix.OdinInspector;

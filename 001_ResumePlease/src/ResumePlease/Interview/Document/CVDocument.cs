@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ResumePlease.Interview.Character.Information;
+using static ResumePlease.Interview.Character.Information;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Document.Bhv;
 using ResumePlease.Interview.Document.Fields;

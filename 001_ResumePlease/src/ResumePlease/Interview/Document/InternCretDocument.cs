@@ -9,7 +9,7 @@ using ResumePlease;
 using GardeRen.UI;
 using ResumePlease.Interview.Document.Bhv;
 
-using ResumePlease.Interview.Character.Information;
+using static ResumePlease.Interview.Character.Information;
 using ResumePlease.Interview.Helpers;
 
 namespace ResumePlease.Interview.Document

@@ -73,7 +73,7 @@ namespace ResumePlease.Interview.Inspect
             _triggerModel4 = new List<GlobalFieldTriggerModel>();
             _customTriggerModel = new List<CustomFieldTriggerModel>();
             _qaTriggerModel = new List<QATriggerModel>();
-            var inspectPointRegistrars = Singletons.SingletonEntity<GameAttributeTypeRegistryManager>.Instance.inspectPoints;
+            var inspectPointRegistrars = GardeRen.Core.Singletons.SingletonEntity<GameAttributeTypeRegistryManager>.Instance.inspectPoints;
             foreach (var item in inspectPointRegistrars)
             {
                 var regird = Activator.CreateInstance(item.Value) as InspectPointRegistrar;
@@ -130,7 +130,7 @@ namespace ResumePlease.Interview.Inspect
 
         public void TakeInspect(InterviewQAItemEnum qAItemEnum, QARequirement qaRequirement)
         {
-            if (qaRequirement is null||qAItemEnum== InterviewQAItemEnum.None)
+            if (qaRequirement is null||qAItemEnum== InterviewQAItemEnum.NONE)
             {
                 Log.Debug("需求或QA项为空无法进行质询");
                 return;

@@ -23,7 +23,7 @@ namespace ResumePlease.Interview.InspectPoints
 
         private bool CheckCharacter(CharacterEntity entity)
         {
-            var document = entity.GetDocument<PersonalityCertDocument>();
+            var document = entity.GetDocument<Document.PersonalityCertDocument>();
             return document is not null && document.expirationDate.IsFault;
         }
 

@@ -20,7 +20,7 @@ namespace ResumePlease.Interview.InspectPoints
 
         private bool CheckCharacter(CharacterEntity entity)
         {
-            var isMistake = entity.GetDocument<GradCertDocument>()?.departmentName.IsFault;
+            var isMistake = entity.GetDocument<Document.GradCertDocument>()?.departmentName.IsFault;
             if (isMistake != null && isMistake.Value == true)
                 return true;
             return false;

@@ -154,7 +154,7 @@ namespace ResumePlease.Interview.Level
                                  !levelConfig.firstIsTutorial || //一开始不是生成教程的
                                  !SingletonEntity<GameSaveManager>.Instance.GameData.skipTutorial) //跳过教程开关被关闭了
                         {
-                            _firstIsTutorial = true;
+                            _firstIsTutorial |= character.index == 0 && levelConfig.firstIsTutorial;
                             fixedGenerateDict.Add(character.index, character);
                         }
 

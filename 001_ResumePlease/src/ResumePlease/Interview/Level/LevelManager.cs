@@ -7,7 +7,6 @@ using GardeRen.Utils;
 using ResumePlease.Interview.Configs;
 using GardeRen4unity;
 using System;
-using ResumePlease.Interview.Character.Information;
 using ResumePlease.Interview.Document.Fields;
 using ResumePlease.Interview.Helpers;
 using ResumePlease.Interview.Level.Requirements;

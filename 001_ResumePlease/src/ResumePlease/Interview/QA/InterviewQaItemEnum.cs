@@ -7,5 +7,8 @@ namespace ResumePlease.Interview.QA
         JobApplicationReason = 3, // 【无任何】关于应聘原因提问
         ResignReason = 4, // 【B/C档演出】关于离职原因提问
         Teamwork = 5, // 【D档演出】关于团队合作提问
+        CV, // 关于简历提问
+        EmployeeSheet, // 关于员工表提问
+        GradCert, // 关于毕业证提问
     }
 }

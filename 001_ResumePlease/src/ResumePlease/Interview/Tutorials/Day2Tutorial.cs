@@ -61,7 +61,7 @@ namespace ResumePlease.Interview.Tutorials
 
         public override void DoTutorialStart()
         {
-            var component = SingletonEntity<GameUIManager>.Instance.GetTopmostPanel() as InterviewUIPanel;
+            var component = SingletonEntity<GameUIManager>.Instance.GetTopmostPanel() as UI.Interview.InterviewUIPanel;
             component.hireBtn.onConfirm += TutorialEndForce;
             component.trashBtn.onConfirm += TutorialEndForce;
             tutorial1.SetActive(false);
@@ -73,7 +73,7 @@ namespace ResumePlease.Interview.Tutorials
 
         public override void DoTutorialEnd()
         {
-            var component = SingletonEntity<GameUIManager>.Instance.GetTopmostPanel() as InterviewUIPanel;
+            var component = SingletonEntity<GameUIManager>.Instance.GetTopmostPanel() as UI.Interview.InterviewUIPanel;
             component.hireBtn.onConfirm -= TutorialEndForce;
             component.trashBtn.onConfirm -= TutorialEndForce;
             tutorial1.SetActive(false);

@@ -1,7 +1,6 @@
 using System;
 using ResumePlease.DormSystem;
 using ResumePlease.DormSystem.Config.So;
-using ResumePlease.Save.Accessors;
 using GardeRen.Core;
 using GardeRen.Core.Singletons;
 using GardeRen.UTrigger;

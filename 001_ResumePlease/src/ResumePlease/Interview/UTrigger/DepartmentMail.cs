@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ResumePlease.Interview.Configs;
-using ResumePlease.Save.Accessors;
 using Sirenix.OdinInspector;
 using GardeRen.Core;
 using GardeRen.Core.Singletons;
@@ -32,7 +31,7 @@ namespace ResumePlease.Interview.UTrigger
             List<ValueDropdownItem> list = new List<ValueDropdownItem>();
             if (mailSo == null || mailSo.config == null) return list;
             var mailConfig = mailSo.config;
-            if (mailConfig.mailType == InterviewDepartmentMailConfig.MailType.Mail && mailConfig.hasReply)
+            if (mailConfig.mailType == InterviewDepartmentMailConfig.MailType.TextOnly && mailConfig.hasReply)
             {
                 list.Add(new ValueDropdownItem(mailConfig.reply1Localization.Value, "0"));
                 list.Add(new ValueDropdownItem(mailConfig.reply2Localization.Value, "1"));

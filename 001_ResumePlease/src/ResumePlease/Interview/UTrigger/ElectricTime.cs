@@ -1,6 +1,5 @@
 using System;
 using ResumePlease.Interview.Level;
-using ResumePlease.Save.Accessors;
 using GardeRen.Core;
 using GardeRen.Core.Singletons;
 using GardeRen.UTrigger;

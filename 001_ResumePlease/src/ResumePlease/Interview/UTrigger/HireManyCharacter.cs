@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Level;
-using ResumePlease.Save.Accessors;
 using GardeRen.Core;
 using GardeRen.Core.Singletons;
 using GardeRen.UTrigger;

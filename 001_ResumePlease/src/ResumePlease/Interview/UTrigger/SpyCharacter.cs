@@ -1,7 +1,5 @@
 using System;
 using ResumePlease.Interview.Configs;
-using ResumePlease.Interview.Item.SpyScan;
-using ResumePlease.Save.Accessors;
 using GardeRen.Core;
 using GardeRen.Core.Singletons;
 using GardeRen.UTrigger;

@@ -1,7 +1,6 @@
 using System;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Level;
-using ResumePlease.Save.Accessors;
 using GardeRen.Core;
 using GardeRen.Core.Singletons;
 using GardeRen.UTrigger;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ResumePlease.Interview.Configs;
-using ResumePlease.Save.Accessors;
 using GardeRen.Core;
 using GardeRen.UTrigger;
 

@@ -8,7 +8,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
-using GardeRen.Core.Timers;
 using GardeRen4unity;
 using GardeRen4unity.DialogSystem;
 

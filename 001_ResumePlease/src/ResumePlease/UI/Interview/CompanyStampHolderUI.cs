@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using ResumePlease.Interview;
 using ResumePlease.Interview.Document;
-using ResumePlease.Interview.Document.Data;
 using ResumePlease.Interview.Document.Fields.Bhv;
 using ResumePlease.Utils;
 using TMPro;

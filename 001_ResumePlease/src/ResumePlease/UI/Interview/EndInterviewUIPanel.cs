@@ -13,7 +13,8 @@ using ResumePlease.UI.Interview.Components;
 using ResumePlease.UI.Interview.SecondaryPanel;
 using ResumePlease.Utils;
 using LocalizationLabel = GardeRen4unity.Localization.LocalizationLabel;
-using LocalizationManager = GardeRen4unity.Localization.LocalizationManager;
+using GardeRen.UI;
+using GardeRen4unity;
 
 namespace ResumePlease.UI.Interview
 {

@@ -6,10 +6,8 @@ using ResumePlease.Interview;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Document;
 using ResumePlease.Interview.Document.Bhv;
-using ResumePlease.Interview.Document.FolderManager;
 using ResumePlease.Interview.Document.Fields.Bhv;
 using ResumePlease.Interview.Level;
-using ResumePlease.Interview.Triggers;
 using ResumePlease.UI.Interview.Components;
 using ResumePlease.Utils;
 using TMPro;
@@ -490,7 +488,7 @@ namespace ResumePlease.UI.Interview
         /// <returns></returns>
         public LetterUIComponent CreateLetter(InspectPointType triggerModel)
         {
-            var newComponent = Instantiate(letterPrefab, letterGroup.transform).GetComponent<LetterUIComponent>();
+            var newComponent = Instantiate(letterPrefab, letterGroup.transform) as LetterUIComponent;
             newComponent.HandelTriggerModel(triggerModel, letterGroup.transform);
             newComponent.SetDownHandler(true);
 

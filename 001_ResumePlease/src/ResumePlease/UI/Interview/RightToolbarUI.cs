@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using ResumePlease.Interview;
 using ResumePlease.Interview.Level;
-using ResumePlease.Interview.Score;
 using UnityEngine;
 using UnityEngine.UI;
 using GardeRen.Core.Singletons;

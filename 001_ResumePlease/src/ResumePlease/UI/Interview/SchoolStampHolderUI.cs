@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ResumePlease.Interview;
 using ResumePlease.Interview.Document;
-using ResumePlease.Interview.Document.Data;
 using ResumePlease.Interview.Document.Fields.Bhv;
 using ResumePlease.Utils;
 using TMPro;

@@ -2,7 +2,6 @@ using System;
 using DG.Tweening;
 using ResumePlease.Interview;
 using ResumePlease.Interview.Document;
-using ResumePlease.Interview.Document.Data;
 using ResumePlease.UI.Interview.Stamps;
 using UnityEngine;
 using GardeRen.Core.Singletons;

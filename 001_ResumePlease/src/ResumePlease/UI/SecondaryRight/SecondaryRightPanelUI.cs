@@ -1,4 +1,3 @@
-using GameAudio;
 using ResumePlease.Interview.Level;
 using System;
 using System.Collections.Generic;

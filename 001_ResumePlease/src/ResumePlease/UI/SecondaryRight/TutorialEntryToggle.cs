@@ -1,4 +1,3 @@
-using GameConfig;
 using ResumePlease;
 using TMPro;
 using UnityEngine;

@@ -128,8 +128,8 @@ namespace ResumePlease.UI.Settlement
                         expText.text = $"{taskConfig.completeActivate.exp}exp";
                         referralResultImage.sprite = referralCorrectResultImage;
                         break;
-                    case InterviewDepartmentTaskProgressSaveData.TaskProgress.State.RejectedByInviter:
-                    case InterviewDepartmentTaskProgressSaveData.TaskProgress.State.RejectedByYou:
+                    case InterviewDepartmentTaskProgressSaveData.TaskProgress.State.Failed:
+                    case InterviewDepartmentTaskProgressSaveData.TaskProgress.State.Overdue:
                         referralBonusOrPenaltyTitleText.SetLocalizationLabel(referralPenaltyLocalizationLabel);
                         referralBonusText.text = $"-{taskConfig.failActivate.salary}p";
                         expText.text = $"{0}exp";

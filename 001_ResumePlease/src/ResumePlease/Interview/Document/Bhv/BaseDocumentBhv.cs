@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ResumePlease.Interview.Document.Enums;
 using ResumePlease.Interview.Document.Fields.Bhv;
 
 namespace ResumePlease.Interview.Document.Bhv

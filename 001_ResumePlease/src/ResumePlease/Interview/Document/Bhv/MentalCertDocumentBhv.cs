@@ -1,4 +1,3 @@
-using ResumePlease.Interview.Document.Enums;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

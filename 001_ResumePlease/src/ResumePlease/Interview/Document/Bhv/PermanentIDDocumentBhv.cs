@@ -1,4 +1,3 @@
-using ResumePlease.Interview.Document.Enums;
 
 namespace ResumePlease.Interview.Document.Bhv
 {

@@ -1,14 +1,10 @@
 using System;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Document.Fields.Bhv;
-using ResumePlease.Interview.Document.Helper;
-using ResumePlease.Interview.Document.Validator;
-using ResumePlease.Interview.Frame;
 using ResumePlease.Interview.Level;
 using ResumePlease.Interview.Level.Requirements;
 using GardeRen;
 using GardeRen.Core;
-using GardeRen.Extental;
 using ResumePlease;
 
 namespace ResumePlease.Interview.Document.Fields

@@ -1,7 +1,6 @@
 using System;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Document.Fields.Bhv;
-using ResumePlease.Interview.Document.Validator;
 using ResumePlease.Interview.Helpers;
 
 namespace ResumePlease.Interview.Document.Fields
@@ -14,7 +13,7 @@ namespace ResumePlease.Interview.Document.Fields
             {
                 //除了正确的都是
                 case DocumentFieldFaultType.Random:
-                    var name = CharacterHelper.RandomName(RightValue);
+                    var name = CharacterHelper.RandomName(new[]{RightValue});
                     SetFaultValue(name);
 
                     break;

@@ -1,7 +1,6 @@
 using System;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Document.Fields.Bhv;
-using ResumePlease.Interview.Document.Validator;
 using ResumePlease.Interview.Helpers;
 
 namespace ResumePlease.Interview.Document.Fields

@@ -24,7 +24,7 @@ namespace ResumePlease.Interview.Document.Fields
             SetFaultValue(DateTimeHelper.RandomDateTime(
                 new DateTime(2066, 11, 01),
                 new DateTime(2066, 12, 31),
-                LevelManager.Instance.CurrentDate
+                new[]{LevelManager.Instance.CurrentDate}
             ));
         }
     }

@@ -1,5 +1,5 @@
 using System;
-using ResumePlease.Interview.Character.Information;
+using static ResumePlease.Interview.Character.Information;
 using ResumePlease.Interview.Configs;
 
 namespace ResumePlease.Interview.Document.Fields

@@ -16,7 +16,7 @@ namespace ResumePlease.Interview.Document.Fields
             bhv.text.SetLocalizationFont();
             // The label key is doc_ID_reason_ plus the enum member name, so every
             // ResidenceReasonType member needs a matching UI entry.
-            bhv.text.text = new LocalizationLabel("UI", "doc_ID_reason_" + Value).Value;
+            bhv.text.text = new GardeRen4unity.Localization.LocalizationLabel("UI", "doc_ID_reason_" + Value).Value;
         }
 
         protected override void DoFault(FaultDocumentFieldConfig faultConfig)
@@ -25,7 +25,7 @@ namespace ResumePlease.Interview.Document.Fields
             {
                 case DocumentFieldFaultType.Random:
                     // None and WORK are never chosen as the wrong reason; any other member may be.
-                    var list = ((ResidenceReasonType[])Enum.GetValues(typeof(ResidenceReasonType))).Cast<ResidenceReasonType>().Where(v=> v != ResidenceReasonType.None && v != ResidenceReasonType.WORK).ToList();
+                    var list = ((ResidenceReasonType[])Enum.GetValues(typeof(ResidenceReasonType))).Cast<ResidenceReasonType>().Where(v=> v != ResidenceReasonType.NONE && v != ResidenceReasonType.WORK).ToList();
                     this.SetFaultValue(list.GetRandomItem());
                     break;
                 default:

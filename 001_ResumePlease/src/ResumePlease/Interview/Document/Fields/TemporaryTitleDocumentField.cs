@@ -1,7 +1,6 @@
 using System;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Document.Fields.Bhv;
-using ResumePlease.Interview.QA.Answers;
 using ResumePlease.Utils;
 using GardeRen.Localization;
 

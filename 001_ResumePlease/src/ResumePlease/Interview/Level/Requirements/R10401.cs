@@ -9,7 +9,7 @@ namespace ResumePlease.Interview.Level.Requirements
     {
     }
 
-    [Requirement(RequirementEnum.R10401, DocumentEnum.NONE, needShow = DocumentEnum.PermanentID)]
+    [Requirement(RequirementEnum.R10401, Document.DocumentEnum.NONE, needShow = Document.DocumentEnum.PermanentID)]
     public class Requirement10401 : BaseRequirement
     {
         protected RequirementConfig10401 config => rz as RequirementConfig10401; 
@@ -20,9 +20,9 @@ namespace ResumePlease.Interview.Level.Requirements
         }
         protected override bool DoCheckCharacter(CharacterEntity character)
         {
-            //NOTE 加拿大公民可以不用提供
+            //NOTE 实习生可以不用提供
             if (character.information.applicantCategory ==
-                ApplicantCategoryType.CAN)
+                Configs.InterviewCharacterConfig.ApplicantCategory.Intern)
             {
                 return true;
             }

@@ -11,7 +11,7 @@ namespace ResumePlease.Interview.Level.Requirements
     {
     }
 
-    [Requirement(RequirementEnum.R10402, DocumentEnum.NONE, needShow = DocumentEnum.PermanentID)]
+    [Requirement(RequirementEnum.R10402, Document.DocumentEnum.NONE, needShow = Document.DocumentEnum.PermanentID)]
     public class Requirement10402 : BaseRequirement
     {
         protected RequirementConfig10402 config => rz as RequirementConfig10402; 

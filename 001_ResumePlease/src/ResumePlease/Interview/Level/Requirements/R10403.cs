@@ -17,9 +17,9 @@ namespace ResumePlease.Interview.Level.Requirements
 
         protected override bool DoCheckCharacter(CharacterEntity character)
         {
-            //NOTE 身份是加拿大公民才需要校验
+            //NOTE 身份是实习生才需要校验
             if (character.information.applicantCategory !=
-                ApplicantCategoryType.CAN)
+                Configs.InterviewCharacterConfig.ApplicantCategory.Intern)
             {
                 return true;
             }

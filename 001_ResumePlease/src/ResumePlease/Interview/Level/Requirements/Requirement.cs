@@ -1,8 +1,7 @@
-using ResumePlease.Interview.Character.Information;
+using ResumePlease.Interview.Character;
 using GardeRen.AttributeType;
 using ResumePlease.Interview.Document;
 using ResumePlease.Interview.Configs;
-using UnityXD.CharacterCreator;
 using GardeRen.Core;
 using System.Reflection;
 

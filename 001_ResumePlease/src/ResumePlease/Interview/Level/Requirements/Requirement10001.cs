@@ -1,6 +1,5 @@
-using ResumePlease.Interview.Character.Information;
+using ResumePlease.Interview.Character;
 using ResumePlease.Interview.Document;
-using UnityXD.CharacterCreator;
 using GardeRen.Core;
 using GardeRen.Utils;
 

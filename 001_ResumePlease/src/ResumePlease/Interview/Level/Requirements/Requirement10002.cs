@@ -16,7 +16,7 @@ namespace ResumePlease.Interview.Level.Requirements
         protected override bool DoCheckCharacter(CharacterEntity character)
         {
             var school = character.information.school;
-            if (config.schools.Find(item =>
+            if (config.schools.Exists(item =>
                     item.config.GetID() == school.GetID()))
             {
                 return true;
@@ -35,7 +35,7 @@ namespace ResumePlease.Interview.Level.Requirements
         {
             if (config == null)
                 throw new Exception("R10002需求配置不能是空");
-            if (config.schools.Find(item =>
+            if (config.schools.Exists(item =>
                     item.config.GetID() == information.school.id))
             {
                 //替换为别的学校

@@ -1,4 +1,3 @@
-using Bplus.SerializableDictionary;
 using ResumePlease.Interview.Document;
 using ResumePlease.Interview.Configs;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using ResumePlease.Interview.Character.Information;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Document.Bhv;
 using UnityEngine;

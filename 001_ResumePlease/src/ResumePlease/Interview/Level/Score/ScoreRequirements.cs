@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using ResumePlease.Interview.Character.Information;
+using static ResumePlease.Interview.Character.Information;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Document.Bhv;
 
@@ -243,7 +243,7 @@ namespace ResumePlease.Interview.Level.Score
         public override bool CanScore(IDocumentBhv documentBhv)
         {
             if (_owner.information.employeeSheet.performance ==
-                ResumePlease.Interview.Document.PersonPerformanceEnum.Outstanding)
+                ResumePlease.Interview.Character.EmployeeSheetPerformanceLevel.A)
             {
                 return true;
             }

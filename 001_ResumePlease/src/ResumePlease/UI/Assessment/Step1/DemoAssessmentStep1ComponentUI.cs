@@ -1,9 +1,7 @@
 using UnityEngine;
 using GardeRen.UI;
-using GardeRen4unity.SaveData;
 using DG.Tweening;
 using GardeRen4unity;
-using ResumePlease.UI.Interview.Panels;
 using ResumePlease.Statistic;
 using GardeRen.Core.Singletons;
 

@@ -239,7 +239,7 @@ namespace ResumePlease.UI.Assessment.Step2
             talkText = "";
             currentTalkCharacterIndex = -1;
             RefreshDialogHistoryIfVisible();
-            SingletonEntity<DialogSystemManager>.Instance.StartDialog(graph, isPopDialogOnFirstNode: true);
+            SingletonEntity<DialogSystemManager>.Instance.StartDialog(graph, true);
 
         }
 

@@ -31,7 +31,7 @@ namespace ResumePlease.UI.Interview.Components
 
         private void DoSelect()
         {
-            Singletons.SingletonEntity<InterviewManager>.Instance.clickDetector.Select(this);
+            GardeRen.Core.Singletons.SingletonEntity<InterviewManager>.Instance.clickDetector.Select(this);
             GardeRen4unity.SingletonGlobalBehaviour<GameAudioManager>.Instance.PlaySoundEffect(AudioTagEnum.Interaction3);
         }
 

@@ -90,7 +90,7 @@ namespace ResumePlease.UI.Interview.Components
             switch (@event.line.speaker)
             {
                 case ConversationLine.CoversationSpeakerEnum.Interviewer:
-                    if (@event.line.scoreItem != InterviewScoreItemEnum.NONE_ITEM)
+                    if (@event.line.scoreItem != InterviewScoreItemEnum.NONE)
                     {
                         ConversationBubbleUIComponent instance = Instantiate<ConversationBubbleUIComponent>(InterviewerScoreBubble, content.transform);
                         instance.Set(@event.line);

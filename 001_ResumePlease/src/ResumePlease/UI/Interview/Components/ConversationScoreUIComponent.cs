@@ -2,11 +2,9 @@ using Sirenix.Utilities;
 using ResumePlease.Interview;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Level;
-using ResumePlease.Services;
 using GardeRen;
 using GardeRen.Core;
 using UnityEngine;
-using GardeRen4unity.Services;
 
 namespace ResumePlease.UI.Interview.Components
 {
@@ -77,7 +75,7 @@ namespace ResumePlease.UI.Interview.Components
 
         public void Set(ConversationLine line)
         {
-            if (line.scoreItem != InterviewScoreItemEnum.NONE_ITEM)
+            if (line.scoreItem != InterviewScoreItemEnum.NONE)
             {
                 this.scoreItemEnum = line.scoreItem;
             }

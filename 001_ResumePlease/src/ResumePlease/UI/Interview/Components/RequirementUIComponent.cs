@@ -104,7 +104,7 @@ namespace ResumePlease.UI.Interview.Components
 
         private void WarningAnimation(UIEvent_InterviewShowThanksWarningTip tip)
         {
-            if( tip.type==CannotSignBtnType.QA &&select)
+            if( tip.type==UIEvent_InterviewShowThanksWarningTip.ThanksWarningType.FaultSelect &&select)
             {
                 animator.enabled = true;
                 animator.Play(scaleAlertAnimationName, 0, 0f);

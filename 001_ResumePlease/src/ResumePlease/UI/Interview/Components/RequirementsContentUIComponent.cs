@@ -22,7 +22,7 @@ namespace ResumePlease.UI.Interview.Components
             var levelManager = LevelManager.Instance;
             foreach (var requirement in levelManager.requirements)
             {
-                var item = Instantiate(requirementPrefab, transform);
+                var item = CreateComponent(requirementPrefab, transform);
                 (item as RequirementUIComponent).Set(requirement);
             }
 
@@ -32,7 +32,7 @@ namespace ResumePlease.UI.Interview.Components
                 {
                     continue;
                 }
-                var item = Instantiate(requirementPrefab, transform);
+                var item = CreateComponent(requirementPrefab, transform);
                 (item as RequirementUIComponent).Set(qARequirement);
             }
         }

@@ -52,7 +52,7 @@ namespace ResumePlease.UI.Interview.Components
             }
             LevelManager.Instance.scoreRequirementHandler.ForeachItem((item) =>
             {
-                var i = Instantiate(scoreItemPrefab, scoreItemParent) as ScoreItemUIComponent;
+                var i = CreateComponent(scoreItemPrefab, scoreItemParent) as ScoreItemUIComponent;
                 i.Set(item);
             });
 
@@ -63,7 +63,7 @@ namespace ResumePlease.UI.Interview.Components
             // One quest box per active task, each bound by task id.
             InterviewManager.Instance.taskContext.ForeachActiveTask((t) =>
             {
-                var i = Instantiate(questBoxPrefab, questBoxParent) as QuestBoxItemUI;
+                var i = CreateComponent(questBoxPrefab, questBoxParent) as QuestBoxItemUI;
                 i.SetConfig(t.taskId);
             });
         }

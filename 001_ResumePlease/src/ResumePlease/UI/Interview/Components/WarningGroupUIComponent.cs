@@ -33,7 +33,7 @@ namespace ResumePlease.UI.Interview.Components
 
         private void CreateWarningTip(InterviewRecord record)
         {
-            var tip = Instantiate(warningPrefab, transform) as WarningUIComponent;
+            var tip = CreateComponent(warningPrefab, transform) as WarningUIComponent;
             tip.HandelRecord(record);
             // Tips are kept in the list and are never removed here.
             warningTips.Add(tip);

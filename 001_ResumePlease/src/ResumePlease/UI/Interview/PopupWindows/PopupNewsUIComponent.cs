@@ -26,9 +26,9 @@ namespace ResumePlease.UI.Interview.PopupWindows
             base.OnCmpAwake();
 
             if(date1 != null)
-                date1.text = DateTimeHelper.GetDateString(Singletons.SingletonEntity<InterviewManager>.Instance.currentDay);
+                date1.text = DateTimeHelper.GetDateString(GardeRen.Core.Singletons.SingletonEntity<InterviewManager>.Instance.currentDay);
             if (date2 != null)
-                date2.text = DateTimeHelper.GetDateString(Singletons.SingletonEntity<InterviewManager>.Instance.currentDay);
+                date2.text = DateTimeHelper.GetDateString(GardeRen.Core.Singletons.SingletonEntity<InterviewManager>.Instance.currentDay);
             if (news1 != null)
                 news1.text = "";
             if (news2 != null)

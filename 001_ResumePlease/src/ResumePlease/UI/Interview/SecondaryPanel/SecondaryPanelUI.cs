@@ -1,12 +1,10 @@
 using ResumePlease.Interview;
 using ResumePlease.Interview.Level;
-using ResumePlease.Interview.Services;
 using ResumePlease.UI.SecondaryRight;
 using GardeRen.Core;
 using UnityEngine;
 using UnityEngine.UI;
 using GardeRen4unity.Localization;
-using GardeRen4unity.Services;
 using GardeRen4unity.UI;
 
 namespace ResumePlease.UI.Interview.SecondaryPanel
@@ -38,9 +36,9 @@ namespace ResumePlease.UI.Interview.SecondaryPanel
         {
             base.OnCmpAwake();
 
-            Singletons.SingletonEntity<InterviewManager>.Instance.Subscribe<UIEvent_OnClickNextCharacter>(OnClickNextCharacter);
+            GardeRen.Core.Singletons.SingletonEntity<InterviewManager>.Instance.Subscribe<UIEvent_OnClickNextCharacter>(OnClickNextCharacter);
             if (_secondaryRightPanelUI)
-                Singletons.SingletonEntity<InterviewManager>.Instance.Subscribe<UIEvent_SecondaryRightPanelSetState>(OnSecondaryRightPanelSetState);
+                GardeRen.Core.Singletons.SingletonEntity<InterviewManager>.Instance.Subscribe<UIEvent_SecondaryRightPanelSetState>(OnSecondaryRightPanelSetState);
 
             LevelManager.Instance.Subscribe<Event_InterviewCharacterIn>(CharacterIn);
             LevelManager.Instance.Subscribe<Event_UnlockNextButton>(CharacterOut);
@@ -94,13 +92,13 @@ namespace ResumePlease.UI.Interview.SecondaryPanel
                 if (_panelMask != null) _panelMask.SetActive(false);
                 DisableLeftButtonsInput();
                 _firstClockInDone = true;
-                Singletons.SingletonEntity<InterviewManager>.Instance.ClockIn();
+                GardeRen.Core.Singletons.SingletonEntity<InterviewManager>.Instance.ClockIn();
                 SetPanelState(false, false);
                 StartCoroutine(Co_AfterClockInSwitch());
                 return;
             }
             DisableLeftButtonsInput();
-            Singletons.SingletonEntity<InterviewManager>.Instance.Settlement();
+            GardeRen.Core.Singletons.SingletonEntity<InterviewManager>.Instance.Settlement();
         }
 
         private System.Collections.IEnumerator Co_AfterClockInSwitch()

@@ -21,7 +21,7 @@ namespace ResumePlease.Interview.Document.Fields.Bhv
             if (_headImgUIComponent == null)
             {
                 // Parented to this field, so it is destroyed along with it.
-                _headImgUIComponent = Instantiate(characterHeadImgPrefab, transform) as CharacterHeadImgUIComponent;
+                _headImgUIComponent = CreateComponent(characterHeadImgPrefab, transform) as CharacterHeadImgUIComponent;
                 RectTransform rt = _headImgUIComponent.GetComponent<RectTransform>();
                 rt.sizeDelta = ((RectTransform)transform).sizeDelta;
                 rt.anchorMin = new Vector2(.5f, .5f);

@@ -39,7 +39,7 @@ namespace ResumePlease.Interview.Document.Fields.Bhv
 
             foreach (var qaItemEnum in interviewQAItemList)
             {
-                QAQuestionItemUIComponent item = Instantiate(qaBtnItemPrefab, qaBtnItemGroup) as QAQuestionItemUIComponent;
+                QAQuestionItemUIComponent item = CreateComponent(qaBtnItemPrefab, qaBtnItemGroup) as QAQuestionItemUIComponent;
                 if (item != null)
                 {
                     _qaQuestionItemUIComponents.Add(item);
@@ -134,7 +134,7 @@ namespace ResumePlease.Interview.Document.Fields.Bhv
         {
             // With None, a click does nothing, so a button without an item never starts an
             // inspect.
-            if(_interviewQAItemEnum == InterviewQAItemEnum.None)
+            if(_interviewQAItemEnum == InterviewQAItemEnum.NONE)
                 return;
             InspectManager.Instance.QAInspectController.TakeInspect(_interviewQAItemEnum, _document);
             // Asking a question returns inspection to Basic, which hides QA panels through their
