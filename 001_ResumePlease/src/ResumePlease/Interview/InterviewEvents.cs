@@ -4,7 +4,6 @@ using ResumePlease.Interview.Document.Fields;
 using ResumePlease.Interview.Document.Fields.Bhv;
 using ResumePlease.Interview.InspectPoints;
 using UnityEngine;
-using UnityEngine.Timeline;
 using GardeRen.Core;
 
 namespace ResumePlease.Interview

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ResumePlease.Interview.Document;
-using Sirenix.OdinInspector;
 using GardeRen.ConfigSo;
 
 namespace ResumePlease.Interview.Configs

@@ -4,7 +4,6 @@ using ResumePlease.Interview.Document;
 using ResumePlease.Interview.Document.Bhv;
 using ResumePlease.Interview.Level;
 using ResumePlease.Interview.QA;
-using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Serialization;
 using GardeRen.ConfigSo;

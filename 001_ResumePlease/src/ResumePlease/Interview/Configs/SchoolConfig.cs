@@ -5,7 +5,6 @@ using ResumePlease.Interview.Document;
 using ResumePlease.Interview.Document.Bhv;
 using ResumePlease.Interview.Level;
 using ResumePlease.Interview.QA;
-using Sirenix.OdinInspector;
 using UnityEngine;
 using GardeRen.ConfigSo;
 using GardeRen4unity.Localization;

@@ -11,7 +11,6 @@ using ResumePlease.Interview.Level;
 using ResumePlease.UI.Interview.Components;
 using ResumePlease.Utils;
 using TMPro;
-using Unity.VisualScripting;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Timeline;

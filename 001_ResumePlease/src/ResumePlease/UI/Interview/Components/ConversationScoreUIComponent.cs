@@ -1,4 +1,3 @@
-using Sirenix.Utilities;
 using ResumePlease.Interview;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Level;

@@ -7,7 +7,6 @@ using ResumePlease.Interview.Level;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Rendering;
 using UnityEngine.UI;
 using GardeRen;
 

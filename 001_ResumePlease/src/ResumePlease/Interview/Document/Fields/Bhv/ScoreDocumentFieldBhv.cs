@@ -5,7 +5,6 @@ using ResumePlease.UI.Interview.Components;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Sirenix.OdinInspector;
 using Unity.VisualScripting;
 
 namespace ResumePlease.Interview.Document.Fields.Bhv
