@@ -1,14 +1,9 @@
-using ResumePlease.Character;
-using ResumePlease.Dialog.Events;
-using ResumePlease.Document;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Interview.Document;
 using ResumePlease.Interview.Document.Fields;
 using ResumePlease.Interview.Document.Fields.Bhv;
 using ResumePlease.Interview.InspectPoints;
-using ResumePlease.Level;
 using UnityEngine;
-using UnityEngine.Timeline;
 using GardeRen.Core;
 
 namespace ResumePlease.Interview
