@@ -71,6 +71,7 @@ namespace ResumePlease.Interview.Configs
         {         
             Intern,      //实习生
             Adult,            //成人
+            CAN,              //加拿大公民
         }
         
         

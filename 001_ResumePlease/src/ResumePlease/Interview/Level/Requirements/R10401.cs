@@ -20,9 +20,9 @@ namespace ResumePlease.Interview.Level.Requirements
         }
         protected override bool DoCheckCharacter(CharacterEntity character)
         {
-            //NOTE 实习生可以不用提供
+            //NOTE 加拿大公民可以不用提供
             if (character.information.applicantCategory ==
-                Configs.InterviewCharacterConfig.ApplicantCategory.Intern)
+                Configs.InterviewCharacterConfig.ApplicantCategory.CAN)
             {
                 return true;
             }

@@ -17,9 +17,9 @@ namespace ResumePlease.Interview.Level.Requirements
 
         protected override bool DoCheckCharacter(CharacterEntity character)
         {
-            //NOTE 身份是实习生才需要校验
+            //NOTE 身份是加拿大公民才需要校验
             if (character.information.applicantCategory !=
-                Configs.InterviewCharacterConfig.ApplicantCategory.Intern)
+                Configs.InterviewCharacterConfig.ApplicantCategory.CAN)
             {
                 return true;
             }
