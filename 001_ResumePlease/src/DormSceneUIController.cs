@@ -5,7 +5,6 @@ using ResumePlease;
 using ResumePlease.DormSystem;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using UnityUtilities;
 using GardeRen.Core.Singletons;
 using Random = UnityEngine.Random;
 

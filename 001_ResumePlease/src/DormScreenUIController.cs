@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Serialization;
-using UnityUtilities;
 using GardeRen.Core.Singletons;
 
 public class DormScreenUIController : MonoBehaviour

@@ -1,6 +1,5 @@
 using Basic;
 using ResumePlease;
-using ResumePlease.Interview.Models;
 using ResumePlease.Utils;
 using System;
 using System.Collections.Generic;

@@ -41,7 +41,7 @@ namespace  Basic
                 eventDictionary[eventName] = thisEvent;
             }
         }
-        public void TriggerEvent(string eventName,Dictionary<string, object> message)
+        public void TriggerEvent(string eventName,Dictionary<string, object> message = null)
         {
             if (eventDictionary.TryGetValue(eventName, out var action))
             {

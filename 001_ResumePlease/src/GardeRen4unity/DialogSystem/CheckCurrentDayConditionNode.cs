@@ -1,6 +1,5 @@
 using ResumePlease;
 using UnityEngine;
-using GardeRen4unity.DialogSystem.Nodes;
 using GardeRen.Core.Singletons;
 using XNode;
 namespace GardeRen4unity.DialogSystem

@@ -40,7 +40,7 @@ namespace ResumePlease.A02Breakdown
         {
             if (customDialogComponent)
             {
-                dialogComponent.Show(dialogGraph,isPassable:true);
+                dialogComponent.Show(dialogGraph,true);
             }
             else
             {

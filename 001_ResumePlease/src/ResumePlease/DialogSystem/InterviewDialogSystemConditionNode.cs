@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using ResumePlease.Core;
 using ResumePlease.Interview.Configs;
 using ResumePlease.Utils;
 using UnityEngine;
 using GardeRen.Core.Singletons;
-using GardeRen.DialogSystem;
 using GardeRen4unity.DialogSystem;
 using XNode;
 

@@ -1,9 +1,7 @@
 using UnityEngine;
 using GardeRen.Core;
-using GardeRen.Core.Actions;
 using GardeRen.Core.Singletons;
 using GardeRen.Localization;
-using GardeRen.Localization.Configs;
 
 namespace ResumePlease.DormSystem
 {

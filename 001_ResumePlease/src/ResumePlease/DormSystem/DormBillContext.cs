@@ -57,7 +57,7 @@ namespace ResumePlease.DormSystem
                 {
                     switch (billConfig.generateType)
                     {
-                        case BillConfig.BillGenerateType.FixedDay:
+                        case BillConfig.BillGenerateType.FixedDayAppear:
                         {
                             if (currentDay == billConfig.startDay)
                             {

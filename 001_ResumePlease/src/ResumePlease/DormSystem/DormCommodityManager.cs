@@ -6,6 +6,7 @@ using ResumePlease.DormSystem.Config;
 using ResumePlease.DormSystem.Tutorials;
 using UnityEngine;
 using GardeRen.Core.Singletons;
+using GardeRen.UTrigger;
 using GardeRen4unity.DialogSystem;
 using DialogSystemManager = GardeRen4unity.DialogSystem.DialogSystemManager;
 
@@ -39,7 +40,7 @@ namespace ResumePlease.DormSystem
                 {
                     if (GetCommdityConfig(commodity.id, out var config))
                     {
-                        return config.type == Commodity.CommodityType.Skin && config.skinType == skinType;
+                        return config.type == Config.Commodity.CommodityType.Skin && config.skinType == skinType;
                     }
 
                     return false;
@@ -246,7 +247,7 @@ namespace ResumePlease.DormSystem
             dormShopItemModels = new List<DormShopItemModel>();
             ForEachAllCommodityConfig((item) =>
             {
-                if (item.purchaseMethod == CommodityConfig.PurchaseMethod.None)
+                if (item.purchaseMethod == CommodityConfig.PurchaseMethod.NONE)
                     return;
                 if (currentDay >= item.startDay)
                 {

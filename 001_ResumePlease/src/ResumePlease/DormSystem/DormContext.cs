@@ -6,10 +6,9 @@ using ResumePlease.DormSystem.Config;
 using ResumePlease.DormSystem.UI;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
-using ResumePlease.Interview.InterviewManager;
+using static ResumePlease.Interview.InterviewManager;
 using ResumePlease.DormSystem.Tutorials;
 using ResumePlease.Interview.Configs;
-using FensaroNavigation.Core;
 using GardeRen;
 using GardeRen.Core.Singletons;
 using GardeRen.UI;
@@ -83,16 +82,16 @@ namespace ResumePlease.DormSystem
             switch (weather)
             {
                 case Weather.Rain:
-                    weatherSFXEnum = (isCity ? WeatherSFXEnum.DormHardRain : WeatherSFXEnum.DormRoughRain);
+                    weatherSFXEnum = (isCity ? WeatherSFXEnum.City_Rain : WeatherSFXEnum.Rain);
                     break;
                 case Weather.Snow:
-                    weatherSFXEnum = (isCity ? WeatherSFXEnum.DormBlizzard : WeatherSFXEnum.DormRoughSnow);
+                    weatherSFXEnum = (isCity ? WeatherSFXEnum.City_Snow : WeatherSFXEnum.Snow);
                     break;
                 case Weather.Wind:
-                    weatherSFXEnum = (isCity ? WeatherSFXEnum.DormHardWind : WeatherSFXEnum.DormRoughWind);
+                    weatherSFXEnum = (isCity ? WeatherSFXEnum.City_Wind : WeatherSFXEnum.Wind);
                     break;
                 case Weather.Storm:
-                    weatherSFXEnum = (isCity ? WeatherSFXEnum.DormThunderstorm : WeatherSFXEnum.Dormthunder);
+                    weatherSFXEnum = (isCity ? WeatherSFXEnum.City_Thunder : WeatherSFXEnum.Thunder);
                     break;
                 default:
                     weatherSFXEnum = WeatherSFXEnum.None;

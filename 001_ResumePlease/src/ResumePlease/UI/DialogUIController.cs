@@ -9,7 +9,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using GardeRen.Core.Singletons;
-using GardeRen.DialogSystem;
 using GardeRen.Localization;
 using GardeRen4unity;
 using GardeRen4unity.DialogSystem;

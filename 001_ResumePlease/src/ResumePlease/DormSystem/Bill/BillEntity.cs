@@ -1,7 +1,5 @@
 using ResumePlease.DormSystem.Config;
 using ResumePlease.DormSystem.Config.So;
-using ResumePlease.DormSystem.Event.ThousandTouches;
-using ResumePlease.MailSystem;
 using ResumePlease.Statistic;
 using GardeRen;
 using GardeRen.Core;

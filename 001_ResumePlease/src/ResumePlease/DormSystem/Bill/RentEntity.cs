@@ -1,6 +1,5 @@
 using GardeRen;
 using ResumePlease.DormSystem.Config;
-using ResumePlease.DormSystem.Event.ThousandTouches;
 using ResumePlease.Statistic;
 using GardeRen.Core.Singletons;
 

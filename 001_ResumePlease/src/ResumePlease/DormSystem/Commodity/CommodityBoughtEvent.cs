@@ -1,5 +1,4 @@
 using System;
-using GardeRen.Interface;
 
 namespace ResumePlease.DormSystem.Commodity
 {

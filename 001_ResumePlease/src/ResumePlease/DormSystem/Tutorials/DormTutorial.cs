@@ -20,12 +20,12 @@ namespace ResumePlease.DormSystem.Tutorials
 
         public void StartTutorial(DormTutorialLevel tutorialLevel, Action callback)
         {
-            if (tutorialLevel == DormTutorialLevel.First)
+            if (tutorialLevel == DormTutorialLevel.Day1)
             {
                 _inTutorialing = true;
                 
                 var dormPanelUI = GameUIManager.Instance.GetTopmostPanel() as DormPanelUI;
-                dormPanelUI.dormTutorial1.TutorialStart(callback);
+                dormPanelUI.dormTutorial1.TutorialStart(() => { _inTutorialing = false; callback?.Invoke(); });
             }
         }
     }

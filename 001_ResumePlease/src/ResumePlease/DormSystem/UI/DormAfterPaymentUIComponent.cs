@@ -1,9 +1,7 @@
 using ResumePlease.DormSystem.Config;
-using ResumePlease.DormSystem.JsonData;
 using ResumePlease.Utils;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using CalbeNia.Utils;
 using Random = UnityEngine.Random;
 using UnityEngine;
 using GardeRen;

@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using ResumePlease.DormSystem.Save;
 using ResumePlease.DormSystem.UI.Assistant;
 using ResumePlease.Interview.Tutorials;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using ResumePlease.DormSystem.Config.MailEvent;
-using GardeRen.Configs;
 using GardeRen4unity.Configs;
 
 namespace ResumePlease.DormSystem.Mail.MailEvent

@@ -353,7 +353,7 @@ namespace ResumePlease.DormSystem.UI.Assistant
                 btn.gameObject.SetActive(false);
             }
 
-            SingletonEntity<DialogSystemManager>.Instance.SelectOption(index);
+            SingletonEntity<DialogSystemManager>.Instance.SelectOption(option.index);
         }
 
         private void PlayLabel(int talkingIndex, LocalizationLabel1 label, object[] objParams = null)

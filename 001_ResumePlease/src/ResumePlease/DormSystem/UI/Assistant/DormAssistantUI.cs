@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using GardeRen.Core.Singletons;
 using GardeRen4unity.DialogSystem;
-using GardeRen4unity.GUISystem;
 
 namespace ResumePlease.DormSystem.UI.Assistant
 {

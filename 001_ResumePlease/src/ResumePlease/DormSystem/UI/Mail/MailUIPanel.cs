@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ResumePlease.DormSystem.Mail;
 using ResumePlease.DormSystem.UI.Mail;
-using ResumePlease.GameSystem;
 using ResumePlease.Interview.Helpers;
 using ResumePlease.Utils;
 using TMPro;

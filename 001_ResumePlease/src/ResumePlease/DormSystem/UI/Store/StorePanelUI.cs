@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Linq;
 using ResumePlease.DormSystem.Config;
-using ResumePlease.DormSystem.Player;
 using ResumePlease.Utils;
 using TMPro;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using ResumePlease.Audio;
 using ResumePlease.DormSystem;
-using ResumePlease.Tools;
 using UnityEngine;
 using GardeRen.Core.Singletons;
 using GardeRen4unity;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ResumePlease.DormSystem;
 using ResumePlease.DormSystem.Config;
-using ResumePlease.DormSystem.NodeGraph;
 using GardeRen;
 using GardeRen.Core.Singletons;
 using GardeRen4unity.DialogSystem;
@@ -21,7 +20,7 @@ namespace ResumePlease.StorySystem.DialogNodeAdvance.DormNode
         [Input(typeConstraint = TypeConstraint.Strict)]public Empty last;
         public LocalizationLabel1 backLabel;
         [Output(typeConstraint = TypeConstraint.Strict)]public Empty next;
-        public DialogSystemNodeGraph nextGraph;
+        [Output] public DialogSystemNodeGraph nextGraph;
         [Output(typeConstraint = TypeConstraint.Strict)]public Empty back;
         
         private List<DialogSystemSelectorOption> _options;
@@ -43,13 +42,20 @@ namespace ResumePlease.StorySystem.DialogNodeAdvance.DormNode
                 return nameof(back);
             }
             
-            VerifySelectorOption verifyOption = option as VerifySelectorOption;
-                
-            nextGraph = SingletonEntity<DormCommodityContext>.Instance.VerifyCommodity(verifyOption.itemConfig.id);
             {
                 return nameof(next);
             }
         }
+        public override NodePort GetNextNodePort()
+        {
+            // 选中商品时才安检，不在GetOptions里安检全部商品
+            if (selectedIndex != -1 && GetOption(selectedIndex) is VerifySelectorOption { itemConfig: not null } option)
+            {
+                nextGraph = SingletonEntity<DormCommodityContext>.Instance.VerifyCommodity(option.itemConfig.id);
+            }
+            return base.GetNextNodePort();
+        }
+
         private void Reset()
         {
             name = "商品验证选择器";
