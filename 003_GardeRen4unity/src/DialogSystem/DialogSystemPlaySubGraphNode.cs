@@ -10,7 +10,7 @@ namespace GardeRen4unity.DialogSystem
     {
         [Input(typeConstraint = TypeConstraint.Strict)]public Empty last;
 
-        public DialogSystemNodeGraph subGraph;
+        [Input] public DialogSystemNodeGraph subGraph;
 
         [Output(typeConstraint = TypeConstraint.Strict)]public Empty next;
 

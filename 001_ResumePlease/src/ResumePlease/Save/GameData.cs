@@ -113,16 +113,14 @@ namespace ResumePlease
         public int playerReplyIndex = -1;
         public Dictionary<int, bool> votes = new Dictionary<int, bool>();
 
-        public void SetVoteRecord(int replyIndex, bool love)
+        public void SetVoteRecord(int replyIndex, bool votedUp)
         {
-            votes[replyIndex] = love;
+            votes[replyIndex] = votedUp;
         }
 
-        public void GetVoteRecord(int replyIndex, out bool love, out bool hate)
+        public void GetVoteRecord(int replyIndex, out bool hasVoted, out bool votedUp)
         {
-            bool voted = votes.TryGetValue(replyIndex, out var value);
-            love = voted && value;
-            hate = voted && !value;
+            hasVoted = votes.TryGetValue(replyIndex, out votedUp);
         }
     }
 

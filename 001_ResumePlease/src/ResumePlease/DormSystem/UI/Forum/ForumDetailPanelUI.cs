@@ -236,21 +236,21 @@ namespace ResumePlease.DormSystem.UI.Forum
 
                     playerReplyItem = new FormReplyItemModel(nextReplyIndex,
                         false, _playerNameCacheDict[cacheKey].name, comment.content, _playerNameCacheDict[cacheKey].headerSprite,
-                        try_to_love || try_to_hate, try_to_love);
+                        try_to_love, try_to_hate);
                 }
                 else
                 {
                     SingletonEntity<GameConfigManager>.Instance.forumUserDict.TryGetValue(comment.userId, out var forumUserConfig);
                     playerReplyItem = new FormReplyItemModel(nextReplyIndex,
                         false, forumUserConfig.userName, comment.content, forumUserConfig.headerSprite,
-                        try_to_love || try_to_hate, try_to_love);
+                        try_to_love, try_to_hate);
                 }
             }
             else
             {
                 playerReplyItem = new FormReplyItemModel(nextReplyIndex,
-                    false, new LocalizationLabel1(comment.name), comment.content, comment.headerSprite, try_to_love || try_to_hate,
-                    try_to_love);
+                    false, new LocalizationLabel1(comment.name), comment.content, comment.headerSprite, try_to_love,
+                    try_to_hate);
             }
 
             AddReply(playerReplyItem);
