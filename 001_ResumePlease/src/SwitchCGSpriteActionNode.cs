@@ -1,4 +1,3 @@
-using ResumePlease.UI.Gall.CG;
 using GardeRen.Core.Singletons;
 using GardeRen4unity.DialogSystem;
 using XNode;

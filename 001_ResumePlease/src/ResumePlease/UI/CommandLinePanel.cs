@@ -1,5 +1,4 @@
 using UnityEngine;
-using GardeRen.Command;
 
 namespace ResumePlease.UI
 {

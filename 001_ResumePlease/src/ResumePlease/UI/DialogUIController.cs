@@ -9,7 +9,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using GardeRen.Core.Singletons;
-using GardeRen.DialogSystem;
 using GardeRen.Localization;
 using GardeRen4unity;
 using GardeRen4unity.DialogSystem;
@@ -120,12 +119,12 @@ namespace ResumePlease.UI
             if (characterIndex < 0 || characterIndex >= characters.Count)
                 throw new Exception($"找不到对话角色索引: {characterIndex}, 对话:{label.Value}");
             _inLabelNode = true;
-            talkText = label.Value;
+            talkText = label.ValueFormat(objParams);
             currentTalkCharacterIndex = characterIndex;
             talkCharacterText.text = characters[characterIndex].Name;
             _sb.Append(characters[characterIndex].Name).Append(":").Append(label.ValueFormat(objParams)).Append("\n");
             nextButton.SetActive(false);
-            StartCoroutine(TypewriterEffect(label.Value));
+            StartCoroutine(TypewriterEffect(talkText));
         }
 
         private void PlaySelector(List<DialogSystemSelectorOption> list)

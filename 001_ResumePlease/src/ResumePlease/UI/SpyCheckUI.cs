@@ -6,7 +6,6 @@ using ResumePlease.UI.Interview;
 using UnityEngine;
 using UnityEngine.UI;
 using GardeRen4unity;
-using GardeRen4unity.Common.Extensions;
 using Object = UnityEngine.Object;
 
 namespace ResumePlease.UI

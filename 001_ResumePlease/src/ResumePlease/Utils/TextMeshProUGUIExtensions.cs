@@ -20,7 +20,6 @@ namespace ResumePlease.Utils
             comp.label = new LocalizationLabel(group, key);
             comp.SetFormatArgs(args);
             comp.UpdateLocalization();
-            text.text = string.Format(text.text, args);
         }
 
         public static void SetLocalization(this TextMeshProUGUI text, string group, string key)

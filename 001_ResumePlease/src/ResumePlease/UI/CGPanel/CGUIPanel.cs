@@ -76,7 +76,7 @@ namespace ResumePlease.UI.CGPanel
                 int unlockCount = 0;
                 saveManager.PlayerData.statisticData.endingData.TryGetValue(entry.gameEnding, out  unlockCount);
                 bool isLocked = unlockCount <= 0;
-                GameObject entryObject = Instantiate(_cgEntryPrefab, _cgEntryParent);
+                GameObject entryObject = UnityEngine.Object.Instantiate(_cgEntryPrefab, _cgEntryParent);
                 CGEntryUI cgEntryUI = entryObject.GetComponent<CGEntryUI>();
                 cgEntryUI.SetCG(isLocked, entry.cgSprites[0], () => { _cgDisplayUI.ShowCG(entry); });
             }

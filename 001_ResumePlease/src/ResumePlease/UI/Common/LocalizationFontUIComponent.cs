@@ -2,10 +2,8 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using GardeRen;
-using GardeRen.Assets;
 using GardeRen.Core.Singletons;
 using GardeRen.Localization;
-using GardeRen.Loom.Assembly;
 
 namespace ResumePlease.UI.Common
 {

@@ -271,8 +271,8 @@ namespace ResumePlease.UI.Common
                     continue;
                 switch (SingletonGlobalBehaviour<GameInputController>.Instance.CurrentDeviceKind)
                 {
-                    case InputDeviceKind.GamepadPlatform:
-                    case InputDeviceKind.KeyboardAndMouse:
+                    case InputDeviceKind.Unknown:
+                    case InputDeviceKind.Keyboard:
                         if (b.effectivePath.Contains("Keyboard") || b.effectivePath.Contains("Mouse"))
                         {
                             targetMatchIndex = i;

@@ -4,7 +4,6 @@ using ResumePlease.DormSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using GardeRen.Core.Singletons;
-using GardeRen.InputSystem;
 
 namespace ResumePlease.UI.Save
 {
@@ -67,7 +66,7 @@ namespace ResumePlease.UI.Save
             }
             soltLineUIComponents.Clear();
 
-            _newSolt = Instantiate(newSaveSoltPrefab, content);
+            _newSolt = UnityEngine.Object.Instantiate(newSaveSoltPrefab, content);
             
             _newSolt.GetComponentInChildren<Button>().onClick.AddListener(() =>
             {
@@ -84,7 +83,7 @@ namespace ResumePlease.UI.Save
 
         public SoltLineUI AddSolt(SoltHeadData solt)
         {
-            SoltLineUI line = Instantiate(SoltLinePrefab, content).GetComponent<SoltLineUI>();
+            SoltLineUI line = UnityEngine.Object.Instantiate(SoltLinePrefab, content).GetComponent<SoltLineUI>();
             line.dataBinder.SetData(solt);
             line.SetClickAction((data) => { ShowCoverWindows(data); });
             line.SetDeleteAction((data) => { ShowDeleteWindows(data); });

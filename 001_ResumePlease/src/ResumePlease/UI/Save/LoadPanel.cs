@@ -3,7 +3,7 @@ using ResumePlease.UI.Start;
 using ResumePlease.Utils;
 using UnityEngine;
 using UnityEngine.UI;
-using GardeRen.InputSystem;
+using GardeRen;
 using GardeRen.Core.Singletons;
 
 namespace ResumePlease.UI.Save

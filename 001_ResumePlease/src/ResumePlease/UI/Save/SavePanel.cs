@@ -12,7 +12,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using GardeRen.Core.Singletons;
 using GardeRen4unity;
-using GardeRen4unity.Global;
 
 namespace ResumePlease.UI.Save
 {
@@ -63,7 +62,7 @@ namespace ResumePlease.UI.Save
             {
                 Destroy(VARIABLE.gameObject);
             }
-            _newSolt = Instantiate(newSaveSoltPrefab, content);
+            _newSolt = UnityEngine.Object.Instantiate(newSaveSoltPrefab, content);
             _newSolt.GetComponentInChildren<Button>().onClick.AddListener(()=> confirmWindow.gameObject.SetActive(true));
             soltLineUIComponents.Clear();
             var soltHeadDatas = SingletonEntity<GameSaveManager>.Instance.PlayerData.soltHeadDatas;
@@ -145,7 +144,7 @@ namespace ResumePlease.UI.Save
 
         public SoltLineUI AddSolt(SoltHeadData solt)
         {
-            var soltLineUIComponent = Instantiate(SoltLinePrefab, content).GetComponent<SoltLineUI>();
+            var soltLineUIComponent = UnityEngine.Object.Instantiate(SoltLinePrefab, content).GetComponent<SoltLineUI>();
             soltLineUIComponent.GetComponent<SoltHeadDataBinder>().SetData(solt);
             soltLineUIComponent.SetClickAction(item => ShowCoverWindows(item));
             soltLineUIComponent.SetDeleteAction(item => ShowDeleteWindows(item));

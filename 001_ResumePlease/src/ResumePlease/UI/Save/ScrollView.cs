@@ -6,7 +6,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using GardeRen;
 using GardeRen4unity;
-using GardeRen4unity.Global;
 
 namespace ResumePlease.UI.Save
 {
