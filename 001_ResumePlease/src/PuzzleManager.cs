@@ -1,38 +1,29 @@
+using ResumePlease.Interview;
+using ResumePlease.Interview.Level;
 using UnityEngine;
-using UnityEngine.Events;
 
-/// <summary>
-/// 拼图：子物体里的所有PuzzlePieceDragHandler都锁定到位后触发onPuzzleComplete
-/// </summary>
+// Sits on the puzzle document; reports to the current character once every piece is placed.
 public class PuzzleManager : MonoBehaviour
 {
     public static PuzzleManager Instance { get; private set; }
 
-    public UnityEvent onPuzzleComplete = new UnityEvent();
-
-    private void Awake()
+    void Awake()
     {
         Instance = this;
     }
 
-    private void OnDestroy()
+    void OnDestroy()
     {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
+        if (Instance == this) Instance = null;
     }
 
     public void CheckAllPiecesPlaced()
     {
         foreach (var piece in GetComponentsInChildren<PuzzlePieceDragHandler>(true))
         {
-            if (!piece.isLocked)
-            {
-                return;
-            }
+            if (!piece.isLocked) return;
         }
 
-        onPuzzleComplete.Invoke();
+        LevelManager.Instance.currentInterviewCharacter.Publish(new Event_InterviewPuzzleComplete());
     }
 }
