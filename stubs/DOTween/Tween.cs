@@ -75,6 +75,12 @@ namespace DG.Tweening
         }
     }
 
+    public static class DOVirtual
+    {
+        /// <summary>Calls back once after the delay.</summary>
+        public static Tween DelayedCall(float delay, TweenCallback callback) => DOTween.Sequence().AppendInterval(delay).AppendCallback(callback);
+    }
+
     public abstract class Tween
     {
         internal object target;
