@@ -1,5 +1,5 @@
-// The host's part of starting the game: sets the data and save paths, starts the engine stand-in,
-// creates the start classes and runs the stand-in's frame loop and text console on standard input.
+// The host's part of starting the game: sets the data and save paths, starts the game (GameStart)
+// and runs the stand-in's frame loop and text console on standard input.
 // Usage: dotnet run --project player [-- --save <folder>]   (or the GAME_SAVE_DIR setting)
 using System;
 using System.IO;
@@ -11,8 +11,5 @@ int i = Array.IndexOf(args, "--save");
 if (i >= 0 && i + 1 < args.Length) save = args[i + 1];
 
 string data = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "001_ResumePlease", "data");
-var game = typeof(GardeRen4unity.EntityUpdater).Assembly;
-
-EngineHost.Start(game, Path.GetFullPath(data), save);
-EngineHost.SceneStarted(game);
+GameStart.Boot(Path.GetFullPath(data), save);
 EngineHost.RunConsole(Console.In, Console.Out);

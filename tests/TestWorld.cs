@@ -1,5 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using GardeRen.Core.Singletons;
 using UnityEngine;
 using Xunit;
 
@@ -7,18 +11,79 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Starts the engine stand-in the way player/Program.cs does, on a fresh save folder.</summary>
+    /// <summary>Starts the engine stand-in, or the whole game, the way player/Program.cs does.</summary>
     public static class TestWorld
     {
         public static string RepoData => Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "001_ResumePlease", "data"));
 
+        /// <summary>Errors and exceptions the game logged since the last Start or Boot.</summary>
+        public static readonly System.Collections.Generic.List<string> Errors = new();
+
+        static TestWorld()
+        {
+            Application.logMessageReceived += (message, stack, type) =>
+            {
+                if (type is LogType.Error or LogType.Exception or LogType.Assert) Errors.Add(message);
+            };
+        }
+
+        public static string NewSaveFolder() => Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
         public static string Start(string dataPath = null, string save = null)
         {
-            save ??= Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            save ??= NewSaveFolder();
+            Errors.Clear();
             var game = typeof(GardeRen4unity.EntityUpdater).Assembly;
             EngineHost.Start(game, dataPath ?? RepoData, save);
             EngineHost.SceneStarted(game);
             return save;
+        }
+
+        /// <summary>
+        /// GameStart.Boot as the player does it, after putting back the statics a boot sets (singletons,
+        /// StartInitiator's flag, the platform service's flag, the attribute registry) as a new process has them.
+        /// </summary>
+        public static string Boot(string save = null)
+        {
+            save ??= NewSaveFolder();
+            foreach (var type in GameStart.Game.GetTypes().Where(t => !t.IsAbstract && !t.ContainsGenericParameters && typeof(GardeRen.Core.Entity).IsAssignableFrom(t)))
+            {
+                var singleton = typeof(SingletonEntity<>).MakeGenericType(type);
+                if (singleton.IsAssignableFrom(type)) singleton.GetMethod("DestroyInstance").Invoke(null, null);
+            }
+            const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static;
+            typeof(ResumePlease.UI.Start.StartInitiator).GetField("_hasInitiated", statics).SetValue(null, false);
+            typeof(VallaLio.GameService).GetProperty("initialized", statics).SetValue(null, false);
+            ((System.Collections.IDictionary)GameStart.Game.GetType("GardeRen.AttributeType.AttributeTypeRegistry").GetField("cache", statics).GetValue(null)).Clear();
+            Errors.Clear();
+            GameStart.Boot(RepoData, save);
+            return save;
+        }
+
+        /// <summary>Feeds a script to the player's console and returns what it printed.</summary>
+        public static string Play(string script)
+        {
+            var output = new StringWriter();
+            EngineHost.RunConsole(new StringReader(script), output);
+            return output.ToString();
+        }
+
+        /// <summary>Runs the built player program itself with the script on its standard input.</summary>
+        public static (int exitCode, string output) RunPlayer(string script, string save)
+        {
+            var start = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "player.dll")}\" --save \"{save}\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            using var process = Process.Start(start);
+            process.StandardInput.Write(script);
+            process.StandardInput.Close();
+            process.BeginErrorReadLine();
+            string output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit(60000);
+            return (process.ExitCode, output);
         }
     }
 }

@@ -132,6 +132,7 @@ namespace GardeRen4unity.DialogSystem
 
         public void NextNode()
         {
+            _timer?.Finsh(false);
             Next();
         }
 
@@ -199,12 +200,12 @@ namespace GardeRen4unity.DialogSystem
                 changeCharacterHeadImageCallback?.Invoke(config.headImage);
             }
             
-            PlayLabel(config.characterIndex,config.label,config.objParams);
-            
             if (config.autoNext)
             {
                 _timer = new GameTimer(config.nextTime);
             }
+
+            PlayLabel(config.characterIndex,config.label,config.objParams);
         }
 
         void PlayLabel(int index,LocalizationLabel1 label1,object[] objParams)
