@@ -48,7 +48,6 @@ namespace UnityEngine.ResourceManagement.ResourceLocations
 {
     public interface IResourceLocation
     {
-        string PrimaryKey { get; }
     }
 }
 
@@ -76,8 +75,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         internal AsyncOperationHandle(LoadOperation op) => m_Op = op;
 
         public string DebugName => m_Op?.debugName ?? "InvalidHandle";
-        public AsyncOperationStatus Status => m_Op?.status ?? AsyncOperationStatus.None;
-        public bool IsDone => m_Op != null && m_Op.status != AsyncOperationStatus.None;
     }
 
     public struct AsyncOperationHandle<TObject>
@@ -86,7 +83,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 
         internal AsyncOperationHandle(LoadOperation op) => m_Op = op;
 
-        public string DebugName => m_Op?.debugName ?? "InvalidHandle";
         public AsyncOperationStatus Status => m_Op?.status ?? AsyncOperationStatus.None;
         public bool IsDone => m_Op != null && m_Op.status != AsyncOperationStatus.None;
         public float PercentComplete => IsDone ? 1f : 0f;

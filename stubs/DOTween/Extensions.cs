@@ -16,8 +16,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static bool IsActive(this Tween t) => t.active;
-
         public static bool IsPlaying(this Tween t) => t.active && t.isPlaying;
 
         public static YieldInstruction WaitForCompletion(this Tween t) => new TweenCompletion(t);

@@ -18,8 +18,7 @@ namespace DG.Tweening
     /// <summary>The eases this project uses (OutQuad is DOTween's default).</summary>
     public enum Ease
     {
-        Unset,
-        Linear,
+        Linear = 1,
         OutQuad,
         OutCubic,
         InBack,

@@ -47,7 +47,6 @@ namespace UnityEngine.InputSystem
         public IReadOnlyList<InputBinding> bindings => m_Bindings;
         public IReadOnlyList<InputControl> controls =>
             m_Bindings.Where(b => !b.isComposite).SelectMany(b => InputSystem.ResolveControls(b.effectivePath)).Distinct().ToList();
-        public bool triggered => WasPerformedThisFrame();
 
         public event Action<CallbackContext> started;
         public event Action<CallbackContext> performed;
@@ -79,12 +78,6 @@ namespace UnityEngine.InputSystem
             phase = InputActionPhase.Disabled;
         }
 
-        public bool IsPressed()
-        {
-            InputSystem.Sync();
-            return m_Pressed;
-        }
-
         public bool WasPressedThisFrame()
         {
             InputSystem.Sync();
@@ -92,12 +85,6 @@ namespace UnityEngine.InputSystem
         }
 
         public bool WasPerformedThisFrame() => WasPressedThisFrame();
-
-        public bool WasReleasedThisFrame()
-        {
-            InputSystem.Sync();
-            return m_ReleaseFrame == Time.frameCount;
-        }
 
         /// <summary>The bound control's display name, e.g. "Escape", "1" or "Left Button".</summary>
         public string GetBindingDisplayString(int bindingIndex)
@@ -160,9 +147,7 @@ namespace UnityEngine.InputSystem
             public InputAction action { get; }
             public InputActionPhase phase { get; }
             public InputControl control { get; }
-            public bool started => phase == InputActionPhase.Started;
             public bool performed => phase == InputActionPhase.Performed;
-            public bool canceled => phase == InputActionPhase.Canceled;
 
             internal CallbackContext(InputAction action, InputActionPhase phase, InputControl control)
             {
@@ -179,7 +164,6 @@ namespace UnityEngine.InputSystem
 
         public string name { get; }
         public InputActionAsset asset { get; internal set; }
-        public IReadOnlyList<InputAction> actions => m_Actions;
         public bool enabled => m_Actions.Any(a => a.enabled);
 
         public InputActionMap(string name = null) => this.name = name;
@@ -212,9 +196,6 @@ namespace UnityEngine.InputSystem
     public class InputActionAsset : ScriptableObject
     {
         private readonly List<InputActionMap> m_ActionMaps = new();
-
-        public IReadOnlyList<InputActionMap> actionMaps => m_ActionMaps;
-        public bool enabled => m_ActionMaps.Any(m => m.enabled);
 
         /// <summary>Reads an .inputactions JSON text: maps, their actions and the bindings that name them.</summary>
         public static InputActionAsset FromJson(string json)

@@ -153,15 +153,6 @@ namespace UnityEngine.InputSystem
     {
         private static Gamepad s_Current;
 
-        public static Gamepad current
-        {
-            get
-            {
-                InputSystem.Sync();
-                return s_Current;
-            }
-        }
-
         public Gamepad()
         {
             foreach (var n in new[]
@@ -224,15 +215,6 @@ namespace UnityEngine.InputSystem.Controls
             {
                 InputSystem.Sync();
                 return pressFrame == Time.frameCount;
-            }
-        }
-
-        public bool wasReleasedThisFrame
-        {
-            get
-            {
-                InputSystem.Sync();
-                return releaseFrame == Time.frameCount;
             }
         }
 

@@ -61,9 +61,6 @@ namespace UnityEngine.InputSystem
             s_queue.Add(control);
         }
 
-        /// <summary>Stand-in: presses a key of the current keyboard for one frame.</summary>
-        public static void QueueKeyPress(Key key) => QueuePress(Keyboard.current[key]);
-
         /// <summary>
         /// Stand-in for the host's console: presses for one frame a key ("space", "Escape", "1"), a control path
         /// ("&lt;Mouse&gt;/leftButton", "leftButton") or the first bound control of an enabled action ("Pause",

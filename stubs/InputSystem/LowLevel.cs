@@ -7,7 +7,6 @@ namespace UnityEngine.InputSystem.LowLevel
     public enum InputUpdateType
     {
         None = 0,
-        Dynamic = 1,
     }
 
     public static class InputState
