@@ -33,7 +33,7 @@ namespace UnityEngine.InputSystem
         public IReadOnlyList<InputControl> allControls => m_Children;
         public bool added => InputSystem.s_devices.Contains(this);
 
-        /// <summary>Makes this the device of its kind that Keyboard/Mouse/Gamepad.current return.</summary>
+        /// <summary>Makes this the device of its kind that Keyboard/Mouse.current return.</summary>
         public virtual void MakeCurrent() { }
 
         internal virtual void OnRemoved() { }

@@ -10,13 +10,12 @@ namespace TMPro
 {
     public enum TextAlignmentOptions
     {
-        TopLeft = 257, Top = 258, TopRight = 260,
-        Left = 513, Center = 514, Right = 516,
-        BottomLeft = 1025, Bottom = 1026, BottomRight = 1028
+        TopLeft = 257,
+        Center = 514
     }
 
     [System.Flags]
-    public enum FontStyles { Normal = 0, Bold = 1, Italic = 2, Underline = 4, LowerCase = 8, UpperCase = 16, SmallCaps = 32, Strikethrough = 64 }
+    public enum FontStyles { }
 
     public struct TMP_CharacterInfo
     {
@@ -79,8 +78,6 @@ namespace TMPro
             }
         }
 
-        public void SetText(string sourceText) => text = sourceText;
-
         public float alpha
         {
             get => color.a;
@@ -94,7 +91,6 @@ namespace TMPro
         public float fontSizeMax { get => m_fontSizeMax; set => m_fontSizeMax = value; }
         public bool enableAutoSizing { get => m_enableAutoSizing; set => m_enableAutoSizing = value; }
         public bool richText { get => m_isRichText; set { m_isRichText = value; m_textInfo = null; } }
-        public bool enableWordWrapping { get => m_enableWordWrapping; set => m_enableWordWrapping = value; }
         public TMP_SpriteAsset spriteAsset { get => m_spriteAsset; set => m_spriteAsset = value; }
         public TextAlignmentOptions alignment { get => m_textAlignment; set => m_textAlignment = value; }
         public FontStyles fontStyle { get => m_fontStyle; set => m_fontStyle = value; }

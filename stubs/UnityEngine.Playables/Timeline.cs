@@ -1,9 +1,9 @@
 // Stand-in for UnityEngine.Playables (PlayableDirector, PlayableAsset) and UnityEngine.Timeline
 // (TimelineAsset, TrackAsset, AudioTrack, SignalAsset, SignalReceiver). No track is evaluated and no
 // signal is emitted: a director only keeps its state and time. While playing, its time runs with the
-// frame loop's scaled time; at the asset's duration (a timeline's fixedDuration, default 0) it holds
-// (Hold, the default), starts over (Loop) or stops (None, raising stopped). With playOnAwake it plays
-// when enabled; being disabled stops it. A SignalReceiver keeps its reactions per signal asset.
+// frame loop's scaled time; at the asset's duration (a timeline's fixed duration, default 0) it holds
+// (Hold, the default) or starts over (Loop). With playOnAwake it plays when enabled; being disabled
+// stops it. A SignalReceiver keeps its reactions per signal asset.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -13,7 +13,7 @@ namespace UnityEngine.Playables
 {
     public enum PlayState { Paused, Playing }
 
-    public enum DirectorWrapMode { Hold, Loop, None }
+    public enum DirectorWrapMode { Hold, Loop }
 
     public abstract class PlayableAsset : ScriptableObject
     {
@@ -35,7 +35,6 @@ namespace UnityEngine.Playables
 
         public PlayableAsset playableAsset { get => m_PlayableAsset; set => m_PlayableAsset = value; }
         public bool playOnAwake { get => m_PlayOnAwake; set => m_PlayOnAwake = value; }
-        public DirectorWrapMode extrapolationMode { get => m_WrapMode; set => m_WrapMode = value; }
         public PlayState state { get; private set; }
         public double time { get; set; }
         public double duration => m_PlayableAsset != null ? m_PlayableAsset.duration : 0;
@@ -66,8 +65,6 @@ namespace UnityEngine.Playables
         }
 
         public void SetGenericBinding(Object key, Object value) => _bindings[key] = value;
-
-        public Object GetGenericBinding(Object key) => key != null && _bindings.TryGetValue(key, out var v) ? v : null;
 
         private void OnEnable()
         {
@@ -110,7 +107,6 @@ namespace UnityEngine.Timeline
         [SerializeField] private double m_FixedDuration;
         [SerializeField] private List<TrackAsset> m_Tracks = new();
 
-        public double fixedDuration { get => m_FixedDuration; set => m_FixedDuration = value; }
         public override double duration => m_FixedDuration;
 
         public IEnumerable<TrackAsset> GetOutputTracks() => m_Tracks;
@@ -128,7 +124,5 @@ namespace UnityEngine.Timeline
             if (_reactions.Exists(r => r.asset == asset)) throw new ArgumentException("SignalAsset already used.");
             _reactions.Add((asset, reaction));
         }
-
-        public UnityEvent GetReaction(SignalAsset key) => _reactions.Find(r => r.asset == key).reaction;
     }
 }

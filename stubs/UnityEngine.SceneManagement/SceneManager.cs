@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
@@ -18,9 +18,6 @@ namespace UnityEngine.SceneManagement
 
         public string name { get; }
         public int buildIndex { get; }
-        public bool isLoaded => true;
-        public bool IsValid() => name != null;
-        public GameObject[] GetRootGameObjects() => GameObject.Roots.Where(g => !g.dontDestroyOnLoad).ToArray();
     }
 
     internal static class SceneState
@@ -34,8 +31,6 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene> sceneUnloaded;
         public static event Action<Scene, Scene> activeSceneChanged;
 
-        public static int sceneCount => 1;
-
         /// <summary>Build order of the scenes the host knows, by name; index 0 is the boot scene.</summary>
         public static string[] buildScenes { get; set; } = Array.Empty<string>();
 
@@ -45,12 +40,8 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex);
 
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadSceneAsync(sceneName);
-
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) =>
             LoadSceneAsync(sceneBuildIndex < buildScenes.Length ? buildScenes[sceneBuildIndex] : $"Scene{sceneBuildIndex}");
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => LoadSceneAsync(sceneName);
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {

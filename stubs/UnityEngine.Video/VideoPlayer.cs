@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Video: VideoPlayer and VideoClip. Nothing is decoded or shown. Prepare
 // completes at once. A playing video's time runs with the frame loop's unscaled time; on reaching the
-// clip's length (0 for a url or a placeholder clip, so on the first frame after Play) it raises
+// clip's length (0 for no clip or a placeholder clip, so on the first frame after Play) it raises
 // loopPointReached, then stops, or starts over when looping (a looping video of length 0 never
 // reaches a loop point). With playOnAwake it starts on the first frame after it is enabled.
 namespace UnityEngine.Video
@@ -15,7 +15,6 @@ namespace UnityEngine.Video
         public delegate void EventHandler(VideoPlayer source);
 
         [SerializeField] private VideoClip m_VideoClip;
-        [SerializeField] private string m_Url = "";
         [SerializeField] private bool m_PlayOnAwake = true;
         [SerializeField] private bool m_Looping;
 
@@ -25,8 +24,6 @@ namespace UnityEngine.Video
         public event EventHandler prepareCompleted;
         public event EventHandler loopPointReached;
 
-        public VideoClip clip { get => m_VideoClip; set => m_VideoClip = value; }
-        public string url { get => m_Url; set => m_Url = value; }
         public bool playOnAwake { get => m_PlayOnAwake; set => m_PlayOnAwake = value; }
         public bool isLooping { get => m_Looping; set => m_Looping = value; }
         public bool isPrepared { get; private set; }

@@ -22,7 +22,6 @@ namespace UnityEngine
     /// <summary>Told after the reader has filled the object.</summary>
     public interface ISerializationCallbackReceiver
     {
-        void OnBeforeSerialize();
         void OnAfterDeserialize();
     }
 

@@ -12,7 +12,7 @@ namespace XNode
     {
         public enum ConnectionType { Multiple, Override }
 
-        public enum TypeConstraint { None, Inherited, Strict, InheritedInverse, InheritedAny }
+        public enum TypeConstraint { None, Strict = 2 }
 
         public NodeGraph graph;
 

@@ -19,8 +19,6 @@ namespace XNode
 
         [SerializeField] private List<string[]> connections = new List<string[]>();
 
-        void ISerializationCallbackReceiver.OnBeforeSerialize() { }
-
         void ISerializationCallbackReceiver.OnAfterDeserialize()
         {
             foreach (var node in nodes)
