@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.EventSystems.EventTrigger: a list of entries, each an event type and a
-// callback; the trigger handles every event type and invokes the entries that match, in order.
+// callback; the trigger handles the pointer, drag, drop, select and submit events and invokes the
+// entries that match, in order.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -15,22 +16,18 @@ namespace UnityEngine.EventSystems
         PointerClick = 4,
         Drag = 5,
         Drop = 6,
-        Scroll = 7,
-        UpdateSelected = 8,
         Select = 9,
         Deselect = 10,
-        Move = 11,
         InitializePotentialDrag = 12,
         BeginDrag = 13,
         EndDrag = 14,
-        Submit = 15,
-        Cancel = 16
+        Submit = 15
     }
 
     public class EventTrigger : MonoBehaviour,
         IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler,
-        IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IDropHandler, IScrollHandler,
-        ISelectHandler, IDeselectHandler, ISubmitHandler, ICancelHandler
+        IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IDropHandler,
+        ISelectHandler, IDeselectHandler, ISubmitHandler
     {
         [Serializable]
         public class TriggerEvent : UnityEvent<BaseEventData> { }
@@ -66,10 +63,8 @@ namespace UnityEngine.EventSystems
         public virtual void OnDrag(PointerEventData eventData) => Execute(EventTriggerType.Drag, eventData);
         public virtual void OnEndDrag(PointerEventData eventData) => Execute(EventTriggerType.EndDrag, eventData);
         public virtual void OnDrop(PointerEventData eventData) => Execute(EventTriggerType.Drop, eventData);
-        public virtual void OnScroll(PointerEventData eventData) => Execute(EventTriggerType.Scroll, eventData);
         public virtual void OnSelect(BaseEventData eventData) => Execute(EventTriggerType.Select, eventData);
         public virtual void OnDeselect(BaseEventData eventData) => Execute(EventTriggerType.Deselect, eventData);
         public virtual void OnSubmit(BaseEventData eventData) => Execute(EventTriggerType.Submit, eventData);
-        public virtual void OnCancel(BaseEventData eventData) => Execute(EventTriggerType.Cancel, eventData);
     }
 }
