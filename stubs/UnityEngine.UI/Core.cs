@@ -7,8 +7,6 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public enum AdditionalCanvasShaderChannels { None = 0 }
-
     public sealed class Canvas : Behaviour
     {
         [SerializeField] private RenderMode m_RenderMode;
@@ -20,10 +18,6 @@ namespace UnityEngine
         public bool overrideSorting { get => m_OverrideSorting; set => m_OverrideSorting = value; }
         public Camera worldCamera { get; set; }
         public float scaleFactor { get; set; } = 1f;
-        public float planeDistance { get; set; } = 100f;
-        public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public bool isRootCanvas => rootCanvas == this;
         public Canvas rootCanvas
         {
             get
@@ -50,9 +44,6 @@ namespace UnityEngine
 
     public sealed class CanvasRenderer : Component
     {
-        public void SetAlpha(float alpha) { }
-        public float GetAlpha() => 1f;
-        public bool cull { get; set; }
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -82,41 +73,28 @@ namespace UnityEngine.UI
         public virtual bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
         public virtual Material material { get => m_Material; set => m_Material = value; }
         public RectTransform rectTransform => transform as RectTransform;
-        public Canvas canvas => GetComponentInParent<Canvas>(true);
-        public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>();
 
         public virtual void SetAllDirty() { }
-        public virtual void SetVerticesDirty() { }
-        public virtual void SetLayoutDirty() { }
-        public virtual void SetMaterialDirty() { }
         public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => m_Color.a = alpha;
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) => m_Color = targetColor;
     }
 
     public abstract class MaskableGraphic : Graphic
     {
-        [SerializeField] private bool m_Maskable = true;
-        public bool maskable { get => m_Maskable; set => m_Maskable = value; }
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        public enum Type { }
 
         [SerializeField] private Sprite m_Sprite;
         [SerializeField] private Type m_Type;
         [SerializeField] private bool m_PreserveAspect;
         [SerializeField] private float m_FillAmount = 1f;
-        [SerializeField] private FillMethod m_FillMethod;
 
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
-        public Sprite overrideSprite { get => m_Sprite; set => m_Sprite = value; }
         public Type type { get => m_Type; set => m_Type = value; }
         public bool preserveAspect { get => m_PreserveAspect; set => m_PreserveAspect = value; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
-        public FillMethod fillMethod { get => m_FillMethod; set => m_FillMethod = value; }
-        public float alphaHitTestMinimumThreshold { get; set; }
 
         public void SetNativeSize() { }
     }
@@ -132,8 +110,8 @@ namespace UnityEngine.UI
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
+        public enum ScaleMode { ScaleWithScreenSize = 1 }
+        public enum ScreenMatchMode { MatchWidthOrHeight }
 
         [SerializeField] private ScaleMode m_UiScaleMode;
         [SerializeField] private Vector2 m_ReferenceResolution = new Vector2(800, 600);
@@ -151,14 +129,13 @@ namespace UnityEngine.UI
     [Serializable]
     public struct Navigation
     {
-        public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
+        public enum Mode { Automatic = 3, Explicit = 4 }
 
         public Mode mode { get; set; }
         public Selectable selectOnUp { get; set; }
         public Selectable selectOnDown { get; set; }
         public Selectable selectOnLeft { get; set; }
         public Selectable selectOnRight { get; set; }
-        public bool wrapAround { get; set; }
 
         public static Navigation defaultNavigation => new() { mode = Mode.Automatic };
     }
@@ -172,38 +149,17 @@ namespace UnityEngine.UI
         public Sprite disabledSprite { get; set; }
     }
 
-    [Serializable]
-    public struct ColorBlock
-    {
-        public Color normalColor { get; set; }
-        public Color highlightedColor { get; set; }
-        public Color pressedColor { get; set; }
-        public Color selectedColor { get; set; }
-        public Color disabledColor { get; set; }
-        public float colorMultiplier { get; set; }
-        public float fadeDuration { get; set; }
-
-        public static ColorBlock defaultColorBlock => new() { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white, selectedColor = Color.white, disabledColor = Color.white, colorMultiplier = 1, fadeDuration = 0.1f };
-    }
-
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
-
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private Graphic m_TargetGraphic;
-        [SerializeField] private Transition m_Transition = Transition.ColorTint;
         [SerializeField] private Navigation m_Navigation = Navigation.defaultNavigation;
         [SerializeField] private SpriteState m_SpriteState;
-        [SerializeField] private ColorBlock m_Colors = ColorBlock.defaultColorBlock;
 
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
         public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
-        public Transition transition { get => m_Transition; set => m_Transition = value; }
         public Navigation navigation { get => m_Navigation; set => m_Navigation = value; }
         public SpriteState spriteState { get => m_SpriteState; set => m_SpriteState = value; }
-        public ColorBlock colors { get => m_Colors; set => m_Colors = value; }
 
         protected override void Awake()
         {
@@ -226,23 +182,12 @@ namespace UnityEngine.UI
             return true;
         }
 
-        public virtual void Select()
-        {
-            if (EventSystem.current != null && !EventSystem.current.alreadySelecting)
-                EventSystem.current.SetSelectedGameObject(gameObject);
-        }
-
         public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
         public virtual void OnPointerEnter(PointerEventData eventData) { }
         public virtual void OnPointerExit(PointerEventData eventData) { }
         public virtual void OnSelect(BaseEventData eventData) { }
         public virtual void OnDeselect(BaseEventData eventData) { }
-
-        public Selectable FindSelectableOnUp() => m_Navigation.selectOnUp;
-        public Selectable FindSelectableOnDown() => m_Navigation.selectOnDown;
-        public Selectable FindSelectableOnLeft() => m_Navigation.selectOnLeft;
-        public Selectable FindSelectableOnRight() => m_Navigation.selectOnRight;
     }
 
     public class Button : Selectable, IPointerClickHandler, ISubmitHandler

@@ -27,8 +27,6 @@ namespace UnityEngine.UI
             set => Set(value);
         }
 
-        public virtual void SetValueWithoutNotify(float input) => Set(input, false);
-
         protected override void OnEnable()
         {
             base.OnEnable();
@@ -67,8 +65,6 @@ namespace UnityEngine.UI
         public ScrollEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
 
         public float value { get => m_Value; set => Set(value); }
-
-        public virtual void SetValueWithoutNotify(float input) => Set(input, false);
 
         private void Set(float input, bool sendCallback = true)
         {
