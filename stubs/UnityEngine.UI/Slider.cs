@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI.Slider and Scrollbar: the value is clamped to its range (whole numbers
-// when asked) and a change raises onValueChanged, except through SetValueWithoutNotify.
+// when asked) and a change raises onValueChanged.
 using System;
 using UnityEngine.Events;
 

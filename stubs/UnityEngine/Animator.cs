@@ -88,7 +88,6 @@ namespace UnityEngine
             Restart(name, 0f);
         }
 
-        public void ResetTrigger(string name) => _parameters.Remove(name);
         public void SetBool(string name, bool value) => _parameters[name] = value;
         public bool GetBool(string name) => _parameters.TryGetValue(name, out var v) && v is true;
 

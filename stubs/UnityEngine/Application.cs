@@ -9,13 +9,6 @@ using Newtonsoft.Json;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        LinuxPlayer = 13
-    }
-
     public enum SystemLanguage
     {
         Chinese = 6,
@@ -28,8 +21,7 @@ namespace UnityEngine
         Russian = 30,
         Spanish = 34,
         ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 43
+        ChineseTraditional = 41
     }
 
     public enum LogType
@@ -46,16 +38,10 @@ namespace UnityEngine
         public static string dataPath { get; set; } = Path.Combine(Environment.CurrentDirectory, "data");
         public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "unity-persistent");
         public static string temporaryCachePath { get; set; } = Path.Combine(Path.GetTempPath(), "unity-cache");
-        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
         public static string version { get; set; } = "1.0.0";
-        public static string productName { get; set; } = "Game";
         public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isFocused => true;
-        public static RuntimePlatform platform => OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
 
         /// <summary>True once Quit was called; the host stops its loop.</summary>
         public static bool isQuitting { get; private set; }
@@ -83,8 +69,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild => true;
-
         /// <summary>Where log lines go; the host may redirect them.</summary>
         public static TextWriter output { get; set; } = Console.Error;
 
@@ -96,28 +80,10 @@ namespace UnityEngine
         }
 
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
-        public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
         public static void LogError(object message) => Write(LogType.Error, message);
         public static void LogError(object message, Object context) => Write(LogType.Error, message);
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void LogException(Exception exception) => Write(LogType.Exception, exception, exception?.StackTrace ?? "");
-        public static void LogException(Exception exception, Object context) => LogException(exception);
-
-        public static void Assert(bool condition)
-        {
-            if (!condition) Write(LogType.Assert, "Assertion failed");
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition) Write(LogType.Assert, message);
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
     public static class PlayerPrefs
@@ -148,19 +114,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Set(key, value);
         public static void SetFloat(string key, float value) => Set(key, (double)value);
         public static void SetString(string key, string value) => Set(key, value);
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
 
         private static void Set(string key, object value)
         {
@@ -179,13 +132,9 @@ namespace UnityEngine
     {
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
-        public static Object Load(string path) => Load(path, typeof(Object));
-
         public static Object Load(string path, Type type) => AssetReader.Load("Resources/" + path, type);
 
         public static T[] LoadAll<T>(string path) where T : Object => AssetReader.LoadAll<T>("Resources/" + path).ToArray();
-
-        public static void UnloadUnusedAssets() { }
     }
 
     public class ScriptableObject : Object

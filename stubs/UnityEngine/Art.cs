@@ -3,11 +3,11 @@
 // Graphics.Blit and Texture2D.ReadPixels leave the pixels as they are.
 namespace UnityEngine
 {
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
+    public enum FilterMode { Point, Bilinear }
+    public enum TextureWrapMode { Clamp = 1 }
     public enum TextureFormat { RGBA32 = 4, R8 = 63 }
     public enum RenderTextureFormat { ARGB32 = 0 }
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
 
     public class Texture : Object
     {
@@ -52,8 +52,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; set; } = new Texture2D();
-        public Rect rect => new Rect(0, 0, texture.width, texture.height);
     }
 
     public class Renderer : Component { }

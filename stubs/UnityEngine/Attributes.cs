@@ -30,32 +30,9 @@ namespace UnityEngine
         public TooltipAttribute(string tooltip) { }
     }
 
-    public sealed class SpaceAttribute : PropertyAttribute
-    {
-        public SpaceAttribute() { }
-        public SpaceAttribute(float height) { }
-    }
-
     public sealed class RangeAttribute : PropertyAttribute
     {
         public RangeAttribute(float min, float max) { }
-    }
-
-    public sealed class MinAttribute : PropertyAttribute
-    {
-        public MinAttribute(float min) { }
-    }
-
-    public sealed class TextAreaAttribute : PropertyAttribute
-    {
-        public TextAreaAttribute() { }
-        public TextAreaAttribute(int minLines, int maxLines) { }
-    }
-
-    public sealed class MultilineAttribute : PropertyAttribute
-    {
-        public MultilineAttribute() { }
-        public MultilineAttribute(int lines) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
@@ -64,8 +41,6 @@ namespace UnityEngine
         public Type m_Type0, m_Type1, m_Type2;
 
         public RequireComponent(Type requiredComponent) => m_Type0 = requiredComponent;
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) => m_Type1 = requiredComponent2;
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) => m_Type2 = requiredComponent3;
 
         internal static IEnumerable<Type> Of(Type type) =>
             type.GetCustomAttributes<RequireComponent>(true).SelectMany(a => new[] { a.m_Type0, a.m_Type1, a.m_Type2 }).Where(t => t != null);
@@ -79,14 +54,12 @@ namespace UnityEngine
     {
         public string fileName { get; set; }
         public string menuName { get; set; }
-        public int order { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
         public ContextMenu(string itemName) { }
-        public ContextMenu(string itemName, bool isValidateFunction) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -95,18 +68,6 @@ namespace UnityEngine
         public DefaultExecutionOrder(int order) => this.order = order;
         public int order { get; }
     }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute
-    {
-        public AddComponentMenu(string menuName) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteAlways : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute { }
 
     public enum RuntimeInitializeLoadType
     {

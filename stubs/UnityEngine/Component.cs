@@ -18,19 +18,14 @@ namespace UnityEngine
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public Component GetComponent(string type) => gameObject.GetComponent(type);
-        public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) => gameObject.GetComponentsInChildren(includeInactive, result);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public T GetComponentInParent<T>(bool includeInactive) => gameObject.GetComponentInParent<T>(includeInactive);
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObject.GetComponentsInParent<T>(includeInactive);
-        public bool CompareTag(string value) => gameObject.CompareTag(value);
 
         internal virtual void DestroyComponent(bool withTree = false)
         {
@@ -103,13 +98,9 @@ namespace UnityEngine
     {
         internal bool started;
 
-        public bool useGUILayout { get; set; }
-
         public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartCoroutine(this, routine);
 
         public void StopCoroutine(Coroutine routine) => EngineLoop.StopCoroutine(routine);
-
-        public void StopCoroutine(IEnumerator routine) => EngineLoop.StopCoroutine(this, routine);
 
         public void StopAllCoroutines() => EngineLoop.StopCoroutines(this);
 
@@ -117,25 +108,6 @@ namespace UnityEngine
         {
             EngineLoop.Schedule(time, false, () => { if (this) Messages.Send(this, methodName); }, this, methodName);
         }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            void Fire()
-            {
-                if (!this) return;
-                Messages.Send(this, methodName);
-                EngineLoop.Schedule(repeatRate, false, Fire, this, methodName);
-            }
-            EngineLoop.Schedule(time, false, Fire, this, methodName);
-        }
-
-        public void CancelInvoke() => EngineLoop.CancelInvoke(this, null);
-
-        public void CancelInvoke(string methodName) => EngineLoop.CancelInvoke(this, methodName);
-
-        public bool IsInvoking(string methodName) => EngineLoop.IsInvoking(this, methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     /// <summary>Finds and calls Unity's message methods by name, as the engine does.</summary>
@@ -155,8 +127,6 @@ namespace UnityEngine
                 return null;
             });
         }
-
-        internal static bool Has(object target, string name) => Find(target.GetType(), name) != null;
 
         internal static void Send(Behaviour target, string name)
         {

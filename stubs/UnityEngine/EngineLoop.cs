@@ -72,17 +72,6 @@ namespace UnityEngine
             while (Time.unscaledTime < end) Step();
         }
 
-        /// <summary>Steps until the condition holds; false if it did not within the frame budget.</summary>
-        public static bool RunUntil(Func<bool> condition, int maxFrames = 3000)
-        {
-            for (int i = 0; i < maxFrames; i++)
-            {
-                if (condition()) return true;
-                Step();
-            }
-            return condition();
-        }
-
         private static void Guard(Action a)
         {
             if (a == null) return;
@@ -143,9 +132,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string name) =>
             s_scheduled.RemoveAll(s => s.owner == (object)owner && (name == null || s.name == name));
 
-        internal static bool IsInvoking(MonoBehaviour owner, string name) =>
-            s_scheduled.Any(s => s.owner == (object)owner && s.name == name);
-
         // ---- coroutines ----
 
         internal enum Wait { Frame, EndOfFrame }
@@ -169,11 +155,6 @@ namespace UnityEngine
             if (c == null) return;
             c.done = true;
             s_coroutines.Remove(c);
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var c in s_coroutines.Where(c => c.owner == (object)owner && c.root == routine).ToArray()) StopCoroutine(c);
         }
 
         internal static void StopCoroutines(MonoBehaviour owner)
@@ -264,9 +245,6 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float smoothDeltaTime => deltaTime;
 
         internal static void Advance(float dt)
         {
@@ -321,8 +299,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -361,7 +337,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
 

@@ -45,16 +45,12 @@ namespace UnityEngine
 
         public bool activeInHierarchy => !destroyed && !isAsset && _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public Scene scene => transform.root.gameObject.dontDestroyOnLoad ? new Scene("DontDestroyOnLoad") : SceneState.active;
-
         internal static IEnumerable<GameObject> SceneObjects()
         {
             foreach (var root in s_roots.ToArray())
                 foreach (var go in root.SelfAndDescendants())
                     yield return go;
         }
-
-        internal static IEnumerable<GameObject> Roots => s_roots.ToArray();
 
         internal static void OnParentChanged(GameObject go, Transform oldParent)
         {
@@ -135,17 +131,9 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => InChildren(type, includeInactive).FirstOrDefault();
-
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) => InChildren(typeof(T), includeInactive).Cast<T>().ToArray();
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
-        {
-            result.Clear();
-            result.AddRange(GetComponentsInChildren<T>(includeInactive));
-        }
 
         private IEnumerable<Component> InChildren(Type type, bool includeInactive)
         {
@@ -170,16 +158,6 @@ namespace UnityEngine
                     result.AddRange(t.gameObject.GetComponents<T>());
             return result.ToArray();
         }
-
-        public bool CompareTag(string value) => tag == value;
-
-        public static GameObject Find(string name) => SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
-
-        public static GameObject FindWithTag(string tag) => SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-
-        public static GameObject[] FindGameObjectsWithTag(string tag) => SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 
         internal void SetActiveSilently(bool value) => _activeSelf = value;
 

@@ -14,11 +14,9 @@ namespace UnityEngine
 
         public Material() { }
         public Material(Shader shader) => this.shader = shader;
-        public Material(Material source) => shader = source?.shader;
 
         public Shader shader { get; set; }
 
         public void SetTexture(string propertyName, Texture value) => _textures[propertyName] = value;
-        public Texture GetTexture(string propertyName) => _textures.TryGetValue(propertyName, out var t) ? t : null;
     }
 }

@@ -19,10 +19,6 @@ namespace UnityEngine
             set => _name = value;
         }
 
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID() => _instanceId;
-
         public override string ToString() => $"{name} ({GetType().FullName})";
 
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
@@ -70,9 +66,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, false);
         public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Clone(original, parent, instantiateInWorldSpace);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate(original, position, rotation, null);
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
         {
@@ -84,8 +77,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectOfType<T>(false);
@@ -95,12 +86,6 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
 
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => FindAll(typeof(T), includeInactive).OfType<T>().ToArray();
-
-        public static Object FindObjectOfType(Type type) => FindAll(type, false).FirstOrDefault();
-
-        public static T FindFirstObjectByType<T>() where T : Object => FindObjectOfType<T>();
-
-        public static T FindAnyObjectByType<T>() where T : Object => FindObjectOfType<T>();
 
         private static IEnumerable<Object> FindAll(Type type, bool includeInactive)
         {
@@ -112,19 +97,5 @@ namespace UnityEngine
                     if (type.IsInstanceOfType(c) && !c.destroyed) yield return c;
             }
         }
-    }
-
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
     }
 }

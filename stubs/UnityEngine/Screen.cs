@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Screen, Resolution, QualitySettings, Cursor, the legacy Input class, KeyCode
 // and SystemInfo: plain values that keep what they were set to. The screen is 1920x1080 until
-// SetResolution; the legacy Input reports no key and only the mouse buttons that the host (or an
-// input stand-in) sets.
+// SetResolution; the legacy Input reports no key and no mouse button.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -34,9 +33,9 @@ namespace UnityEngine
         public static int vSyncCount { get; set; }
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { Confined = 2 }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { ForceSoftware = 1 }
 
     public static class Cursor
     {
@@ -49,11 +48,10 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 
-    /// <summary>Legacy input manager: answers from the state the host sets (nothing pressed by default).</summary>
+    /// <summary>Legacy input manager: nothing is pressed.</summary>
     public static class Input
     {
         private static readonly HashSet<int> s_held = new();
@@ -63,16 +61,7 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
 
-        /// <summary>Stand-in: a mouse button goes down (or up) this frame.</summary>
-        public static void SetMouseButton(int button, bool pressed)
-        {
-            Sync();
-            if (pressed && s_held.Add(button)) s_down.Add(button);
-            if (!pressed && s_held.Remove(button)) s_up.Add(button);
-        }
-
         public static bool GetMouseButton(int button) => s_held.Contains(button);
-        public static bool GetMouseButtonDown(int button) { Sync(); return s_down.Contains(button); }
         public static bool GetMouseButtonUp(int button) { Sync(); return s_up.Contains(button); }
         public static bool GetKeyUp(KeyCode key) => false;
 

@@ -22,12 +22,7 @@ namespace UnityEngine
         }
 
         public Quaternion rotation { get => localRotation; set => localRotation = value; }
-        public Vector3 eulerAngles { get; set; }
-        public Vector3 localEulerAngles { get; set; }
         public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
-        public Vector3 right => Vector3.right;
-        public Vector3 up => Vector3.up;
-        public Vector3 forward => Vector3.forward;
 
         public Transform parent
         {
@@ -74,8 +69,6 @@ namespace UnityEngine
             other.localScale = localScale;
         }
 
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
-
         public void SetSiblingIndex(int index)
         {
             if (_parent == null) return;
@@ -105,19 +98,10 @@ namespace UnityEngine
             return false;
         }
 
-        public void DetachChildren()
-        {
-            foreach (var c in children.ToArray()) c.SetParent(null);
-        }
-
         public Vector3 TransformPoint(Vector3 p) => position + p;
         public Vector3 InverseTransformPoint(Vector3 p) => p - position;
         public Vector3 TransformVector(Vector3 v) => v;
         public Vector3 InverseTransformVector(Vector3 v) => v;
-        public Vector3 TransformDirection(Vector3 v) => v;
-        public void Translate(Vector3 v) => localPosition += v;
-        public void Rotate(Vector3 euler) => localEulerAngles += euler;
-        public void LookAt(Transform target) { }
 
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
@@ -131,10 +115,8 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public enum Axis { Horizontal, Vertical }
-        public enum Edge { Left, Right, Top, Bottom }
 
         public Vector2 anchoredPosition { get; set; }
-        public Vector3 anchoredPosition3D { get => anchoredPosition; set => anchoredPosition = value; }
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
@@ -149,8 +131,6 @@ namespace UnityEngine
             sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
         }
 
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size) { }
-
         public void GetWorldCorners(Vector3[] corners)
         {
             var r = rect;
@@ -160,16 +140,5 @@ namespace UnityEngine
             corners[2] = p + new Vector3(r.xMax, r.yMax);
             corners[3] = p + new Vector3(r.xMax, r.yMin);
         }
-
-        public void GetLocalCorners(Vector3[] corners)
-        {
-            var r = rect;
-            corners[0] = new Vector3(r.xMin, r.yMin);
-            corners[1] = new Vector3(r.xMin, r.yMax);
-            corners[2] = new Vector3(r.xMax, r.yMax);
-            corners[3] = new Vector3(r.xMax, r.yMin);
-        }
-
-        public void ForceUpdateRectTransforms() { }
     }
 }
