@@ -37,7 +37,6 @@ namespace UnityEngine.InputSystem
         private readonly List<InputBinding> m_Bindings = new();
         private bool m_Pressed;
         private int m_PressFrame = -1;
-        private int m_ReleaseFrame = -1;
         private InputControl m_ActiveControl;
 
         public string name { get; }
@@ -71,7 +70,6 @@ namespace UnityEngine.InputSystem
             if (m_Pressed)
             {
                 m_Pressed = false;
-                m_ReleaseFrame = Time.frameCount;
                 Raise(canceled, InputActionPhase.Canceled);
             }
             enabled = false;
@@ -107,7 +105,6 @@ namespace UnityEngine.InputSystem
             if (m_Pressed && (!down || fresh != null))
             {
                 m_Pressed = false;
-                m_ReleaseFrame = frame;
                 Raise(canceled, InputActionPhase.Canceled);
                 phase = InputActionPhase.Waiting;
             }
@@ -124,7 +121,7 @@ namespace UnityEngine.InputSystem
         internal void ClearState()
         {
             m_Pressed = false;
-            m_PressFrame = m_ReleaseFrame = -1;
+            m_PressFrame = -1;
             if (enabled) phase = InputActionPhase.Waiting;
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Input System package's devices and controls: Keyboard, Mouse, Gamepad, their button
-// and vector controls, and the Key enum. Each control keeps the frame it was pressed and released in.
+// and vector controls, and the Key enum. Each control keeps the frame it was pressed in.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -151,8 +151,6 @@ namespace UnityEngine.InputSystem
     /// <summary>Present only once added with InputSystem.AddDevice&lt;Gamepad&gt;().</summary>
     public class Gamepad : InputDevice
     {
-        private static Gamepad s_Current;
-
         public Gamepad()
         {
             foreach (var n in new[]
@@ -161,13 +159,6 @@ namespace UnityEngine.InputSystem
                          "rightShoulder", "leftTrigger", "rightTrigger", "dpad/up", "dpad/down", "dpad/left", "dpad/right"
                      })
                 Add<ButtonControl>(n);
-        }
-
-        public override void MakeCurrent() => s_Current = this;
-
-        internal override void OnRemoved()
-        {
-            if (s_Current == this) s_Current = InputSystem.s_devices.OfType<Gamepad>().LastOrDefault();
         }
     }
 
@@ -198,7 +189,6 @@ namespace UnityEngine.InputSystem.Controls
     {
         internal bool pressed;
         internal int pressFrame = -1;
-        internal int releaseFrame = -1;
 
         public bool isPressed
         {
@@ -227,13 +217,12 @@ namespace UnityEngine.InputSystem.Controls
             if (down == pressed) return;
             pressed = down;
             if (down) pressFrame = frame;
-            else releaseFrame = frame;
         }
 
         internal void Clear()
         {
             pressed = false;
-            pressFrame = releaseFrame = -1;
+            pressFrame = -1;
         }
     }
 

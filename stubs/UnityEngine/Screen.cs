@@ -55,7 +55,6 @@ namespace UnityEngine
     public static class Input
     {
         private static readonly HashSet<int> s_held = new();
-        private static readonly HashSet<int> s_down = new();
         private static readonly HashSet<int> s_up = new();
         private static int s_frame = -1;
 
@@ -70,7 +69,6 @@ namespace UnityEngine
         {
             if (s_frame == Time.frameCount) return;
             s_frame = Time.frameCount;
-            s_down.Clear();
             s_up.Clear();
         }
     }
