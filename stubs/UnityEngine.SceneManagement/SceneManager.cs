@@ -2,7 +2,6 @@
 // objects of the current one (DontDestroyOnLoad ones stay) and raises sceneLoaded for an empty scene
 // of that name; the load happens at the end of the frame, as Unity's does.
 using System;
-using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
