@@ -129,11 +129,6 @@ namespace GardeRen.Core
             return component;
         }
 
-        public T GetComponent<T>() where T : Component
-        {
-            return _components.Find(item => item is T) as T;
-        }
-
         public T Publish<T>(T e) where T : class
         {
             return _eventComponent == null ? e : _eventComponent.Publish(e);
