@@ -1,11 +1,13 @@
 // What the engine does when it opens the game: the boot scene's objects, then the "Game" scene's
-// (again whenever the game loads that scene). Scenes are not written; their objects are made here,
-// from prefabs under data/Prefabs where they carry serialized fields.
+// and those of every scene the game loads. Scenes are not written: a scene's root objects are one
+// prefab, data/Prefabs/Scenes/<scene name>.json, made when the scene loads; the build order of
+// the scenes follows LevelEnum.
+using System;
+using System.IO;
 using System.Reflection;
 using ResumePlease;
-using ResumePlease.UI.Start;
 using UnityEngine;
-using UnityEngine.EventSystems;
+using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
 
 public static class GameStart
@@ -15,20 +17,18 @@ public static class GameStart
     public static void Boot(string dataPath, string savePath)
     {
         EngineHost.Start(Game, dataPath, savePath);
+        SceneManager.buildScenes = Enum.GetNames(typeof(LevelEnum));
         Object.Instantiate(AssetReader.Load<GameObject>("Prefabs/GameAudioManager"));
         new GameObject("GameManager").AddComponent<GameManagerBhv>();
-        GameScene();
-        SceneManager.sceneLoaded += (scene, _) =>
-        {
-            if (scene.name == "Game") GameScene();
-        };
+        SceneObjects("Game");
+        SceneManager.sceneLoaded += (scene, _) => SceneObjects(scene.name);
         EngineHost.SceneStarted(Game);
     }
 
-    private static void GameScene()
+    /// <summary>Makes the root objects of the scene, where the data holds them.</summary>
+    private static void SceneObjects(string scene)
     {
-        new GameObject("EventSystem").AddComponent<EventSystem>();
-        Object.Instantiate(AssetReader.Load<GameObject>("Prefabs/CursorManager"));
-        new GameObject("StartInitiator").AddComponent<StartInitiator>();
+        if (File.Exists(Path.Combine(Application.dataPath, "Prefabs", "Scenes", scene + ".json")))
+            Object.Instantiate(AssetReader.Load<GameObject>("Prefabs/Scenes/" + scene));
     }
 }

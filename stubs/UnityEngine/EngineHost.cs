@@ -5,6 +5,7 @@
 //                        and interactable state
 //   click <path>         a pointer click on the object (its path, or the end of it), through ExecuteEvents
 //   key <name>           presses a key or an input action for one frame
+//   drag <from> <to>     drags the object at <from> onto the object at <to>, through ExecuteEvents
 //   set <path> <value>   drags a slider, or picks a dropdown option by index, as the user would
 //   wait <seconds>       steps the game;  quit  ends it (so does end of input).
 using System;
@@ -62,6 +63,11 @@ namespace UnityEngine
                             EngineLoop.Step();
                         }
                         break;
+                    case "drag":
+                        int split = arg.LastIndexOf(' ');
+                        if (split > 0 && Find(arg[..split], output) is GameObject from && Find(arg[(split + 1)..], output) is GameObject to)
+                            Drag(from, to);
+                        break;
                     case "key":
                         if (InputSystem.InputSystem.QueuePress(arg)) EngineLoop.Step(2);
                         else output.WriteLine($"no key or action named {arg}");
@@ -90,6 +96,29 @@ namespace UnityEngine
                 output.Flush();
             }
             if (!Application.isQuitting) Application.Quit();
+        }
+
+        /// <summary>Press, begin drag, move over the target, drop and release (the pointer stays over the target), as the EventSystem delivers them.</summary>
+        public static void Drag(GameObject from, GameObject to)
+        {
+            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, useDragThreshold = true };
+            data.pointerPress = ExecuteEvents.ExecuteHierarchy(from, data, ExecuteEvents.pointerDownHandler);
+            data.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(from);
+            ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.initializePotentialDrag);
+            data.dragging = true;
+            ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.beginDragHandler);
+            ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
+            EngineLoop.Step();
+            EventSystem.pointerOver = to;
+            for (var t = to.transform; t != null; t = t.parent) ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerEnterHandler);
+            ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
+            EngineLoop.Step();
+            ExecuteEvents.ExecuteHierarchy(to, data, ExecuteEvents.dropHandler);
+            ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.endDragHandler);
+            data.dragging = false;
+            ExecuteEvents.Execute(data.pointerPress, data, ExecuteEvents.pointerUpHandler);
+            EventSystem.pointerOver = null;
+            EngineLoop.Step();
         }
 
         private static string PathOf(Transform t) => t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
