@@ -132,7 +132,28 @@ namespace UnityEngine
                 }
                 Debug.LogWarning($"AssetReader: {type.FullName} has no serialized field '{prop.Name}'");
             }
+            Defaults(target, 0);
             (target as ISerializationCallbackReceiver)?.OnAfterDeserialize();
+        }
+
+        /// <summary>As Unity's serializer leaves them: no null list, array, string or nested serializable class.</summary>
+        private static void Defaults(object target, int depth)
+        {
+            if (depth > 7) return;
+            foreach (var f in SerializedFields.Of(target.GetType()))
+            {
+                if (f.GetValue(target) != null || f.IsDefined(typeof(SerializeReference))) continue;
+                var t = f.FieldType;
+                if (t == typeof(string)) f.SetValue(target, "");
+                else if (t.IsArray) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(t));
+                else if (t.IsClass && !typeof(Object).IsAssignableFrom(t) && !t.IsGenericType && SerializedFields.IsSerializable(t))
+                {
+                    var value = SerializedFields.NewInstance(t);
+                    Defaults(value, depth + 1);
+                    f.SetValue(target, value);
+                }
+            }
         }
 
         private sealed class Deferred { }

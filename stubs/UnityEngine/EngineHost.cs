@@ -101,7 +101,9 @@ namespace UnityEngine
         /// <summary>Press, begin drag, move over the target, drop and release (the pointer stays over the target), as the EventSystem delivers them.</summary>
         public static void Drag(GameObject from, GameObject to)
         {
-            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, useDragThreshold = true };
+            Vector2 start = from.transform.position, end = to.transform.position;
+            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, useDragThreshold = true, position = start };
+            MovePointer(start);
             data.pointerPress = ExecuteEvents.ExecuteHierarchy(from, data, ExecuteEvents.pointerDownHandler);
             data.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(from);
             ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.initializePotentialDrag);
@@ -109,9 +111,13 @@ namespace UnityEngine
             ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.beginDragHandler);
             ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
             EngineLoop.Step();
+            data.delta = end - start;
+            data.position = end;
+            MovePointer(end);
             EventSystem.pointerOver = to;
             for (var t = to.transform; t != null; t = t.parent) ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerEnterHandler);
             ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
+            data.delta = Vector2.zero;
             EngineLoop.Step();
             ExecuteEvents.ExecuteHierarchy(to, data, ExecuteEvents.dropHandler);
             ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.endDragHandler);
@@ -119,6 +125,12 @@ namespace UnityEngine
             ExecuteEvents.Execute(data.pointerPress, data, ExecuteEvents.pointerUpHandler);
             EventSystem.pointerOver = null;
             EngineLoop.Step();
+        }
+
+        private static void MovePointer(Vector2 position)
+        {
+            Input.mousePosition = position;
+            InputSystem.Mouse.current?.WarpCursorPosition(position);
         }
 
         private static string PathOf(Transform t) => t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;

@@ -116,7 +116,8 @@ namespace UnityEngine
     {
         public enum Axis { Horizontal, Vertical }
 
-        public Vector2 anchoredPosition { get; set; }
+        /// <summary>With the anchors at the parent's centre, as laid out here, this is the local position.</summary>
+        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
