@@ -40,12 +40,13 @@ namespace Tests
         }
 
         /// <summary>
-        /// GameStart.Boot as the player does it, after putting back the statics a boot sets (singletons,
+        /// GameStart.Boot as the player does it, after tearing down the last run's objects and putting back the statics a boot sets (singletons,
         /// StartInitiator's flag, the platform service's flag, the attribute registry) as a new process has them.
         /// </summary>
         public static string Boot(string save = null)
         {
             save ??= NewSaveFolder();
+            EngineLoop.Reset();
             foreach (var type in GameStart.Game.GetTypes().Where(t => !t.IsAbstract && !t.ContainsGenericParameters && typeof(GardeRen.Core.Entity).IsAssignableFrom(t)))
             {
                 var singleton = typeof(SingletonEntity<>).MakeGenericType(type);
@@ -59,6 +60,17 @@ namespace Tests
             GameStart.Boot(RepoData, save);
             return save;
         }
+
+        /// <summary>New Game (Normal unless told, Skip tutorial): the opening scene.</summary>
+        public static string NewGame(string mode = "Normal") => $"wait 1\nclick NewGame\nclick SkipTutorial\nclick {mode}\nwait 3\n";
+
+        /// <summary>Through the opening's texts to the first interview day, clocked in.</summary>
+        public static readonly string OpeningToInterview =
+            string.Concat(Enumerable.Repeat("key Dialog/Next\nwait 0.3\n", 10)) + "wait 3\nhold SecondaryPanel/Left/End 1\nwait 1\n";
+
+        /// <summary>Calls the next applicant, spreads the documents on the desk and drops the CV in the hire or trash box.</summary>
+        public static string Applicant(string box) =>
+            $"click Next\nwait 5\ndrag SmallTable/Folder Desk\ndrag CV(Clone) {box}/InOutGroup/InBox\nclick {box}/BoxOut\nwait 5\n";
 
         /// <summary>Feeds a script to the player's console and returns what it printed.</summary>
         public static string Play(string script)

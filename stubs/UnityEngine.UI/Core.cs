@@ -7,6 +7,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
+    [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
     {
         [SerializeField] private RenderMode m_RenderMode;

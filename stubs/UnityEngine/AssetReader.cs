@@ -35,16 +35,19 @@ namespace UnityEngine
             path = path.Replace('\\', '/').TrimStart('/');
             if (path.EndsWith(".json")) path = path[..^5];
             if (s_cache.TryGetValue(path, out var cached))
-                return type.IsInstanceOfType(cached) ? cached : null;
+                return As(cached, type);
             string file = Path.Combine(Application.dataPath, path + ".json");
             if (!File.Exists(file))
                 return IsArt(type) ? Placeholder(type, Path.GetFileName(path)) : null;
             if (type == typeof(TextAsset))
                 return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
             var json = JObject.Parse(File.ReadAllText(file));
-            var asset = Read(json, type, path);
-            return type.IsInstanceOfType(asset) ? asset : null;
+            return As(Read(json, type, path), type);
         }
+
+        /// <summary>The asset as the type asked for: a prefab stands for its root's component of that type.</summary>
+        private static Object As(Object asset, Type type) =>
+            type.IsInstanceOfType(asset) ? asset : asset is GameObject g && typeof(Component).IsAssignableFrom(type) ? g.GetComponent(type) : null;
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 

@@ -5,6 +5,7 @@
 //                        and interactable state
 //   click <path>         a pointer click on the object (its path, or the end of it), through ExecuteEvents
 //   key <name>           presses a key or an input action for one frame
+//   hold <path> <seconds> presses the object, keeps it pressed for that long, then releases it
 //   drag <from> <to>     drags the object at <from> onto the object at <to>, through ExecuteEvents
 //   set <path> <value>   drags a slider, or picks a dropdown option by index, as the user would
 //   wait <seconds>       steps the game;  quit  ends it (so does end of input).
@@ -54,10 +55,13 @@ namespace UnityEngine
                         Show(output);
                         break;
                     case "click":
-                        if (Find(arg, output) is GameObject target)
+                    case "hold":
+                        int gap = parts[0] == "hold" ? arg.LastIndexOf(' ') : -1;
+                        if (Find(gap > 0 ? arg[..gap] : arg, output) is GameObject target)
                         {
                             var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1 };
                             ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
+                            if (gap > 0) EngineLoop.RunSeconds(float.Parse(arg[(gap + 1)..], CultureInfo.InvariantCulture));
                             ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerUpHandler);
                             ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
                             EngineLoop.Step();
@@ -65,8 +69,8 @@ namespace UnityEngine
                         break;
                     case "drag":
                         int split = arg.LastIndexOf(' ');
-                        if (split > 0 && Find(arg[..split], output) is GameObject from && Find(arg[(split + 1)..], output) is GameObject to)
-                            Drag(from, to);
+                        if (split > 0 && Find(arg[..split], output) is GameObject from)
+                            Drag(from, () => Find(arg[(split + 1)..], output));
                         break;
                     case "key":
                         if (InputSystem.InputSystem.QueuePress(arg)) EngineLoop.Step(2);
@@ -98,10 +102,13 @@ namespace UnityEngine
             if (!Application.isQuitting) Application.Quit();
         }
 
-        /// <summary>Press, begin drag, move over the target, drop and release (the pointer stays over the target), as the EventSystem delivers them.</summary>
-        public static void Drag(GameObject from, GameObject to)
+        /// <summary>
+        /// Press, begin drag, move over the target (found once the drag has begun, as what a drag shows can be
+        /// the target), drop and release; the pointer stays over the target. No target: the drag is let go.
+        /// </summary>
+        public static void Drag(GameObject from, Func<GameObject> target)
         {
-            Vector2 start = from.transform.position, end = to.transform.position;
+            Vector2 start = from.transform.position;
             var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, useDragThreshold = true, position = start };
             MovePointer(start);
             data.pointerPress = ExecuteEvents.ExecuteHierarchy(from, data, ExecuteEvents.pointerDownHandler);
@@ -111,15 +118,20 @@ namespace UnityEngine
             ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.beginDragHandler);
             ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
             EngineLoop.Step();
-            data.delta = end - start;
-            data.position = end;
-            MovePointer(end);
-            EventSystem.pointerOver = to;
-            for (var t = to.transform; t != null; t = t.parent) ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerEnterHandler);
-            ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
-            data.delta = Vector2.zero;
-            EngineLoop.Step();
-            ExecuteEvents.ExecuteHierarchy(to, data, ExecuteEvents.dropHandler);
+            var to = target();
+            if (to != null)
+            {
+                Vector2 end = to.transform.position;
+                data.delta = end - start;
+                data.position = end;
+                MovePointer(end);
+                EventSystem.pointerOver = to;
+                for (var t = to.transform; t != null; t = t.parent) ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerEnterHandler);
+                ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
+                data.delta = Vector2.zero;
+                EngineLoop.Step();
+                ExecuteEvents.ExecuteHierarchy(to, data, ExecuteEvents.dropHandler);
+            }
             ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.endDragHandler);
             data.dragging = false;
             ExecuteEvents.Execute(data.pointerPress, data, ExecuteEvents.pointerUpHandler);

@@ -58,6 +58,7 @@ namespace UnityEngine
             ResumeCoroutines(Wait.EndOfFrame);
             FlushDestroyQueue();
             Guard(onEndOfFrame);
+            FlushDestroyQueue();
         }
 
         public static void Step(int frames)
