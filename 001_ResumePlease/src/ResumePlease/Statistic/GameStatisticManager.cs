@@ -61,6 +61,16 @@ namespace ResumePlease.Statistic
                 case GameStatisticType.Day4Player:
                 case GameStatisticType.Day5Player:
                 case GameStatisticType.Day6Player:
+                case GameStatisticType.Day7Count:
+                case GameStatisticType.Day7Player:
+                case GameStatisticType.K88:
+                case GameStatisticType.T91:
+                case GameStatisticType.DemoEnd:
+                case GameStatisticType.End3_1:
+                case GameStatisticType.End3_2:
+                case GameStatisticType.EndSelectK88:
+                case GameStatisticType.EndSelectT91:
+                case GameStatisticType.EndSelectPlayer:
                 case GameStatisticType.RatingA:
                 case GameStatisticType.RatingB:
                 case GameStatisticType.RatingC:
