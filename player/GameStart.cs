@@ -20,10 +20,15 @@ public static class GameStart
         SceneManager.buildScenes = Enum.GetNames(typeof(LevelEnum));
         Object.Instantiate(AssetReader.Load<GameObject>("Prefabs/GameAudioManager"));
         new GameObject("GameManager").AddComponent<GameManagerBhv>();
-        SceneObjects("Game");
-        SceneManager.sceneLoaded += (scene, _) => SceneObjects(scene.name);
+        // the boot scene (build index 0): its BootVideoController plays the video, then loads "Game"
+        SceneObjects(SceneManager.buildScenes[0]);
+        SceneManager.sceneLoaded -= SceneLoaded;
+        SceneManager.sceneLoaded += SceneLoaded;
+        EngineHost.commands["command"] = CommandConsole.Send;
         EngineHost.SceneStarted(Game);
     }
+
+    private static void SceneLoaded(Scene scene, LoadSceneMode mode) => SceneObjects(scene.name);
 
     /// <summary>Makes the root objects of the scene, where the data holds them.</summary>
     private static void SceneObjects(string scene)

@@ -1,10 +1,12 @@
 // Stand-in for the studio's command-line library (not CommandLineParser): the command attribute and
 // reply types, and a client that talks to the command server over TCP, one JSON reply per line.
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
+using UnityEngine;
 
 namespace CommandLine
 {
@@ -44,10 +46,12 @@ namespace CommandLine
 
 namespace CommandLine.Client
 {
+    /// <summary>The connect result and the replies reach the callbacks on the main thread, at the start of a frame.</summary>
     public class CommandLineClientSystem
     {
         private TcpClient _client;
         private StreamWriter _writer;
+        private readonly ConcurrentQueue<string> _received = new();
 
         public event Action<bool> connectCallBack;
         public event Action<bool> sendCallback;
@@ -56,17 +60,22 @@ namespace CommandLine.Client
         public void Connnect(string ip, int port)
         {
             _client = new TcpClient();
-            _client.ConnectAsync(ip, port).ContinueWith(t =>
+            var connecting = _client.ConnectAsync(ip, port);
+            void Poll()
             {
-                bool ok = t.IsCompletedSuccessfully;
+                if (!connecting.IsCompleted) return;
+                EngineLoop.onBeforeUpdate -= Poll;
+                bool ok = connecting.IsCompletedSuccessfully;
                 if (ok)
                 {
                     var stream = _client.GetStream();
                     _writer = new StreamWriter(stream, new UTF8Encoding(false)) { AutoFlush = true };
                     Task.Run(() => ReadLoop(new StreamReader(stream, Encoding.UTF8)));
+                    EngineLoop.onBeforeUpdate += Deliver;
                 }
                 connectCallBack?.Invoke(ok);
-            });
+            }
+            EngineLoop.onBeforeUpdate += Poll;
         }
 
         public void Send(string command)
@@ -82,13 +91,19 @@ namespace CommandLine.Client
             }
         }
 
+        private void Deliver()
+        {
+            while (_received.TryDequeue(out var line))
+                receiveCallback?.Invoke(true, line);
+        }
+
         private void ReadLoop(StreamReader reader)
         {
             try
             {
                 string line;
                 while ((line = reader.ReadLine()) != null)
-                    receiveCallback?.Invoke(true, line);
+                    _received.Enqueue(line);
             }
             catch (IOException)
             {

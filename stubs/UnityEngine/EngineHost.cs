@@ -8,6 +8,7 @@
 //   drag <from> <to>     drags the object at <from> onto the object at <to>, through ExecuteEvents
 //   set <path> <value>   drags a slider, or picks a dropdown option by index, as the user would
 //   wait <seconds>       steps the game;  quit  ends it (so does end of input).
+// The host may add commands of its own (commands).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -23,6 +24,9 @@ namespace UnityEngine
 {
     public static class EngineHost
     {
+        /// <summary>Console commands the host adds: name, then the handler of the rest of the line.</summary>
+        public static readonly Dictionary<string, Action<string, TextWriter>> commands = new();
+
         /// <summary>Resets the world and starts the engine for the given game assembly, up to the first scene.</summary>
         public static void Start(Assembly game, string dataPath, string persistentDataPath)
         {
@@ -90,7 +94,8 @@ namespace UnityEngine
                         Application.Quit();
                         break;
                     default:
-                        output.WriteLine($"unknown command: {parts[0]}");
+                        if (commands.TryGetValue(parts[0], out var command)) command(arg, output);
+                        else output.WriteLine($"unknown command: {parts[0]}");
                         break;
                 }
                 output.Flush();
