@@ -154,10 +154,13 @@ namespace UnityEngine
 
         private static IEnumerable<GameObject> ActiveObjects() => GameObject.SceneObjects().Where(g => g.activeInHierarchy);
 
-        /// <summary>The active object whose path is the given one or ends with it.</summary>
+        /// <summary>The active object whose path is the given one or ends with it; "path#2" is the second of several.</summary>
         private static GameObject Find(string path, TextWriter output)
         {
+            int hash = path.LastIndexOf('#'), nth = 0;
+            if (hash > 0 && int.TryParse(path[(hash + 1)..], out nth)) path = path[..hash];
             var found = ActiveObjects().Where(g => { var p = PathOf(g.transform); return p == path || p.EndsWith("/" + path); }).ToList();
+            if (nth > 0 && nth <= found.Count) return found[nth - 1];
             if (found.Count == 1) return found[0];
             output.WriteLine(found.Count == 0 ? $"no active object at {path}" : $"{path} is ambiguous: " + string.Join(", ", found.Select(g => PathOf(g.transform))));
             return null;

@@ -319,7 +319,7 @@ namespace ResumePlease.Interview
             //实际添加结算信息
             var gameData = GameSaveManager.Instance.GameData;
             gameData.money += settlementModel.total;
-            GameManager.Instance.AddExp(settlementModel.exp);
+            GameManager.Instance.AddExp(settlementModel.exp + settlementModel.taskExp);
             GameManager.Instance.AddBI(settlementModel.addBi);
             gameData.consecutiveOTDays = settlementModel.ot ? gameData.consecutiveOTDays + 1 : 0;
 

@@ -66,6 +66,9 @@ namespace ResumePlease.Interview.UTrigger
         private void InterviewIn(Event_InterviewIn _)
         {
             GameManager.Instance.Subscribe<Event_DepartmentMailOptionSelected>(DepartmentMailOptionSelected);
+            // 自动接受的任务邮件在进入面试前就已选好选项
+            if (InterviewManager.Instance.mailContext.GetMailSelectedOption(Condition.mailSo.config.GetID()) == optionIndex)
+                Complete();
         }
 
         private void InterviewOut(Event_InterviewOut _)

@@ -46,8 +46,7 @@ namespace ResumePlease.UI.SecondaryRight
             });
             foreach (var configEntry in displayList)
             {
-                var btn = Instantiate(btnPrefab, btnContentParent);
-                var entryToggle = btn.GetComponent<WikiEntryToggle>() as WikiEntryToggle;
+                var entryToggle = CreateComponent(btnPrefab, btnContentParent) as WikiEntryToggle;
                 entryToggle.Setup(configEntry, SelectedConfig, _toggleGroup);
             }
         }

@@ -92,7 +92,7 @@ namespace ResumePlease.UI.Interview.Components
                 case ConversationLine.CoversationSpeakerEnum.Interviewer:
                     if (@event.line.scoreItem != InterviewScoreItemEnum.NONE)
                     {
-                        ConversationBubbleUIComponent instance = Instantiate<ConversationBubbleUIComponent>(InterviewerScoreBubble, content.transform);
+                        ConversationBubbleUIComponent instance = CreateComponent(InterviewerScoreBubble, content.transform);
                         instance.Set(@event.line);
                         instance.gameObject.GetComponent<ConversationScoreUIComponent>().Set(@event.line);
                     }

@@ -87,7 +87,7 @@ namespace ResumePlease.Interview.Document.Fields.Bhv
 
         private void OnClick(PointerEventData data)
         {
-            LevelManager.Instance.scoreRequirementHandler.AddScore(scoreItemEnum, GetComponentInParent<IDocumentBhv>(), false);
+            LevelManager.Instance.scoreRequirementHandler.AddScore(scoreItemEnum, GetComponentInParent<IDocumentBhv>());
         }
     }
 }
