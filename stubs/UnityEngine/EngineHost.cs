@@ -109,7 +109,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Press, begin drag, move over the target (found once the drag has begun, as what a drag shows can be
-        /// the target), drop and release; the pointer stays over the target. No target: the drag is let go.
+        /// the target), drop (on what the hover showed in its place, if it hid the target) and release; the
+        /// pointer stays over the target. No target: the drag is let go.
         /// </summary>
         public static void Drag(GameObject from, Func<GameObject> target)
         {
@@ -131,10 +132,14 @@ namespace UnityEngine
                 data.position = end;
                 MovePointer(end);
                 EventSystem.pointerOver = to;
+                var before = ActiveObjects().ToHashSet();
                 for (var t = to.transform; t != null; t = t.parent) ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerEnterHandler);
                 ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
                 data.delta = Vector2.zero;
                 EngineLoop.Step();
+                // a target that the hover hid gives its place to the topmost object the hover showed under the pointer
+                if (!to.activeInHierarchy)
+                    EventSystem.pointerOver = to = ActiveObjects().LastOrDefault(g => !before.Contains(g) && RectTransformUtility.RectangleContainsScreenPoint((RectTransform)g.transform, end)) ?? to;
                 ExecuteEvents.ExecuteHierarchy(to, data, ExecuteEvents.dropHandler);
             }
             ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.endDragHandler);

@@ -19,7 +19,8 @@ namespace ResumePlease.UI.SecondaryRight
 
             _initialized = true;
 
-            var tutorial = Instantiate(LevelManager.Instance.LevelConfig.tutorialPrefab, contentParent);
+            var config = LevelManager.Instance.LevelConfig;
+            var tutorial = Instantiate(config.customTutorial ? config.tutorialPrefab : GameManager.Instance.setting.defaultTutorialPrefab, contentParent);
             tutorial.GetComponent<RectTransform>().localPosition = Vector3.zero;
         }
     }
