@@ -304,7 +304,7 @@ namespace ResumePlease.UI
             _scanningSeq.AppendInterval(0.5f);
             _scanningSeq.AppendCallback(() =>
             {
-                int code = 0;
+                int code = InspectManager.Instance.SpyCheckController.PerformSpyCheck() ? 0 : 1;
                 _isShowingResult = true;
 
                 if (code != 0)

@@ -98,7 +98,7 @@ namespace ResumePlease.UI.Interview.Components
                     }
                     else if (@event.line.qaInspect)
                     {
-                        Instantiate<ConversationBubbleUIComponent>(InterviewerCanSelectBubble, content.transform)
+                        CreateComponent(InterviewerCanSelectBubble, content.transform)
                             .Set(@event.line);
                     }
                     else
