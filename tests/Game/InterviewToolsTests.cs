@@ -74,7 +74,7 @@ namespace Tests.Game
         public void Day_3_shocks_follow_a_lie_and_the_scanner_records_a_CV_in_range()
         {
             var scanned = new List<string>();
-            var shows = Day(3, "click Next\nwait 1\nshow\nwait 4\nclick Electric\nwait 2\nclick Electric\nwait 2\nshow\n" +
+            var shows = Day(3, "click Next\nwait 1\nshow\nclick Electric\nwait 4\nclick Electric\nwait 2\nclick Electric\nwait 2\nclick Electric\nshow\n" +
                                "drag SmallTable/Folder Desk\nclick CV(Clone)/Name\nclick Thanks\nshow\nclick SpyMode\nwait 1\nclick SpyCheck/Panel/Scan\nshow\n" +
                                "drag CV(Clone) SpyCheck/Panel/Range\nclick SpyCheck/Panel/Scan\nwait 1\nshow\n",
                 () => InterviewManager.Instance.Subscribe<Event_SpyCharacter>(e => scanned.Add(e.characterID)));
@@ -82,6 +82,7 @@ namespace Tests.Game
             Assert.Contains("InterviewerBubble(Clone) \"Ow! Fine, once or twice.\"", shows[1]);
             Assert.Contains("InterviewerBubble(Clone) \"Ow! Stop, I lie all the time!\"", shows[1]);
             Assert.Contains(Panel + "Electric [Button] \"Shock\" (not interactable)", shows[1]);
+            // pressed before the lie and after the last answer: nothing
             Assert.Equal(2, Records.Last().electricCount);
             // selecting is off and Thanks only tips on this day
             Assert.Empty(InterviewManager.Instance.clickDetector.SelectParams);
