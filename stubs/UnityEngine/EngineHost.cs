@@ -2,8 +2,9 @@
 // [RuntimeInitializeOnLoadMethod] methods as Unity does, and runs a text console on a reader that
 // steps the frame loop, in place of the window and the player's hands:
 //   show                 the active UI: object paths with their text, toggle/slider/dropdown value
-//                        and interactable state
-//   click <path>         a pointer click on the object (its path, or the end of it), through ExecuteEvents
+//                        and interactable state, and the sprite of an image
+//   click <path>         a pointer click on the object (its path, or the end of it; path#2 for the second of
+//                        several), through ExecuteEvents
 //   key <name>           presses a key or an input action for one frame
 //   hold <path> <seconds> presses the object, keeps it pressed for that long, then releases it
 //   drag <from> <to>     drags the object at <from> onto the object at <to>, through ExecuteEvents
@@ -171,7 +172,7 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Prints every active widget with its state, and every text outside a widget.</summary>
+        /// <summary>Prints every active widget with its state, every text outside a widget, and every image's sprite.</summary>
         public static void Show(TextWriter output)
         {
             foreach (var go in ActiveObjects())
@@ -192,6 +193,8 @@ namespace UnityEngine
                 }
                 else if (go.GetComponent<TMP_Text>() is TMP_Text text && text && !string.IsNullOrEmpty(text.text) && go.GetComponentInParent<Selectable>() == null)
                     line = $"\"{text.text}\"";
+                else if (go.GetComponent<Image>() is Image image && image && image.sprite != null)
+                    line = $"[Image] {image.sprite.name}";
                 if (line != null) output.WriteLine($"{PathOf(go.transform)} {line}");
             }
         }
