@@ -46,6 +46,7 @@ namespace Tests
         public static string Boot(string save = null)
         {
             save ??= NewSaveFolder();
+            EngineLoop.Reset(); // the last world's objects go first, while the singletons they reach still stand
             foreach (var type in GameStart.Game.GetTypes().Where(t => !t.IsAbstract && !t.ContainsGenericParameters && typeof(GardeRen.Core.Entity).IsAssignableFrom(t)))
             {
                 var singleton = typeof(SingletonEntity<>).MakeGenericType(type);

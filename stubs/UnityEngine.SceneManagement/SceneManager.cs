@@ -35,6 +35,15 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => SceneState.active;
 
+        /// <summary>A new start, as a new process has it: the boot scene, nothing subscribed.</summary>
+        internal static void Reset()
+        {
+            SceneState.active = new Scene("Boot", 0);
+            sceneLoaded = null;
+            sceneUnloaded = null;
+            activeSceneChanged = null;
+        }
+
         public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
 
         public static void LoadScene(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex);

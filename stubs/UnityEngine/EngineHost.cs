@@ -27,6 +27,7 @@ namespace UnityEngine
         public static void Start(Assembly game, string dataPath, string persistentDataPath)
         {
             EngineLoop.Reset();
+            SceneManagement.SceneManager.Reset();
             AssetReader.ClearCache();
             Application.dataPath = dataPath;
             Application.persistentDataPath = persistentDataPath;

@@ -58,6 +58,8 @@ namespace UnityEngine
             ResumeCoroutines(Wait.EndOfFrame);
             FlushDestroyQueue();
             Guard(onEndOfFrame);
+            // what a scene load destroyed (a duplicate in its Awake) is gone before the next frame's Start
+            FlushDestroyQueue();
         }
 
         public static void Step(int frames)

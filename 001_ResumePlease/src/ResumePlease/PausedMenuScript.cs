@@ -87,6 +87,7 @@ namespace ResumePlease
                 SingletonEntity<GameUIManager>.Instance.PushPanel(UIPanelEnum.Start);
             }, () =>
             {
+                SingletonEntity<GameUIManager>.Instance.DisposeAllPanel();
                 SingletonEntity<ResumePlease.DormSystem.DormContext>.DestroyInstance();
             });
         }

@@ -19,6 +19,31 @@ using Random = System.Random;
 
 namespace ResumePlease.DormSystem.UI
 {
+    /// <summary>
+    /// 窗户界面（UIPanelEnum.DormWindows）：点击窗户回到宿舍，窗外景物的x复位（同旧版DormWindowUIController）
+    /// </summary>
+    public class DormWindowsPanelUI : GameUIPanelBhv
+    {
+        [SerializeField] private RectTransform movingObject;
+        [SerializeField] private Button windowButton;
+
+        public override UIPanelEnum PanelType
+        {
+            get { return UIPanelEnum.DormWindows; }
+            set { _panelType = value; }
+        }
+
+        protected override void Awake()
+        {
+            base.Awake();
+            windowButton.onClick.AddListener(() =>
+            {
+                movingObject.anchoredPosition = new Vector2(0, movingObject.anchoredPosition.y);
+                SingletonEntity<GameUIManager>.Instance.PopPanel();
+            });
+        }
+    }
+
     public class DormCommdityMp3ItemUI : GameUIComponentBhv
     {
         private DormCommdityItemUI commodityUI;

@@ -1,0 +1,98 @@
+using System;
+using System.Text.RegularExpressions;
+using ResumePlease;
+using ResumePlease.DormSystem;
+using ResumePlease.DormSystem.UI;
+using ResumePlease.Interview;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests.Game
+{
+    public class DormTests
+    {
+        private const string Dorm = "UIPanelCanvas_Dorm/ResolutionSafeArea/Dorm(Clone)/";
+
+        /// <summary>A save folder whose one save slot is a new game on the given day.</summary>
+        private static string SaveAt(int day, Action<GameData> edit = null)
+        {
+            string save = TestWorld.Boot();
+            TestWorld.Play("wait 1\n");
+            var data = GameSaveManager.Instance.NewGameData();
+            data.currentDay = day;
+            edit?.Invoke(data);
+            GameSaveManager.Instance.SaveNewSolt();
+            return save;
+        }
+
+        [Fact]
+        public void The_dorm_evening_opens_the_computer_and_the_window_pauses_and_sleeps_into_the_next_day()
+        {
+            TestWorld.Boot(SaveAt(1));
+            string shown = TestWorld.Play("wait 1\nclick Continue\nwait 2\nshow\nclick Dialog\nclick Computer\nshow\nclick Quit\n" +
+                                          "click Window\nshow\nclick Window\nkey escape\nshow\nclick Resume\nclick Bed\nshow\nclick Option1\nwait 2\n");
+            Assert.Contains(Dorm + "Dialog/Text \"Welcome home.\"", shown);
+            Assert.Contains("DormScreen(Clone)/Quit [Button] \"Shut down\"", shown);
+            Assert.Contains("DormWindows(Clone)/Window [Button]", shown);
+            Assert.Contains(Dorm + "Pause/Resume [Button] \"Resume\"", shown);
+            Assert.Contains(Dorm + "Dialog/Options/Option1 [Button] \"Sleep\"", shown);
+            // the room is listed by the first show and, once the computer and the window are closed, by the last two
+            Assert.Equal(3, Regex.Matches(shown, "Room/Bed/Label \"Bed\"").Count);
+            Assert.Equal(2, GameSaveManager.Instance.GameData.currentDay);
+            Assert.Equal("Game", SceneManager.GetActiveScene().name);
+            Assert.All(TestWorld.Errors, e => Assert.Contains("没有找到2天关卡", e));
+        }
+
+        [Fact]
+        public void The_dorm_pause_goes_back_to_the_main_menu()
+        {
+            TestWorld.Boot(SaveAt(1));
+            string shown = TestWorld.Play("wait 1\nclick Continue\nwait 2\nclick Dialog\nkey escape\nclick MainMenu\nwait 2\nshow\n");
+            Assert.Contains("Start(Clone)/Menu/Continue [Button]", shown);
+            Assert.DoesNotContain("Dorm", shown);
+            Assert.False(DormContext.HasInstance());
+            Assert.Empty(TestWorld.Errors);
+        }
+
+        [Fact]
+        public void After_work_goes_home_to_the_dorm()
+        {
+            TestWorld.Boot();
+            EngineLoop.RunSeconds(1);
+            GameSaveManager.Instance.NewGameData();
+            GameUIManager.Instance.PushPanel(UIPanelEnum.Afterwork, ResumePlease.UI.AfterworkScene.T91);
+            string shown = TestWorld.Play("show\nclick Next\nwait 2\nshow\n");
+            Assert.Contains("Afterwork(Clone)/Scenes/T91/Text \"T91 is waiting at the gate.\"", shown);
+            Assert.DoesNotContain("Scenes/Default", shown);
+            Assert.Contains(Dorm + "Dialog/Text \"Welcome home.\"", shown);
+            Assert.Empty(TestWorld.Errors);
+        }
+
+        [Fact]
+        public void The_evening_takes_its_days_config_and_calendar_and_the_sleep_confirm_ends_that_day_once()
+        {
+            TestWorld.Boot(SaveAt(2, data =>
+            {
+                data.settlementHistories.Add(new InterviewManager.SettlementModel { day = 1, rating = SettlementRatingEnum.A });
+                data.commoditySaveData.storage.Add(new CommodityModel { id = "Calendar", count = 1, buyDay = 1 });
+            }));
+            TestWorld.Play("wait 1\nclick Continue\nwait 2\nclick Dialog\nclick Calendar\n");
+            Assert.Equal("D2Dorm", DormContext.Instance.Config.id);
+            var days = UnityEngine.Object.FindObjectOfType<CalendarUIComponent>().dayIcons;
+            Assert.Equal("Calendar_A", days[0].sprite.name);
+            Assert.False(days[1].gameObject.activeSelf);
+
+            // the older bed: DormLogicController asks, its confirm ends the day
+            UnityEngine.Object.FindObjectOfType<DormSceneUIController>().OnClickSheet();
+            var notification = UnityEngine.Object.FindObjectOfType<DormNotificationUIController>().transform;
+            Assert.Equal("Go to sleep?", notification.Find("Panel/Text").GetComponent<TMPro.TMP_Text>().text);
+            notification.Find("Panel/Confirm").GetComponent<Button>().onClick.Invoke();
+            EngineLoop.RunSeconds(2);
+            Assert.Equal(3, GameSaveManager.Instance.GameData.currentDay);
+            Assert.Equal("Game", SceneManager.GetActiveScene().name);
+            Assert.All(TestWorld.Errors, e => Assert.Contains("没有找到3天关卡", e));
+        }
+    }
+}
