@@ -32,7 +32,7 @@ namespace Tests.Game
         {
             TestWorld.Boot(SaveAt(1));
             string shown = TestWorld.Play("wait 1\nclick Continue\nwait 2\nshow\nclick Dialog\nclick Computer\nshow\nclick Quit\n" +
-                                          "click Window\nshow\nclick Window\nkey escape\nshow\nclick Resume\nclick Bed\nshow\nclick Option1\nwait 2\n");
+                                          "click Window\nshow\nclick Window\nkey escape\nshow\nclick Resume\nclick Bed\nclick Option2\nclick Bed\nshow\nclick Option1\nwait 2\n");
             Assert.Contains(Dorm + "Dialog/Text \"Welcome home.\"", shown);
             Assert.Contains("DormScreen(Clone)/Quit [Button] \"Shut down\"", shown);
             Assert.Contains("DormWindows(Clone)/Window [Button]", shown);
