@@ -58,7 +58,6 @@ namespace UnityEngine
             ResumeCoroutines(Wait.EndOfFrame);
             FlushDestroyQueue();
             Guard(onEndOfFrame);
-            // what a scene load destroyed (a duplicate in its Awake) is gone before the next frame's Start
             FlushDestroyQueue();
         }
 
