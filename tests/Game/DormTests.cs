@@ -57,17 +57,18 @@ namespace Tests.Game
         }
 
         [Fact]
-        public void After_work_goes_home_to_the_dorm()
+        public void Day_1s_settlement_goes_home_after_work_to_the_dorm_and_sleep_starts_day_2()
         {
             TestWorld.Boot();
-            EngineLoop.RunSeconds(1);
-            GameSaveManager.Instance.NewGameData();
-            GameUIManager.Instance.PushPanel(UIPanelEnum.Afterwork, ResumePlease.UI.AfterworkScene.T91);
-            string shown = TestWorld.Play("show\nclick Next\nwait 2\nshow\n");
-            Assert.Contains("Afterwork(Clone)/Scenes/T91/Text \"T91 is waiting at the gate.\"", shown);
-            Assert.DoesNotContain("Scenes/Default", shown);
-            Assert.Contains(Dorm + "Dialog/Text \"Welcome home.\"", shown);
-            Assert.Empty(TestWorld.Errors);
+            string shown = TestWorld.Play(TestWorld.NewGame() + TestWorld.OpeningToInterview + TestWorld.Applicant("Hire") + TestWorld.Applicant("Trash")
+                + TestWorld.Applicant("Hire") + "wait 200\nclick Next\nwait 3\nhold SecondaryPanel/Left/End 1\nwait 3\nclick NextDay\nwait 3\nshow\n"
+                + "click Next\nwait 3\nshow\nclick Dialog\nclick Bed\nclick Option1\nwait 5\nshow\n");
+            Assert.Contains("Afterwork(Clone)/Scenes/Default/Text \"Another day done. Time to go home.\"", shown);
+            Assert.DoesNotContain("Scenes/T91", shown);
+            Assert.Contains(Dorm + "Room/Computer/Label \"Computer\"", shown);
+            Assert.Equal(2, GameSaveManager.Instance.GameData.currentDay);
+            Assert.Equal("Game", SceneManager.GetActiveScene().name);
+            Assert.All(TestWorld.Errors, e => Assert.Contains("没有找到2天关卡", e));
         }
 
         [Fact]

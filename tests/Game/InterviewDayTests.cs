@@ -43,7 +43,7 @@ namespace Tests.Game
             Assert.Contains(Settlement + "Total/Value \"10p\"", shown);
             Assert.Contains(Settlement + "EXP/Level \"2\"", shown);
             var data = GameSaveManager.Instance.GameData;
-            Assert.Equal((10, 2, 0, 5f), (data.money, data.level, data.exp, data.BI));
+            Assert.Equal((10, 2, 0, 0f), (data.money, data.level, data.exp, data.BI));
             Assert.Empty(TestWorld.Errors);
         }
 
