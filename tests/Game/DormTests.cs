@@ -4,8 +4,8 @@ using ResumePlease;
 using ResumePlease.DormSystem;
 using ResumePlease.DormSystem.UI;
 using ResumePlease.Interview;
+using ResumePlease.Interview.Level;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -40,9 +40,8 @@ namespace Tests.Game
             Assert.Contains(Dorm + "Dialog/Options/Option1 [Button] \"Sleep\"", shown);
             // the room is listed by the first show and, once the computer and the window are closed, by the last two
             Assert.Equal(3, Regex.Matches(shown, "Room/Bed/Label \"Bed\"").Count);
-            Assert.Equal(2, GameSaveManager.Instance.GameData.currentDay);
-            Assert.Equal("Game", SceneManager.GetActiveScene().name);
-            Assert.All(TestWorld.Errors, e => Assert.Contains("没有找到2天关卡", e));
+            Assert.Equal((2, 2), (GameSaveManager.Instance.GameData.currentDay, LevelManager.Instance.LevelConfig.day));
+            Assert.Empty(TestWorld.Errors);
         }
 
         [Fact]
@@ -62,13 +61,16 @@ namespace Tests.Game
             TestWorld.Boot();
             string shown = TestWorld.Play(TestWorld.NewGame() + TestWorld.OpeningToInterview + TestWorld.Applicant("Hire") + TestWorld.Applicant("Trash")
                 + TestWorld.Applicant("Hire") + "wait 200\nclick Next\nwait 3\nhold SecondaryPanel/Left/End 1\nwait 3\nclick NextDay\nwait 3\nshow\n"
-                + "click Next\nwait 3\nshow\nclick Dialog\nclick Bed\nclick Option1\nwait 5\nshow\n");
+                + "click Next\nwait 3\nshow\nclick Dialog\nclick Bed\nclick Option1\nwait 5\nhold SecondaryPanel/Left/End 1\nwait 1\n"
+                + "click Next\nwait 5\ndrag SmallTable/Folder Desk\nshow\n");
             Assert.Contains("Afterwork(Clone)/Scenes/Default/Text \"Another day done. Time to go home.\"", shown);
             Assert.DoesNotContain("Scenes/T91", shown);
             Assert.Contains(Dorm + "Room/Computer/Label \"Computer\"", shown);
-            Assert.Equal(2, GameSaveManager.Instance.GameData.currentDay);
-            Assert.Equal("Game", SceneManager.GetActiveScene().name);
-            Assert.All(TestWorld.Errors, e => Assert.Contains("没有找到2天关卡", e));
+            Assert.Equal((2, 2), (GameSaveManager.Instance.GameData.currentDay, LevelManager.Instance.LevelConfig.day));
+            var applicant = LevelManager.Instance.currentInterviewCharacter;
+            Assert.Equal("2001", applicant.Config.id);
+            Assert.Contains($"Interview(Clone)/Desk/CV(Clone)/Name \"{applicant.information.name}\"", shown);
+            Assert.Empty(TestWorld.Errors);
         }
 
         [Fact]
@@ -91,9 +93,8 @@ namespace Tests.Game
             Assert.Equal("Go to sleep?", notification.Find("Panel/Text").GetComponent<TMPro.TMP_Text>().text);
             notification.Find("Panel/Confirm").GetComponent<Button>().onClick.Invoke();
             EngineLoop.RunSeconds(2);
-            Assert.Equal(3, GameSaveManager.Instance.GameData.currentDay);
-            Assert.Equal("Game", SceneManager.GetActiveScene().name);
-            Assert.All(TestWorld.Errors, e => Assert.Contains("没有找到3天关卡", e));
+            Assert.Equal((3, 3), (GameSaveManager.Instance.GameData.currentDay, LevelManager.Instance.LevelConfig.day));
+            Assert.Empty(TestWorld.Errors);
         }
     }
 }

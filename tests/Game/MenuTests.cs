@@ -77,19 +77,19 @@ namespace Tests.Game
             string save = TestWorld.Boot();
             TestWorld.Play("wait 1\n");
             var data = GameSaveManager.Instance.NewGameData();
-            data.currentDay = 2;
+            data.currentDay = 3;
             string id = GameSaveManager.Instance.SaveNewSolt().id;
 
             TestWorld.Boot(save);
             string shown = TestWorld.Play("wait 1\nclick CG\nshow\nclick Back\nclick Load\nshow\nclick SoltLine(Clone)/Open\nwait 2\n");
             Assert.Contains("CGPanel(Clone)/Back [Button]", shown);
-            Assert.Contains("SoltLine(Clone)/Day \"Day 2\"", shown);
-            Assert.Equal(2, GameSaveManager.Instance.GameData.currentDay);
+            Assert.Contains("SoltLine(Clone)/Day \"Day 3\"", shown);
+            Assert.Equal(3, GameSaveManager.Instance.GameData.currentDay);
             Assert.Equal("DormScene", SceneManager.GetActiveScene().name);
 
             TestWorld.Boot(save);
             TestWorld.Play("wait 1\nclick Continue\nwait 2\n");
-            Assert.Equal(2, GameSaveManager.Instance.GameData.currentDay);
+            Assert.Equal(3, GameSaveManager.Instance.GameData.currentDay);
             Assert.NotEqual(id, GameSaveManager.Instance.GameData.id);
             Assert.Equal("DormScene", SceneManager.GetActiveScene().name);
             Assert.Empty(TestWorld.Errors);
