@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Events: UnityEvent and its generic forms hold runtime listeners and call
 // them in order on Invoke; a listener's exception is logged and the rest still run, as in Unity.
 // Persistent calls (the inspector's list, "calls": [{"target": "#Path", "method": "Name"}]) run first:
-// a public method without parameters on the target, or on the first of its components that has one.
+// a public method without parameters on the target, or on the first of its components that has one;
+// with "boolArgument" (Unity's bool argument), a method taking one bool, e.g. GameObject.SetActive.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,12 +17,14 @@ namespace UnityEngine.Events
     {
         public Object target;
         public string method;
+        public bool? boolArgument;
 
         internal void Invoke()
         {
-            var targets = target is GameObject go ? go.GetComponents<Component>().Cast<object>() : new object[] { target };
+            var targets = target is GameObject go ? go.GetComponents<Component>().Prepend<object>(go) : new object[] { target };
+            var types = boolArgument is null ? Type.EmptyTypes : new[] { typeof(bool) };
             foreach (var t in targets)
-                if (t?.GetType().GetMethod(method, Type.EmptyTypes) is { } m) { m.Invoke(t, null); return; }
+                if (t?.GetType().GetMethod(method, types) is { } m) { m.Invoke(t, boolArgument is { } b ? new object[] { b } : null); return; }
             Debug.LogError($"no method {method} on {target}");
         }
     }

@@ -19,6 +19,7 @@ namespace Tests.Game
             Assert.Equal(0, exitCode);
             Assert.Contains(Menu + "NewGame [Button] \"New Game\"", output);
             Assert.Contains(Menu + "Continue [Button] \"Continue\" (not interactable)", output);
+            Assert.Contains(Menu + "Load [Button] \"Load\" (not interactable)", output);
             Assert.Contains(Menu + "Exit [Button] \"Exit\"", output);
         }
 

@@ -167,7 +167,7 @@ namespace ResumePlease.UI.Save
 
         private void Cover()
         {
-            SingletonEntity<DormBillContext>.Instance.SaveBillData();
+            if (DormBillContext.HasInstance()) SingletonEntity<DormBillContext>.Instance.SaveBillData();
             SingletonEntity<GameSaveManager>.Instance.CoverSolt(_selectSoltData.id, false);
             var currentSolt = soltLineUIComponents.Find(item => item.Solotdata.id == _selectSoltData.id);
             var newSolt = SingletonEntity<GameSaveManager>.Instance.PlayerData.soltHeadDatas.Find(item => item.id == _selectSoltData.id);
@@ -183,11 +183,13 @@ namespace ResumePlease.UI.Save
 
         private void NewSolt()
         {
-            SingletonEntity<DormBillContext>.Instance.SaveBillData();
+            if (DormBillContext.HasInstance()) SingletonEntity<DormBillContext>.Instance.SaveBillData();
             var newSoltData = SingletonEntity<GameSaveManager>.Instance.SaveNewSolt();
             var newSolt = SingletonEntity<GameSaveManager>.Instance.PlayerData.soltHeadDatas.Find(item => item.id == newSoltData.id);
             if(newSolt == null) throw new System.Exception("ERROR SAVE");
-            AddSolt(newSolt).transform.SetSiblingIndex(0);
+            var line = AddSolt(newSolt);
+            soltLineUIComponents.Add(line);
+            line.transform.SetSiblingIndex(0);
             Destroy(_newSolt.gameObject);
         }
     }

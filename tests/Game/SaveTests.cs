@@ -1,0 +1,122 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using GardeRen.UTrigger;
+using Newtonsoft.Json;
+using UnityEngine;
+using ResumePlease;
+using ResumePlease.DormSystem;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests.Game
+{
+    public class SaveTests
+    {
+        private const string Mug = "Dorm(Clone)/Room/Mug/Label \"Staff mug\"";
+
+        private static string Moneys(string shown) =>
+            string.Join(",", Regex.Matches(shown, @"SoltLine\(Clone\)/Money ""\$:(\d+)p""").Select(m => m.Groups[1].Value));
+
+        /// <summary>A console script that runs the action (here: what a purchase does) at its line "act".</summary>
+        private sealed class Script(string text, System.Action act) : StringReader(text)
+        {
+            public override string ReadLine()
+            {
+                string line = base.ReadLine();
+                if (line != "act") return line;
+                act();
+                return "wait 0.1";
+            }
+        }
+
+        private static string[] GameFiles(string save) => Directory.GetFiles(Path.Combine(save, "Save"), "game_*.sav");
+
+        /// <summary>A save folder with one slot: day 1, 10p.</summary>
+        private static string SaveAtDay1()
+        {
+            string save = TestWorld.Boot();
+            TestWorld.Play("wait 1\n");
+            GameSaveManager.Instance.NewGameData().money = 10;
+            GameSaveManager.Instance.SaveNewSolt();
+            return save;
+        }
+
+        [Fact]
+        public void Hiring_day_1s_first_applicant_unlocks_the_mug_in_the_dorm_and_the_settlements_save_keeps_it()
+        {
+            string save = TestWorld.Boot();
+            string shown = TestWorld.Play(TestWorld.NewGame() + TestWorld.OpeningToInterview + TestWorld.Applicant("Hire") + TestWorld.Applicant("Trash")
+                + TestWorld.Applicant("Hire") + "wait 200\nclick Next\nwait 3\nhold SecondaryPanel/Left/End 1\nwait 3\nclick Save\nclick NewSoltLine(Clone)\n"
+                + "click Confirm/Yes\nshow\nclick Back\nclick NextDay\nwait 3\nclick Next\nwait 3\nshow\n");
+            Assert.Contains("Save(Clone)/Slots/SoltLine(Clone)/ManualSave \"Saved\"", shown);
+            Assert.Contains("Save(Clone)/Slots/SoltLine(Clone)/AutoSave \"Autosave\"", shown);
+            Assert.Contains(Mug, shown);
+            Assert.Equal(2, GameFiles(save).Length);
+
+            TestWorld.Boot(save);
+            shown = TestWorld.Play("wait 1\nclick Continue\nwait 3\nshow\n");
+            Assert.Contains(Mug, shown);
+            Assert.True(UTriggerManager.Instance.WasCompleted("HireC1004"));
+            Assert.False(UTriggerManager.Instance.HasEntity("HireC1004"));
+            Assert.Empty(TestWorld.Errors);
+        }
+
+        [Fact]
+        public void The_dorm_saves_overwrites_and_deletes_slots_and_the_menu_continues_and_loads_them()
+        {
+            string save = SaveAtDay1();
+            TestWorld.Boot(save);
+            var output = new StringWriter();
+            EngineHost.RunConsole(new Script("wait 1\nclick Continue\nwait 2\nclick Dialog\nclick Computer\nclick Home/Save\nwait 1\nclick NewSoltLine(Clone)\n"
+                + "click Confirm/Yes\nclick Back\nact\nwait 1\nclick Home/Save\nwait 1\nclick NewSoltLine(Clone)\nclick Confirm/Yes\nshow\n"
+                // overwrite the first slot (the second line), delete the second (the first line)
+                + "click SoltLine(Clone)/Open#2\nclick Cover/Yes\nclick SoltLine(Clone)/Delete#1\nclick Delete/Yes\nwait 1\nshow\n"
+                + "click Quit\nkey escape\nclick MainMenu\nwait 2\nclick Continue\nwait 3\n", () => DormContext.Instance.CostMoney(4)), output);
+            Assert.Equal("6,10,10,6,10", Moneys(output.ToString()));
+            Assert.Equal(6, GameSaveManager.Instance.GameData.money);
+            Assert.Equal(2, GameFiles(save).Length);
+
+            TestWorld.Boot(save);
+            string shown = TestWorld.Play("wait 1\nclick Load\nclick SoltLine(Clone)/Delete#2\nclick DeleteMenu/Confirm\nwait 1\nshow\nclick SoltLine(Clone)/Open\nwait 3\n");
+            Assert.Equal("6", Moneys(shown));
+            Assert.Single(GameFiles(save));
+            Assert.Equal((6, "DormScene"), (GameSaveManager.Instance.GameData.money, SceneManager.GetActiveScene().name));
+            Assert.Empty(TestWorld.Errors);
+        }
+
+        [Fact]
+        public void A_cover_keeps_one_file_a_delete_removes_its_file_continue_loads_the_latest_as_saved_and_an_unreadable_file_stays_on_the_menu()
+        {
+            string save = TestWorld.Boot();
+            TestWorld.Play("wait 1\n");
+            var saves = GameSaveManager.Instance;
+            var data = saves.NewGameData();
+            data.currentDay = 2;
+            data.commoditySaveData.storage.Add(new CommodityModel { id = "Mug", count = 1, buyDay = 1 });
+            data.uTriggerSaveData.completeIds.Add("HireC1004");
+            string first = saves.SaveNewSolt().id, second = saves.SaveNewSolt().id, third = saves.SaveNewSolt().id;
+            data.money = 20;
+            saves.CoverSolt(first, false);
+            saves.DeleteSolt(third);
+            Assert.Equal(new[] { first, second }, saves.PlayerData.soltHeadDatas.Select(h => h.id));
+            Assert.Equal(new[] { first, second }.Select(id => $"game_{id}.sav").Order(), GameFiles(save).Select(Path.GetFileName).Order());
+            data.id = null;
+            string saved = JsonConvert.SerializeObject(data);
+
+            TestWorld.Boot(save);
+            TestWorld.Play("wait 1\n");
+            UnityEngine.Object.FindObjectOfType<ResumePlease.UI.Start.StartUIPanel>().continueBtn.onClick.Invoke();
+            GameSaveManager.Instance.GameData.id = null;
+            Assert.Equal(saved, JsonConvert.SerializeObject(GameSaveManager.Instance.GameData));
+            Assert.True(UTriggerManager.Instance.WasCompleted("HireC1004"));
+            Assert.Empty(TestWorld.Errors);
+
+            File.WriteAllBytes(Path.Combine(save, "Save", $"game_{first}.sav"), new byte[] { 1, 2, 3 });
+            TestWorld.Boot(save);
+            TestWorld.Play("wait 1\nclick Continue\nwait 3\n");
+            Assert.Contains(TestWorld.Errors, e => e.Contains("CryptographicException"));
+            Assert.Equal(("Game", 1), (SceneManager.GetActiveScene().name, GameSaveManager.Instance.GameData.currentDay));
+        }
+    }
+}
