@@ -21,9 +21,12 @@ public static class GameStart
         Object.Instantiate(AssetReader.Load<GameObject>("Prefabs/GameAudioManager"));
         new GameObject("GameManager").AddComponent<GameManagerBhv>();
         SceneObjects("Game");
-        SceneManager.sceneLoaded += (scene, _) => SceneObjects(scene.name);
+        SceneManager.sceneLoaded -= OnSceneLoaded; // once, however often a process boots
+        SceneManager.sceneLoaded += OnSceneLoaded;
         EngineHost.SceneStarted(Game);
     }
+
+    private static void OnSceneLoaded(Scene scene, LoadSceneMode mode) => SceneObjects(scene.name);
 
     /// <summary>Makes the root objects of the scene, where the data holds them.</summary>
     private static void SceneObjects(string scene)

@@ -1,7 +1,10 @@
 // Stand-in for UnityEngine.Events: UnityEvent and its generic forms hold runtime listeners and call
 // them in order on Invoke; a listener's exception is logged and the rest still run, as in Unity.
+// Persistent calls (the ones set in the inspector) are data: {"calls": [{"target": "#Path", "method": "Name"}]},
+// a public method without parameters of a component on the target object; they run before the runtime ones.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -9,8 +12,24 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
+    public class PersistentCall
+    {
+        public Object target;
+        public string method;
+
+        internal void Invoke()
+        {
+            var components = target is GameObject go ? go.GetComponents<Component>() : new[] { (Component)target };
+            var found = components.Select(c => (c, m: c.GetType().GetMethod(method, Type.EmptyTypes))).FirstOrDefault(p => p.m != null);
+            if (found.m == null) throw new MissingMethodException($"{target.name} has no {method}()");
+            found.m.Invoke(found.c, null);
+        }
+    }
+
+    [Serializable]
     public abstract class UnityEventBase
     {
+        [SerializeField] private List<PersistentCall> calls = new();
         [NonSerialized] private List<Delegate> _listeners = new();
 
         protected void Add(Delegate d) => _listeners.Add(d);
@@ -25,6 +44,11 @@ namespace UnityEngine.Events
 
         protected void InvokeAll(params object[] args)
         {
+            foreach (var call in calls)
+            {
+                try { call.Invoke(); }
+                catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+            }
             foreach (var d in _listeners.ToArray())
             {
                 try { d.DynamicInvoke(args); }

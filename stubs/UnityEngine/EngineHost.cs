@@ -2,8 +2,9 @@
 // [RuntimeInitializeOnLoadMethod] methods as Unity does, and runs a text console on a reader that
 // steps the frame loop, in place of the window and the player's hands:
 //   show                 the active UI: object paths with their text, toggle/slider/dropdown value
-//                        and interactable state
-//   click <path>         a pointer click on the object (its path, or the end of it), through ExecuteEvents
+//                        and interactable state, and the sprite of an image
+//   click <path>         a pointer click on the object (its path, or the end of it; path#2 for the second of
+//                        several), through ExecuteEvents
 //   key <name>           presses a key or an input action for one frame
 //   drag <from> <to>     drags the object at <from> onto the object at <to>, through ExecuteEvents
 //   set <path> <value>   drags a slider, or picks a dropdown option by index, as the user would
@@ -125,16 +126,19 @@ namespace UnityEngine
 
         private static IEnumerable<GameObject> ActiveObjects() => GameObject.SceneObjects().Where(g => g.activeInHierarchy);
 
-        /// <summary>The active object whose path is the given one or ends with it.</summary>
+        /// <summary>The active object whose path is the given one or ends with it; "path#2" is the second of several.</summary>
         private static GameObject Find(string path, TextWriter output)
         {
+            int hash = path.LastIndexOf('#'), nth = 0;
+            if (hash > 0 && int.TryParse(path[(hash + 1)..], out nth)) path = path[..hash];
             var found = ActiveObjects().Where(g => { var p = PathOf(g.transform); return p == path || p.EndsWith("/" + path); }).ToList();
+            if (nth > 0 && nth <= found.Count) return found[nth - 1];
             if (found.Count == 1) return found[0];
             output.WriteLine(found.Count == 0 ? $"no active object at {path}" : $"{path} is ambiguous: " + string.Join(", ", found.Select(g => PathOf(g.transform))));
             return null;
         }
 
-        /// <summary>Prints every active widget with its state, and every text outside a widget.</summary>
+        /// <summary>Prints every active widget with its state, every text outside a widget, and every image's sprite.</summary>
         public static void Show(TextWriter output)
         {
             foreach (var go in ActiveObjects())
@@ -155,6 +159,8 @@ namespace UnityEngine
                 }
                 else if (go.GetComponent<TMP_Text>() is TMP_Text text && text && !string.IsNullOrEmpty(text.text) && go.GetComponentInParent<Selectable>() == null)
                     line = $"\"{text.text}\"";
+                else if (go.GetComponent<Image>() is Image image && image && image.sprite != null)
+                    line = $"[Image] {image.sprite.name}";
                 if (line != null) output.WriteLine($"{PathOf(go.transform)} {line}");
             }
         }

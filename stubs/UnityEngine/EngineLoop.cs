@@ -41,7 +41,7 @@ namespace UnityEngine
             Guard(onBeforeUpdate);
             foreach (var mb in s_behaviours.ToArray())
             {
-                if (!mb.started && mb.isActiveAndEnabled)
+                if (!mb.started && mb.isActiveAndEnabled && !Doomed(mb))
                 {
                     mb.started = true;
                     Messages.Send(mb, "Start");
@@ -89,6 +89,14 @@ namespace UnityEngine
             s_behaviours.Remove(mb);
             StopCoroutines(mb);
             CancelInvoke(mb, null);
+        }
+
+        /// <summary>Destroyed before it started (e.g. a duplicate singleton in Awake): Unity never starts it.</summary>
+        private static bool Doomed(MonoBehaviour mb)
+        {
+            for (var t = mb.transform; t != null; t = t.parent)
+                if (s_destroyQueue.Contains(t.gameObject)) return true;
+            return s_destroyQueue.Contains(mb);
         }
 
         internal static void QueueDestroy(Object obj)

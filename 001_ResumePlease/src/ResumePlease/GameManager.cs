@@ -199,7 +199,6 @@ namespace ResumePlease
 
         public void EndGame(GameEndingEnum ending)
         {
-            SingletonEntity<GameStatisticManager>.Instance.AddEndingData(ending);
             EndSceneConfig endSceneConfig = Setting.GetEndSceneConfig(ending);
             if (ending == GameEndingEnum.noResidenceEnding)
                 SingletonEntity<GameStatisticManager>.Instance.SetStatistic(GameStatisticType.End1, 1);
@@ -208,6 +207,7 @@ namespace ResumePlease
                 SGM.PlayerData.hasClearedGame = true;
                 SGM.PlayerData.clearedMaxLevel = Math.Max(SGM.PlayerData.clearedMaxLevel, SGM.GameData.level);
             }
+            SingletonEntity<GameStatisticManager>.Instance.AddEndingData(ending);
             GameSceneManager.Instance.LoadScene(endSceneConfig.sceneName, readyLoadCallBack: () =>
             {
                 GUM.DisposeAllPanel();

@@ -12,6 +12,8 @@ namespace ResumePlease.UI.Start
         static bool _hasInitiated = false;
        private void Start()
         {
+            // 经启动场景(StartMenu)回来时面板栈为空，重新进入主菜单
+            if(_hasInitiated && SingletonEntity<GameUIManager>.Instance.GetTopmostPanel() == null) _hasInitiated = false;
             if(_hasInitiated) return;
             TryInitIfNeed();
            
