@@ -32,6 +32,7 @@ namespace Tests
         public static string Start(string dataPath = null, string save = null)
         {
             save ??= NewSaveFolder();
+            DestroySingletons();
             Errors.Clear();
             var game = typeof(GardeRen4unity.EntityUpdater).Assembly;
             EngineHost.Start(game, dataPath ?? RepoData, save);
@@ -46,11 +47,7 @@ namespace Tests
         public static string Boot(string save = null)
         {
             save ??= NewSaveFolder();
-            foreach (var type in GameStart.Game.GetTypes().Where(t => !t.IsAbstract && !t.ContainsGenericParameters && typeof(GardeRen.Core.Entity).IsAssignableFrom(t)))
-            {
-                var singleton = typeof(SingletonEntity<>).MakeGenericType(type);
-                if (singleton.IsAssignableFrom(type)) singleton.GetMethod("DestroyInstance").Invoke(null, null);
-            }
+            DestroySingletons();
             const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static;
             typeof(ResumePlease.UI.Start.StartInitiator).GetField("_hasInitiated", statics).SetValue(null, false);
             typeof(VallaLio.GameService).GetProperty("initialized", statics).SetValue(null, false);
@@ -58,6 +55,17 @@ namespace Tests
             Errors.Clear();
             GameStart.Boot(RepoData, save);
             return save;
+        }
+
+        /// <summary>Ends the world an earlier test left, then its singletons (a dialog in play, its views' callbacks).</summary>
+        private static void DestroySingletons()
+        {
+            EngineLoop.Reset();
+            foreach (var type in GameStart.Game.GetTypes().Where(t => !t.IsAbstract && !t.ContainsGenericParameters && typeof(GardeRen.Core.Entity).IsAssignableFrom(t)))
+            {
+                var singleton = typeof(SingletonEntity<>).MakeGenericType(type);
+                if (singleton.IsAssignableFrom(type)) singleton.GetMethod("DestroyInstance").Invoke(null, null);
+            }
         }
 
         /// <summary>Feeds a script to the player's console and returns what it printed.</summary>

@@ -28,6 +28,8 @@ namespace GardeRen4unity.UI
         public void Dispose()
         {
             if (!_initialized) return;
+            // 面板销毁时先Disable再Destroy，与Initialize时的OnCmpEnable对称
+            if (isActiveAndEnabled) OnCmpDisable();
             _initialized = false;
             OnCmpDestroy();
             _panel = null;
