@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Events: UnityEvent and its generic forms hold runtime listeners and call
 // them in order on Invoke; a listener's exception is logged and the rest still run, as in Unity.
-// Persistent calls (the ones set in the inspector) are data: {"calls": [{"target": "#Path", "method": "Name"}]},
-// a public method without parameters of a component on the target object; they run before the runtime ones.
+// Persistent calls (the inspector's list, "calls": [{"target": "#Path", "method": "Name"}]) run first:
+// a public method without parameters on the target, or on the first of its components that has one.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,10 +19,10 @@ namespace UnityEngine.Events
 
         internal void Invoke()
         {
-            var components = target is GameObject go ? go.GetComponents<Component>() : new[] { (Component)target };
-            var found = components.Select(c => (c, m: c.GetType().GetMethod(method, Type.EmptyTypes))).FirstOrDefault(p => p.m != null);
-            if (found.m == null) throw new MissingMethodException($"{target.name} has no {method}()");
-            found.m.Invoke(found.c, null);
+            var targets = target is GameObject go ? go.GetComponents<Component>().Cast<object>() : new object[] { target };
+            foreach (var t in targets)
+                if (t?.GetType().GetMethod(method, Type.EmptyTypes) is { } m) { m.Invoke(t, null); return; }
+            Debug.LogError($"no method {method} on {target}");
         }
     }
 
