@@ -13,10 +13,11 @@ namespace UnityEngine
         private string _name;
         internal bool destroyed;
 
+        /// <summary>A component's name is its GameObject's, as in Unity.</summary>
         public string name
         {
-            get => _name ?? GetType().Name;
-            set => _name = value;
+            get => this is Component { gameObject: { } go } ? go.name : _name ?? GetType().Name;
+            set { if (this is Component { gameObject: { } go }) go.name = value; else _name = value; }
         }
 
         public override string ToString() => $"{name} ({GetType().FullName})";

@@ -63,6 +63,7 @@ namespace ResumePlease.UI.Assessment.Step1
             {
                 successTextBuilder.Append(" ");
             }
+            successTextLabel.text = successTextBuilder.ToString();
             
             //统计失败次数
             faultHeadLabel.SetLocalizationLabelFormat(GameManager.Setting.demoAssessmentConfig.faultTextHeadLabel,statistics.totalFaultInterviewCount);
@@ -82,6 +83,7 @@ namespace ResumePlease.UI.Assessment.Step1
             {
                 faultTextBuilder.Append(" ");
             }
+            faultTextLabel.text = faultTextBuilder.ToString();
         }
         
         
