@@ -55,7 +55,7 @@ namespace Tests.Game
         {
             FinalDaysTests.StartedRun();
             GameManager.Instance.EndGame(GameEndingEnum.ES1);
-            string applicant(string cv, string box) => $"click Next\nwait 5\ndrag SmallTable/Folder Desk\ndrag {cv}(Clone) {box}/InOutGroup/InBox\nclick {box}/BoxOut\nwait 5\n";
+            string applicant(string cv, string box) => $"click Next\nwait 5\ndrag SmallTable/Folder Desk\nshow\ndrag {cv}(Clone) {box}/InOutGroup/InBox\nclick {box}/BoxOut\nwait 5\n";
             string shown = TestWorld.Play("wait 2\n" + Clicks("Dialog", 1, 1) + "click Option1\nwait 3\n" + Clicks("Dialog", 3, 1) + "wait 8\nclick EndInterview\nwait 3\n"
                 + applicant("EndCV_1", "Hire") + "show\n" + applicant("EndCV_2", "Trash") + "click Next\nwait 3\nshow\nhold SecondaryPanel/End 1\nwait 3\nshow\n");
             const string panel = "UIPanelCanvas_EndInterview/ResolutionSafeArea/EndInterview(Clone)/";
