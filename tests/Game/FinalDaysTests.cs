@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Game
 {
-    /// <summary>The assessment, the final interview and the final end, each from the GameManager method InterviewOut calls.</summary>
+    /// <summary>The assessment, the final interview and the final end, each after its level's day (L_4, L_5, L_6), entered as the dorm's sleep enters it.</summary>
     public class FinalDaysTests
     {
         private const string Assessment = "UIPanelCanvas_DemoAssessment/ResolutionSafeArea/DemoAssessment(Clone)/";
@@ -21,19 +21,26 @@ namespace Tests.Game
             return data;
         }
 
+        /// <summary>The day's two applicants, hired and rejected, then the settlement's Next day (InterviewOut).</summary>
+        private static string PlayDay(int day)
+        {
+            var data = StartedRun();
+            (data.currentDay, data.gameMode) = (day, GameModeEnum.Normal);
+            GameManager.Instance.InterviewIn();
+            return "wait 1\nhold SecondaryPanel/Left/End 1\nwait 1\n" + TestWorld.Applicant("Hire") + TestWorld.Applicant("Trash")
+                + "wait 200\nclick Next\nwait 3\nhold SecondaryPanel/Left/End 1\nwait 3\nclick NextDay\nwait 4\n";
+        }
+
         [Theory]
         [InlineData("Option2", "DormScene", "You passed. Go home and rest; Monday is busy.")]
         [InlineData("Option1", "Demo_Ends", "We expected better judgement. Security will see you out.")]
         public void The_assessment_rates_the_run_then_its_talk_passes_to_the_dorm_or_fails_to_BE7(string firstAnswer, string scene, string verdict)
         {
-            var statistics = StartedRun().statistics;
-            (statistics.totalInterviewCount, statistics.totalAccurateInterviewCount, statistics.totalFaultInterviewCount) = (4, 3, 1);
-            GameManager.Instance.ToDemoAssessment();
             string step2 = "click Step2\nwait 3\n";
-            string shown = TestWorld.Play("wait 2\nshow\nclick Step1/Settlement/Next\nshow\nclick Step1/Feedback/Next\nwait 4\n"
+            string shown = TestWorld.Play(PlayDay(4) + "show\nclick Step1/Settlement/Next\nshow\nclick Step1/Feedback/Next\nwait 4\n"
                 + step2 + step2 + $"click {firstAnswer}\nwait 3\n" + step2 + "click Option1\nwait 3\nshow\nclick Step2\nwait 0.5\nshow\nwait 3\nshow\nclick Option3\nwait 3\n" + step2 + "show\n" + step2 + "wait 3\n");
-            Assert.Contains(Assessment + "Step1/Settlement/Accuracy/Value \"75 %\"", shown);
-            Assert.Contains(Assessment + "Step1/Settlement/Rating [Image] Rating_B", shown);
+            Assert.Contains(Assessment + "Step1/Settlement/Accuracy/Value \"50 %\"", shown);
+            Assert.Contains(Assessment + "Step1/Settlement/Rating [Image] Rating_C", shown);
             Assert.Contains(Assessment + "Step1/Feedback/FaultHead \"Wrong calls: 1\"", shown);
             // the last question's fourth answer shows only after showOptionAfterTime
             Assert.Equal(2, shown.Split(Assessment + "Step2/Choices/Option3 [Button] \"I'll stay where I am.\"").Length - 1);
@@ -48,9 +55,7 @@ namespace Tests.Game
         [InlineData("Option2", "Ending3", "The corner office is yours now. The view is the same car park.")]
         public void The_final_interview_moves_the_candidates_indices_then_goes_to_the_dorm_or_ends_in_ES2(string option, string scene, string last)
         {
-            StartedRun();
-            GameManager.Instance.ToFinalInterview();
-            string shown = TestWorld.Play("wait 4\nshow\n" + Next(2) + $"show\nclick {option}\nwait 3\nshow\n" + Next(1) + "show\n" + Next(1) + "wait 3\n");
+            string shown = TestWorld.Play(PlayDay(5) + "show\n" + Next(2) + $"show\nclick {option}\nwait 3\nshow\n" + Next(1) + "show\n" + Next(1) + "wait 3\n");
             const string panel = "UIPanelCanvas_FinalInterview/ResolutionSafeArea/FinalInterview(Clone)/";
             Assert.Contains(panel + "Stats/HeartRate/Value \"72\"", shown);
             Assert.Contains(panel + "Dialog/Text \"Final round. Why should we keep you over everyone else?\"", shown);
@@ -64,9 +69,7 @@ namespace Tests.Game
         [Fact]
         public void The_final_end_talk_ends_the_run_in_the_ending_chosen()
         {
-            StartedRun();
-            GameManager.Instance.ToFinalEnd();
-            string shown = TestWorld.Play("wait 4\n" + Next(2) + "click ShowHistory\nshow\nclick Close\nclick Option2\nwait 4\nshow\n");
+            string shown = TestWorld.Play(PlayDay(6) + Next(2) + "click ShowHistory\nshow\nclick Close\nclick Option2\nwait 4\nshow\n");
             const string panel = "UIPanelCanvas_FinalEnd/ResolutionSafeArea/FinalEnd(Clone)/";
             Assert.Contains(panel + "Dialog/History/Text \"Director:The board is pleased. You may take my chair, or a cheque large enough to forget us.\nYou:Every applicant I turned away is watching.\n\"", shown);
             Assert.Contains(panel + "Dialog/Choices/Option1 [Button] \"Take the chair\"", shown);
