@@ -48,6 +48,15 @@ namespace Tests.Game
         }
 
         [Fact]
+        public void The_keyboard_calls_the_next_applicant_and_hires_them()
+        {
+            TestWorld.Boot();
+            TestWorld.Play(TestWorld.NewGame() + TestWorld.OpeningToInterview + "key Interview/Next\nwait 5\ndrag SmallTable/Folder Desk\nkey Interview/Hire\nwait 1\nkey Interview/Hire\nwait 5\n");
+            Assert.Equal(InterviewRecord.ResultType.PerfectionHire, LevelManager.Instance.interviewRecordQueue.Single().resultType);
+            Assert.Empty(TestWorld.Errors);
+        }
+
+        [Fact]
         public void In_easy_mode_the_clock_stops_once_an_applicant_has_taken_their_time()
         {
             TestWorld.Boot();
