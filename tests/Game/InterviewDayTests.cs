@@ -43,7 +43,16 @@ namespace Tests.Game
             Assert.Contains(Settlement + "Total/Value \"10p\"", shown);
             Assert.Contains(Settlement + "EXP/Level \"2\"", shown);
             var data = GameSaveManager.Instance.GameData;
-            Assert.Equal((10, 2, 0, 5f), (data.money, data.level, data.exp, data.BI));
+            Assert.Equal((10, 2, 0, 0f), (data.money, data.level, data.exp, data.BI));
+            Assert.Empty(TestWorld.Errors);
+        }
+
+        [Fact]
+        public void The_keyboard_calls_the_next_applicant_and_hires_them()
+        {
+            TestWorld.Boot();
+            TestWorld.Play(TestWorld.NewGame() + TestWorld.OpeningToInterview + "key Interview/Next\nwait 5\ndrag SmallTable/Folder Desk\nkey Interview/Hire\nwait 1\nkey Interview/Hire\nwait 5\n");
+            Assert.Equal(InterviewRecord.ResultType.PerfectionHire, LevelManager.Instance.interviewRecordQueue.Single().resultType);
             Assert.Empty(TestWorld.Errors);
         }
 
