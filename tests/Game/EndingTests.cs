@@ -103,5 +103,46 @@ namespace Tests.Game
             GameSaveManager.Instance.LoadPlayerData();
             Assert.Equal((true, 3), (GameSaveManager.Instance.PlayerData.hasClearedGame, GameSaveManager.Instance.PlayerData.clearedMaxLevel));
         }
+
+        /// <summary>
+        /// A save made on day 6's evening (its dorm checks the illegal-activity triggers), continued from the menu, then the bed:
+        /// CheckEnding picks the mental breakdown (BI over the day's limit) before the illegal activity (triggers 1 and 2
+        /// completed, neither 3 nor 4) before the overtime death (5 days); with none, sleep goes on to the next day.
+        /// </summary>
+        [Theory]
+        [InlineData(50f, 5, "", GameEndingEnum.mentalBreakdown)]
+        [InlineData(0f, 5, "Illegal1,Illegal2", GameEndingEnum.Ending5illegalActivity)]
+        [InlineData(0f, 5, "Illegal1,Illegal2,Illegal3", GameEndingEnum.Ending5OTdeath)]
+        [InlineData(35f, 4, "Illegal1", GameEndingEnum.None)]
+        public void Sleep_ends_the_run_in_the_ending_CheckEnding_picks_or_goes_on_to_the_next_day(float bi, int overtimeDays, string triggers, GameEndingEnum ending)
+        {
+            var data = FinalDaysTests.StartedRun();
+            (data.currentDay, data.BI, data.consecutiveOTDays) = (6, bi, overtimeDays);
+            data.uTriggerSaveData.completeIds.AddRange(triggers.Split(',', System.StringSplitOptions.RemoveEmptyEntries));
+            GameSaveManager.Instance.CoverCurrentSolt();
+            TestWorld.Boot(UnityEngine.Application.persistentDataPath);
+            TestWorld.Play("wait 1\nclick Continue\nwait 2\nclick Dialog\nclick Bed\nclick Option1\nwait 3\n");
+            var endings = GameSaveManager.Instance.PlayerData.statisticData.endingData;
+            if (ending == GameEndingEnum.None)
+                Assert.Equal((0, "Game", 7), (endings.Count, SceneManager.GetActiveScene().name, GameSaveManager.Instance.GameData.currentDay));
+            else
+                Assert.Equal((ending, 1, "Ending2LayOff"), (endings.Keys.Single(), endings[ending], SceneManager.GetActiveScene().name));
+            Assert.Empty(TestWorld.Errors);
+        }
+
+        [Fact]
+        public void An_ending_a_bill_set_during_the_evening_wins_at_sleep_over_the_mental_breakdown()
+        {
+            var data = FinalDaysTests.StartedRun();
+            (data.currentDay, data.BI) = (6, 50f);
+            GameSaveManager.Instance.CoverCurrentSolt();
+            TestWorld.Boot(UnityEngine.Application.persistentDataPath);
+            TestWorld.Play("wait 1\nclick Continue\nwait 2\n");
+            ResumePlease.DormSystem.DormContext.Instance.SetEnding(GameEndingEnum.billsEnding); // as an unpaid rent does
+            ResumePlease.DormSystem.DormContext.Instance.EndDay(); // as the bed's DormEndDayActionNode does
+            UnityEngine.EngineLoop.RunSeconds(2);
+            Assert.Equal("Ending4_Broke", SceneManager.GetActiveScene().name);
+            Assert.Empty(TestWorld.Errors);
+        }
     }
 }
