@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Game
 {
-    /// <summary>The assessment, the final interview and the final end, each after its level's day (L_6, L_7, L_8), entered as the dorm's sleep enters it.</summary>
+    /// <summary>The assessment, the final interview and the final end, each after its level's day (L_6, L_7, L_8).</summary>
     public class FinalDaysTests
     {
         private const string Assessment = "UIPanelCanvas_DemoAssessment/ResolutionSafeArea/DemoAssessment(Clone)/";
@@ -21,14 +21,18 @@ namespace Tests.Game
             return data;
         }
 
-        /// <summary>The day's two applicants, hired and rejected, then the settlement's Next day (InterviewOut).</summary>
+        /// <summary>
+        /// A save made on the evening before the day, continued from the menu and slept through; then the day's two
+        /// applicants, hired and rejected, and the settlement's Next day (InterviewOut).
+        /// </summary>
         private static string PlayDay(int day)
         {
             var data = StartedRun();
-            (data.currentDay, data.gameMode) = (day, GameModeEnum.Normal);
-            GameManager.Instance.InterviewIn();
-            return "wait 1\nhold SecondaryPanel/Left/End 1\nwait 1\n" + TestWorld.Applicant("Hire") + TestWorld.Applicant("Trash")
-                + "wait 200\nclick Next\nwait 3\nhold SecondaryPanel/Left/End 1\nwait 3\nclick NextDay\nwait 4\n";
+            (data.currentDay, data.gameMode) = (day - 1, GameModeEnum.Normal);
+            GameSaveManager.Instance.CoverCurrentSolt();
+            TestWorld.Boot(UnityEngine.Application.persistentDataPath);
+            return "wait 1\nclick Continue\nwait 2\nclick Dialog\nclick Bed\nclick Option1\nwait 5\nhold SecondaryPanel/Left/End 1\nwait 1\n"
+                + TestWorld.Applicant("Hire") + TestWorld.Applicant("Trash") + "wait 200\nclick Next\nwait 3\nhold SecondaryPanel/Left/End 1\nwait 3\nclick NextDay\nwait 4\n";
         }
 
         [Theory]
