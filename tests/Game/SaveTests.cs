@@ -48,11 +48,12 @@ namespace Tests.Game
             string save = TestWorld.Boot();
             string shown = TestWorld.Play(TestWorld.NewGame() + TestWorld.OpeningToInterview + TestWorld.Applicant("Hire") + TestWorld.Applicant("Trash")
                 + TestWorld.Applicant("Hire") + "wait 200\nclick Next\nwait 3\nhold SecondaryPanel/Left/End 1\nwait 3\nclick Save\nclick NewSoltLine(Clone)\n"
-                + "click Confirm/Yes\nshow\nclick Back\nclick NextDay\nwait 3\nclick Next\nwait 3\nshow\n");
+                + "click Confirm/Yes\nclick SoltLine(Clone)/Open#1\nclick Cover/Yes\nshow\nclick Back\nclick NextDay\nwait 3\nclick Next\nwait 3\nshow\n");
             Assert.Contains("Save(Clone)/Slots/SoltLine(Clone)/ManualSave \"Saved\"", shown);
             Assert.Contains("Save(Clone)/Slots/SoltLine(Clone)/AutoSave \"Autosave\"", shown);
             Assert.Contains(Mug, shown);
             Assert.Equal(2, GameFiles(save).Length);
+            Assert.Empty(TestWorld.Errors);
 
             TestWorld.Boot(save);
             shown = TestWorld.Play("wait 1\nclick Continue\nwait 3\nshow\n");
@@ -76,6 +77,7 @@ namespace Tests.Game
             Assert.Equal("6,10,10,6,10", Moneys(output.ToString()));
             Assert.Equal(6, GameSaveManager.Instance.GameData.money);
             Assert.Equal(2, GameFiles(save).Length);
+            Assert.Empty(TestWorld.Errors);
 
             TestWorld.Boot(save);
             string shown = TestWorld.Play("wait 1\nclick Load\nclick SoltLine(Clone)/Delete#2\nclick DeleteMenu/Confirm\nwait 1\nshow\nclick SoltLine(Clone)/Open\nwait 3\n");
@@ -86,7 +88,7 @@ namespace Tests.Game
         }
 
         [Fact]
-        public void A_cover_keeps_one_file_a_delete_removes_its_file_continue_loads_the_latest_as_saved_and_an_unreadable_file_stays_on_the_menu()
+        public void A_cover_keeps_one_file_a_delete_removes_its_file_continue_loads_the_latest_as_saved_an_unreadable_file_stays_on_the_menu_and_deleting_every_save_turns_continue_off()
         {
             string save = TestWorld.Boot();
             TestWorld.Play("wait 1\n");
@@ -114,9 +116,14 @@ namespace Tests.Game
 
             File.WriteAllBytes(Path.Combine(save, "Save", $"game_{first}.sav"), new byte[] { 1, 2, 3 });
             TestWorld.Boot(save);
-            TestWorld.Play("wait 1\nclick Continue\nwait 3\n");
+            string shown = TestWorld.Play("wait 1\nclick Continue\nwait 3\nclick Load\nclick SoltLine(Clone)/Delete#1\nclick DeleteMenu/Confirm\n"
+                + "click SoltLine(Clone)/Delete\nclick DeleteMenu/Confirm\nclick Back\nwait 1\nshow\n");
             Assert.Contains(TestWorld.Errors, e => e.Contains("CryptographicException"));
             Assert.Equal(("Game", 1), (SceneManager.GetActiveScene().name, GameSaveManager.Instance.GameData.currentDay));
+            // with the last save deleted, back on the menu Continue and Load are off
+            Assert.Contains("Menu/Continue [Button] \"Continue\" (not interactable)", shown);
+            Assert.Contains("Menu/Load [Button] \"Load\" (not interactable)", shown);
+            Assert.Empty(GameFiles(save));
         }
     }
 }

@@ -61,18 +61,6 @@ namespace ResumePlease.UI.Start
                SingletonEntity<GameManager>.Instance.NewGame(GameModeEnum.Normal,skipTutorialToggle.isOn,keepLevelToggleToggle.isOn);
            });
            continueBtn.onClick.AddListener(ToContinue);
-           if (SingletonEntity<GameSaveManager>.Instance.PlayerData.soltHeadDatas.Count == 0)
-           {
-               continueBtn.interactable = false;
-               load.interactable = false;
-               foreach (var item in load.GetComponentsInChildren<TMPro.TMP_Text>()) item.raycastTarget = false;
-            }
-            else 
-            {
-                continueBtn.interactable = true;
-                load.interactable = true;
-                foreach (var item in load.GetComponentsInChildren<TMPro.TMP_Text>()) item.raycastTarget = true;
-            } 
 
            load.onClick.AddListener(ToLoad);
             setting.onClick.AddListener(ToSet);
@@ -93,6 +81,18 @@ namespace ResumePlease.UI.Start
        public override void OnEnter(params object[] list)
        {
            base.OnEnter(list);
+           if (SingletonEntity<GameSaveManager>.Instance.PlayerData.soltHeadDatas.Count == 0)
+           {
+               continueBtn.interactable = false;
+               load.interactable = false;
+               foreach (var item in load.GetComponentsInChildren<TMPro.TMP_Text>()) item.raycastTarget = false;
+            }
+            else 
+            {
+                continueBtn.interactable = true;
+                load.interactable = true;
+                foreach (var item in load.GetComponentsInChildren<TMPro.TMP_Text>()) item.raycastTarget = true;
+            } 
            SingletonEntity<GameLocalizationManager>.Instance.Subscribe<Event_LanguageChange>(LanguageChange); 
    
            SingletonGlobalBehaviour<GameAudioManager>.Instance.SwitchBgm(BGMTagEnum.MainMenu);
