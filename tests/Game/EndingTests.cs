@@ -21,6 +21,7 @@ namespace Tests.Game
             Assert.Contains("FinalEnd_JobHop(Clone)/Dialog/Text \"Our firm pays double and nobody screens the screeners. Interested?\"", shown);
             Assert.Contains("Ending3(Clone)/Dialog/Text \"The corner office is yours now. The view is the same car park.\"", shown);
             Assert.Contains("Ending3(Clone)/Credits/End/BackToMain [Button] \"Back to title\"", shown);
+            Assert.Contains("Ending3(Clone)/Credits/Statistics \"Interviewed 3, hired 2, rejected 1, mistakes 1, shocked 0, earned 10p, rating", shown);
             Assert.Contains(Gallery + " [Button] \"\"\n" + Gallery + "/CG [Image] CG_Ending3_1", shown);
             Assert.Contains(Gallery + " [Button] \"Locked\"", shown);
             var player = GameSaveManager.Instance.PlayerData;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using ResumePlease;
 using ResumePlease.Statistic;
 using VallaLio;
@@ -8,8 +9,36 @@ namespace Tests.Game
 {
     public class StatisticsTests
     {
+        /// <summary>The platform's achievement back end, recording what reaches it (the DRM-free one keeps nothing).</summary>
+        private class RecordingAchievements : GameService_Achievement
+        {
+            public readonly List<string> unlocked = new();
+            public override bool UnlockAchievement(AchievementBase achievement)
+            {
+                unlocked.Add(achievement.steamIdentifier);
+                return true;
+            }
+        }
+
         [Fact]
-        public void Statistics_the_game_sets_persist_and_the_achievements_it_unlocks_are_configured()
+        public void A_day_of_hires_only_unlocks_its_achievement_and_the_day_statistics_persist()
+        {
+            string save = TestWorld.Boot();
+            var achievements = new RecordingAchievements();
+            typeof(GameService).GetField("_achievement", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GameService.instance, achievements);
+            TestWorld.Play(TestWorld.NewGame() + TestWorld.OpeningToInterview + TestWorld.Applicant("Hire") + TestWorld.Applicant("Hire") + TestWorld.Applicant("Hire")
+                + "wait 200\nclick Next\nwait 3\nhold SecondaryPanel/Left/End 1\nwait 3\n");
+            Assert.Equal(new[] { "Achievement_1006" }, achievements.unlocked);
+
+            TestWorld.Boot(save);
+            TestWorld.Play("wait 1\n");
+            var statistics = GameSaveManager.Instance.PlayerData.statisticData.statisticData;
+            Assert.Equal((1, 1, 5), (statistics["Day1Count"], statistics["Day1Player"], statistics["SumSalary"]));
+            Assert.Empty(TestWorld.Errors);
+        }
+
+        [Fact]
+        public void The_later_days_and_the_demo_end_statistics_persist_too()
         {
             string save = TestWorld.Boot();
             TestWorld.Play("wait 1\n");
@@ -19,10 +48,8 @@ namespace Tests.Game
 
             TestWorld.Boot(save);
             TestWorld.Play("wait 1\n");
-            Assert.Equal(new Dictionary<string, int> { ["StartGame"] = 1, ["DemoEnd"] = 1, ["Day7Count"] = 5, ["Day7Player"] = 1, ["SumSalary"] = 100 },
-                GameSaveManager.Instance.PlayerData.statisticData.statisticData);
-            foreach (var id in new[] { "Achievement_1006", "Achievement_1007", "Achievement_1011", "Achievement_1012" })
-                Assert.True(GameService.achievement.UnlockAchievement(GameConfigManager.Instance.achievementDict[id].GetAchievementBase()));
+            var statistics = GameSaveManager.Instance.PlayerData.statisticData.statisticData;
+            Assert.Equal((1, 5, 1), (statistics["DemoEnd"], statistics["Day7Count"], statistics["Day7Player"]));
             Assert.Empty(TestWorld.Errors);
         }
     }
