@@ -1,11 +1,15 @@
 using ResumePlease.Interview;
 using ResumePlease.Interview.Level;
 using UnityEngine;
+using UnityEngine.Events;
 
-// Sits on the puzzle document; reports to the current character once every piece is placed.
+// Sits on a puzzle; once every piece is placed it raises onPuzzleComplete (A02's data scene wires its task there)
+// and, during an interview, reports to the current character.
 public class PuzzleManager : MonoBehaviour
 {
     public static PuzzleManager Instance { get; private set; }
+
+    public UnityEvent onPuzzleComplete = new UnityEvent();
 
     void Awake()
     {
@@ -24,6 +28,8 @@ public class PuzzleManager : MonoBehaviour
             if (!piece.isLocked) return;
         }
 
-        LevelManager.Instance.currentInterviewCharacter.Publish(new Event_InterviewPuzzleComplete());
+        onPuzzleComplete.Invoke();
+        if (InterviewManager.HasInstance())
+            LevelManager.Instance.currentInterviewCharacter?.Publish(new Event_InterviewPuzzleComplete());
     }
 }

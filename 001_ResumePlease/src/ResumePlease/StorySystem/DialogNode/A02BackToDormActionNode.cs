@@ -9,6 +9,8 @@ namespace ResumePlease.StorySystem.DialogNode
     [Node.CreateNodeMenu("A02/回到宿舍"), Node.NodeWidthAttribute(300)]
     public class A02BackToDormActionNode : DialogSystemActionNode
     {
+        public override bool AutoNext => false;
+
         private void Reset()
         {
             name = "回到宿舍";
