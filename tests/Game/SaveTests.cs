@@ -18,7 +18,7 @@ namespace Tests.Game
         private static string Moneys(string shown) =>
             string.Join(",", Regex.Matches(shown, @"SoltLine\(Clone\)/Money ""\$:(\d+)p""").Select(m => m.Groups[1].Value));
 
-        /// <summary>A console script that runs the action (here: what a purchase does) at its line "act".</summary>
+        /// <summary>A console script that runs the action (here: the store's purchase) at its line "act".</summary>
         private sealed class Script(string text, System.Action act) : StringReader(text)
         {
             public override string ReadLine()
@@ -32,12 +32,12 @@ namespace Tests.Game
 
         private static string[] GameFiles(string save) => Directory.GetFiles(Path.Combine(save, "Save"), "game_*.sav");
 
-        /// <summary>A save folder with one slot: day 1, 10p.</summary>
+        /// <summary>A save folder with one slot: day 1, 30p.</summary>
         private static string SaveAtDay1()
         {
             string save = TestWorld.Boot();
             TestWorld.Play("wait 1\n");
-            GameSaveManager.Instance.NewGameData().money = 10;
+            GameSaveManager.Instance.NewGameData().money = 30;
             GameSaveManager.Instance.SaveNewSolt();
             return save;
         }
@@ -73,17 +73,20 @@ namespace Tests.Game
                 + "click Confirm/Yes\nclick Back\nact\nwait 1\nclick Home/Save\nwait 1\nclick NewSoltLine(Clone)\nclick Confirm/Yes\nshow\n"
                 // overwrite the first slot (the second line), delete the second (the first line)
                 + "click SoltLine(Clone)/Open#2\nclick Cover/Yes\nclick SoltLine(Clone)/Delete#1\nclick Delete/Yes\nwait 1\nshow\n"
-                + "click Quit\nkey escape\nclick MainMenu\nwait 2\nclick Continue\nwait 3\n", () => DormContext.Instance.CostMoney(4)), output);
-            Assert.Equal("6,10,10,6,10", Moneys(output.ToString()));
-            Assert.Equal(6, GameSaveManager.Instance.GameData.money);
+                + "click Quit\nkey escape\nclick MainMenu\nwait 2\nclick Continue\nwait 3\nshow\n",
+                () => DormCommodityContext.Instance.BuyCommodity(DormCommodityContext.Instance.dormShopItemModels.Find(m => m.id == "Calendar"))), output);
+            int left = 30 - GameConfigManager.Instance.commodityDict["Calendar"].price;
+            Assert.Equal($"{left},30,30,{left},30", Moneys(output.ToString()));
+            Assert.Contains("Dorm(Clone)/Room/Calendar/Label \"Calendar\"", output.ToString());
+            Assert.Equal(left, GameSaveManager.Instance.GameData.money);
             Assert.Equal(2, GameFiles(save).Length);
             Assert.Empty(TestWorld.Errors);
 
             TestWorld.Boot(save);
             string shown = TestWorld.Play("wait 1\nclick Load\nclick SoltLine(Clone)/Delete#2\nclick DeleteMenu/Confirm\nwait 1\nshow\nclick SoltLine(Clone)/Open\nwait 3\n");
-            Assert.Equal("6", Moneys(shown));
+            Assert.Equal($"{left}", Moneys(shown));
             Assert.Single(GameFiles(save));
-            Assert.Equal((6, "DormScene"), (GameSaveManager.Instance.GameData.money, SceneManager.GetActiveScene().name));
+            Assert.Equal((left, "DormScene"), (GameSaveManager.Instance.GameData.money, SceneManager.GetActiveScene().name));
             Assert.Empty(TestWorld.Errors);
         }
 
