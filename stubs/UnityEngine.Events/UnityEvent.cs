@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Events: UnityEvent and its generic forms hold runtime listeners and call
 // them in order on Invoke; a listener's exception is logged and the rest still run, as in Unity.
 // Persistent calls (the inspector's list, "calls": [{"target": "#Path", "method": "Name"}]) run first:
-// a public method without parameters on the target, or on the first of its components that has one.
+// a public method without parameters on the target, or on the first of its components that has one; with
+// "argument" (the inspector's object argument), a public method taking that object (or its component of the parameter's type).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,12 +17,21 @@ namespace UnityEngine.Events
     {
         public Object target;
         public string method;
+        public Object argument;
 
         internal void Invoke()
         {
             var targets = target is GameObject go ? go.GetComponents<Component>().Cast<object>() : new object[] { target };
             foreach (var t in targets)
-                if (t?.GetType().GetMethod(method, Type.EmptyTypes) is { } m) { m.Invoke(t, null); return; }
+            {
+                if (argument == null && t?.GetType().GetMethod(method, Type.EmptyTypes) is { } m) { m.Invoke(t, null); return; }
+                if (argument != null && t?.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 1) is { } m1)
+                {
+                    var p = m1.GetParameters()[0].ParameterType;
+                    m1.Invoke(t, new object[] { p.IsInstanceOfType(argument) ? argument : (argument as GameObject)?.GetComponent(p) });
+                    return;
+                }
+            }
             Debug.LogError($"no method {method} on {target}");
         }
     }

@@ -144,10 +144,11 @@ namespace UnityEngine.UI
     [Serializable]
     public struct SpriteState
     {
-        public Sprite highlightedSprite { get; set; }
-        public Sprite pressedSprite { get; set; }
-        public Sprite selectedSprite { get; set; }
-        public Sprite disabledSprite { get; set; }
+        [SerializeField] private Sprite m_HighlightedSprite, m_PressedSprite, m_SelectedSprite, m_DisabledSprite;
+        public Sprite highlightedSprite { get => m_HighlightedSprite; set => m_HighlightedSprite = value; }
+        public Sprite pressedSprite { get => m_PressedSprite; set => m_PressedSprite = value; }
+        public Sprite selectedSprite { get => m_SelectedSprite; set => m_SelectedSprite = value; }
+        public Sprite disabledSprite { get => m_DisabledSprite; set => m_DisabledSprite = value; }
     }
 
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler

@@ -51,6 +51,11 @@ namespace UnityEngine
             gameObject.RefreshTree();
         }
 
+        public void DetachChildren()
+        {
+            foreach (var c in children.ToArray()) c.SetParent(null);
+        }
+
         internal void SetParentSilently(Transform p)
         {
             _parent = p;

@@ -16,12 +16,13 @@ namespace Tests.Game
         private const string Dorm = "UIPanelCanvas_Dorm/ResolutionSafeArea/Dorm(Clone)/";
 
         /// <summary>A save folder whose one save slot is a new game on the given day.</summary>
-        private static string SaveAt(int day, Action<GameData> edit = null)
+        internal static string SaveAt(int day, Action<GameData> edit = null)
         {
             string save = TestWorld.Boot();
             TestWorld.Play("wait 1\n");
             var data = GameSaveManager.Instance.NewGameData();
             data.currentDay = day;
+            data.skipTutorial = true;
             edit?.Invoke(data);
             GameSaveManager.Instance.SaveNewSolt();
             return save;

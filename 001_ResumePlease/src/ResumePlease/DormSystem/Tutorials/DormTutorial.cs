@@ -20,12 +20,17 @@ namespace ResumePlease.DormSystem.Tutorials
 
         public void StartTutorial(DormTutorialLevel tutorialLevel, Action callback)
         {
-            if (tutorialLevel == DormTutorialLevel.Day1)
+            if (tutorialLevel == DormTutorialLevel.Day1 && !SingletonEntity<GameSaveManager>.Instance.GameData.skipTutorial)
             {
                 _inTutorialing = true;
                 
                 var dormPanelUI = GameUIManager.Instance.GetTopmostPanel() as DormPanelUI;
                 dormPanelUI.dormTutorial1.TutorialStart(() => { _inTutorialing = false; callback?.Invoke(); });
+            }
+            else
+            {
+                // 跳过教程时对话直接继续
+                callback?.Invoke();
             }
         }
     }

@@ -76,6 +76,10 @@ namespace ResumePlease.DormSystem.UI
             if (to <= 0f)
             {
                 target.SetActive(false);
+                // 隐藏后复原，之后直接SetActive(true)也能显示和交互
+                group.alpha = 1f;
+                group.interactable = true;
+                group.blocksRaycasts = true;
             }
         }
 

@@ -143,7 +143,7 @@ namespace ResumePlease.DormSystem.UI.Forum
             {
                 contentRubyTextUI.SetText(contentTextUI.text);
             }
-            repliesParent.DestroyChildren(); // chidlren instant destroy to avoid count error
+            repliesParent.DestroyChildren(); repliesParent.DetachChildren(); // chidlren instant destroy to avoid count error
             forumItemConfig.comments.ForEach(commentGroup =>
             {
                 AddReply(commentGroup.originalComment);
