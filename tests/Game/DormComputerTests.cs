@@ -47,11 +47,12 @@ namespace Tests.Game
         {
             TestWorld.Boot(Day1());
             string shown = TestWorld.Play(Evening + "click Computer\nwait 1\nclick Home/Forum\nwait 1\nclick ForumTopic(Clone)#1\nclick Up#2\nclick ShowReplies\n" +
-                                          "click Reply2\nclick Back\nwait 1\nclick ForumTopic(Clone)#2\nwait 1\nshow\nclick Back\nwait 1\nclick ForumTopic(Clone)#1\nwait 1\nshow\n");
+                                          "click Reply2\nshow\nclick Back\nwait 1\nclick ForumTopic(Clone)#2\nwait 1\nshow\nclick Back\nwait 1\nclick ForumTopic(Clone)#1\nwait 1\nshow\n");
             Assert.Contains(Screen + "ForumDetail/Detail/Post/Title \"Rent went up again\"", shown);
             Assert.Contains(Screen + "ForumDetail/Replies/List/ForumReply(Clone)/Name \"You\"", shown);
             Assert.Contains(Screen + "ForumDetail/Replies/List/ForumReply(Clone)/Text \"I just want to sleep.\"", shown);
-            Assert.DoesNotContain("ShowReplies", shown.Substring(shown.LastIndexOf("Post/Title")));
+            // once the player has replied, the reply and its choices are gone, also when the topic is opened again
+            Assert.DoesNotContain("ShowReplies", shown);
             var replies = Object.FindObjectsOfType<ForumReplyItemUI>();
             Assert.Equal(4, replies.Length);
             Assert.Equal("Forum_UpOn", replies[1].transform.Find("Up").GetComponent<UnityEngine.UI.Image>().sprite.name);
