@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Events: UnityEvent and its generic forms hold runtime listeners and call
 // them in order on Invoke; a listener's exception is logged and the rest still run, as in Unity.
 // Persistent calls (the inspector's list, "calls": [{"target": "#Path", "method": "Name"}]) run first:
-// a public method without parameters on the target, or on the first of its components that has one;
+// a public method without parameters on the target, or on the first of its components that has one; with
+// "argument" (the inspector's object argument), a public method taking that object (or its component of the parameter's type);
 // with "boolArgument" (Unity's bool argument), a method taking one bool, e.g. GameObject.SetActive.
 using System;
 using System.Collections.Generic;
@@ -17,6 +18,7 @@ namespace UnityEngine.Events
     {
         public Object target;
         public string method;
+        public Object argument;
         public bool? boolArgument;
 
         internal void Invoke()
@@ -24,7 +26,15 @@ namespace UnityEngine.Events
             var targets = target is GameObject go ? go.GetComponents<Component>().Prepend<object>(go) : new object[] { target };
             var types = boolArgument is null ? Type.EmptyTypes : new[] { typeof(bool) };
             foreach (var t in targets)
-                if (t?.GetType().GetMethod(method, types) is { } m) { m.Invoke(t, boolArgument is { } b ? new object[] { b } : null); return; }
+            {
+                if (argument == null && t?.GetType().GetMethod(method, types) is { } m) { m.Invoke(t, boolArgument is { } b ? new object[] { b } : null); return; }
+                if (argument != null && t?.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 1) is { } m1)
+                {
+                    var p = m1.GetParameters()[0].ParameterType;
+                    m1.Invoke(t, new object[] { p.IsInstanceOfType(argument) ? argument : (argument as GameObject)?.GetComponent(p) });
+                    return;
+                }
+            }
             Debug.LogError($"no method {method} on {target}");
         }
     }
