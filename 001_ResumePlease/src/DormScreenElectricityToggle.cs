@@ -25,8 +25,9 @@ public class DormScreenElectricityToggle : MonoBehaviour
     
     void OnDestroy()
     {
-        // 取消电力事件订阅
-        SingletonEntity<DormContext>.Instance?.UnSubscribe<Event_Dorm_ElectricityChange>(OnElectricityChanged);
+        // 取消电力事件订阅（离开宿舍时DormContext已销毁）
+        if (SingletonEntity<DormContext>.HasInstance())
+            SingletonEntity<DormContext>.Instance.UnSubscribe<Event_Dorm_ElectricityChange>(OnElectricityChanged);
     }
     
     /// <summary>

@@ -124,6 +124,8 @@ namespace ResumePlease.DormSystem.UI.Store
 
             foreach (Transform child in storeProductGroup)
             {
+                // 销毁要到帧末，先隐藏，免得FindItemById选中旧的
+                child.gameObject.SetActive(false);
                 Destroy(child.gameObject);
             }
 
@@ -184,7 +186,7 @@ namespace ResumePlease.DormSystem.UI.Store
             for (var i = 0; i < storeProductGroup.childCount; i++)
             {
                 var productUi = storeProductGroup.GetChild(i).GetComponent<StoreProductUI>();
-                if (productUi == null || productUi.dormShopItemModel == null || productUi.dormShopItemModel.config == null)
+                if (productUi == null || !productUi.gameObject.activeSelf || productUi.dormShopItemModel == null || productUi.dormShopItemModel.config == null)
                 {
                     continue;
                 }
