@@ -42,9 +42,9 @@ namespace ResumePlease.DormSystem.UI
         public override void OnCmpDestroy()
         {
             base.OnCmpDestroy();
-            // Instance can be null here during teardown; the ?. skips unsubscribing instead of
-            // throwing.
-            DormCommodityContext.Instance?.UnSubscribe<Event_DormGotItem>(OnGotItem);
+            // The context is gone by teardown (leaving the dorm), then there is nothing to leave.
+            if (DormCommodityContext.HasInstance())
+                DormCommodityContext.Instance.UnSubscribe<Event_DormGotItem>(OnGotItem);
         }
 
         private void OnGotItem(Event_DormGotItem item)
