@@ -16,7 +16,7 @@ namespace Tests.Game
         private const string Dorm = "UIPanelCanvas_Dorm/ResolutionSafeArea/Dorm(Clone)/";
 
         /// <summary>A save folder whose one save slot is a new game on the given day.</summary>
-        private static string SaveAt(int day, Action<GameData> edit = null)
+        internal static string SaveAt(int day, Action<GameData> edit = null)
         {
             string save = TestWorld.Boot();
             TestWorld.Play("wait 1\n");
@@ -87,10 +87,10 @@ namespace Tests.Game
             Assert.Equal("Calendar_A", days[0].sprite.name);
             Assert.False(days[1].gameObject.activeSelf);
 
-            // the older bed: DormLogicController asks, its confirm ends the day
+            // the older bed: DormLogicController asks (day 2's residence fee is unpaid), its confirm ends the day
             UnityEngine.Object.FindObjectOfType<DormSceneUIController>().OnClickSheet();
             var notification = UnityEngine.Object.FindObjectOfType<DormNotificationUIController>().transform;
-            Assert.Equal("Go to sleep?", notification.Find("Panel/Text").GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal("Some bills are still unpaid. Sleep anyway?", notification.Find("Panel/Text").GetComponent<TMPro.TMP_Text>().text);
             notification.Find("Panel/Confirm").GetComponent<Button>().onClick.Invoke();
             EngineLoop.RunSeconds(2);
             Assert.Equal((3, 3), (GameSaveManager.Instance.GameData.currentDay, LevelManager.Instance.LevelConfig.day));
