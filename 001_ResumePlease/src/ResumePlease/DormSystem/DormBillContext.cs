@@ -29,7 +29,6 @@ namespace ResumePlease.DormSystem
                 {
                     var entity = CreateBillEntity(billConfig);
                     entity.pay = dormBillSaveData.pay;
-                    entity.overdue = dormBillSaveData.overdue;
                 }
             }
             SingletonEntity<DormMailContext>.Instance.Subscribe<Event_Dorm_MaillEventTrigger>(MailEventUpdate);
