@@ -22,6 +22,7 @@ namespace Tests.Game
             TestWorld.Play("wait 1\n");
             var data = GameSaveManager.Instance.NewGameData();
             data.currentDay = day;
+            data.skipTutorial = true;
             edit?.Invoke(data);
             GameSaveManager.Instance.SaveNewSolt();
             return save;
