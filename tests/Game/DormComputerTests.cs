@@ -18,13 +18,14 @@ namespace Tests.Game
         private const string Evening = "wait 1\nclick Continue\nwait 2\nclick Dialog\n";
         private const string AskCheck = "click Assistant/Body\nwait 2\nclick Dialog\nclick Option2\n";
 
-        /// <summary>A day-1 save after 3 applicants, with a kettle and a heater bought, not yet checked.</summary>
+        /// <summary>A day-1 save after 3 applicants, with the day's bills paid and a kettle and a heater bought, not yet checked.</summary>
         private static string Day1(bool skipTutorial = true) => DormTests.SaveAt(1, data =>
         {
             data.skipTutorial = skipTutorial;
             data.settlementHistories.Add(new InterviewManager.SettlementModel { day = 1, totalCount = 3 });
             data.commoditySaveData.storage.Add(new CommodityModel { id = "Kettle", count = 1, buyDay = 1 });
             data.commoditySaveData.storage.Add(new CommodityModel { id = "Heater", count = 1, buyDay = 1 });
+            data.billSaveDatas.AddRange(new[] { "Electricity", "Rent" }.Select(id => new DormBillSaveData { id = id, pay = true }));
         });
 
         private static ForumItemRecord ForumRecord => GameSaveManager.Instance.GameData.forumItemsDailyList.GetRecordByID("D1A02");
