@@ -88,10 +88,10 @@ namespace Tests.Game
             Assert.Equal("Calendar_A", days[0].sprite.name);
             Assert.False(days[1].gameObject.activeSelf);
 
-            // the older bed: DormLogicController asks, its confirm ends the day
+            // the older bed: DormLogicController asks (day 2's residence fee is unpaid), its confirm ends the day
             UnityEngine.Object.FindObjectOfType<DormSceneUIController>().OnClickSheet();
             var notification = UnityEngine.Object.FindObjectOfType<DormNotificationUIController>().transform;
-            Assert.Equal("Go to sleep?", notification.Find("Panel/Text").GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal("Some bills are still unpaid. Sleep anyway?", notification.Find("Panel/Text").GetComponent<TMPro.TMP_Text>().text);
             notification.Find("Panel/Confirm").GetComponent<Button>().onClick.Invoke();
             EngineLoop.RunSeconds(2);
             Assert.Equal((3, 3), (GameSaveManager.Instance.GameData.currentDay, LevelManager.Instance.LevelConfig.day));
