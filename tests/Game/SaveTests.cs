@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using GardeRen.UTrigger;
 using Newtonsoft.Json;
-using UnityEngine;
 using ResumePlease;
 using ResumePlease.DormSystem;
 using UnityEngine.SceneManagement;
@@ -17,18 +16,6 @@ namespace Tests.Game
 
         private static string Moneys(string shown) =>
             string.Join(",", Regex.Matches(shown, @"SoltLine\(Clone\)/Money ""\$:(\d+)p""").Select(m => m.Groups[1].Value));
-
-        /// <summary>A console script that runs the action (here: the store's purchase) at its line "act".</summary>
-        private sealed class Script(string text, System.Action act) : StringReader(text)
-        {
-            public override string ReadLine()
-            {
-                string line = base.ReadLine();
-                if (line != "act") return line;
-                act();
-                return "wait 0.1";
-            }
-        }
 
         private static string[] GameFiles(string save) => Directory.GetFiles(Path.Combine(save, "Save"), "game_*.sav");
 
@@ -68,22 +55,20 @@ namespace Tests.Game
         {
             string save = SaveAtDay1();
             TestWorld.Boot(save);
-            var output = new StringWriter();
-            EngineHost.RunConsole(new Script("wait 1\nclick Continue\nwait 2\nclick Dialog\nclick Computer\nclick Home/Save\nwait 1\nclick NewSoltLine(Clone)\n"
-                + "click Confirm/Yes\nclick Back\nact\nwait 1\nclick Home/Save\nwait 1\nclick NewSoltLine(Clone)\nclick Confirm/Yes\nshow\n"
-                // overwrite the first slot (the second line), delete the second (the first line)
-                + "click SoltLine(Clone)/Open#2\nclick Cover/Yes\nclick SoltLine(Clone)/Delete#1\nclick Delete/Yes\nwait 1\nshow\n"
-                + "click Quit\nkey escape\nclick MainMenu\nwait 2\nclick Continue\nwait 3\nshow\n",
-                () => DormCommodityContext.Instance.BuyCommodity(DormCommodityContext.Instance.dormShopItemModels.Find(m => m.id == "Calendar"))), output);
-            int left = 30 - GameConfigManager.Instance.commodityDict["Calendar"].price;
-            Assert.Equal($"{left},30,30,{left},30", Moneys(output.ToString()));
-            Assert.Contains("Dorm(Clone)/Room/Calendar/Label \"Calendar\"", output.ToString());
+            // save in a new slot, buy the plant, save in a second slot, overwrite the first (the second line), delete the second (the first line)
+            string shown = TestWorld.Play("wait 1\nclick Continue\nwait 2\nclick Dialog\nclick Computer\nclick Home/Save\nwait 1\nclick NewSoltLine(Clone)\n"
+                + "click Confirm/Yes\nclick Back\nwait 1\nclick Home/Shop\nwait 1\nclick StoreProduct(Clone)#3\nclick Purchase/Buy\nwait 2\nclick Back\nwait 1\n"
+                + "click Home/Save\nwait 1\nclick NewSoltLine(Clone)\nclick Confirm/Yes\nshow\nclick SoltLine(Clone)/Open#2\nclick Cover/Yes\n"
+                + "click SoltLine(Clone)/Delete#1\nclick Delete/Yes\nwait 1\nshow\nclick Quit\nkey escape\nclick MainMenu\nwait 2\nclick Continue\nwait 3\nshow\n");
+            int left = 30 - GameConfigManager.Instance.commodityDict["Plant"].price;
+            Assert.Equal($"{left},30,30,{left},30", Moneys(shown));
+            Assert.Contains("Dorm(Clone)/Room/Plant [Image]", shown);
             Assert.Equal(left, GameSaveManager.Instance.GameData.money);
             Assert.Equal(2, GameFiles(save).Length);
             Assert.Empty(TestWorld.Errors);
 
             TestWorld.Boot(save);
-            string shown = TestWorld.Play("wait 1\nclick Load\nclick SoltLine(Clone)/Delete#2\nclick DeleteMenu/Confirm\nwait 1\nshow\nclick SoltLine(Clone)/Open\nwait 3\n");
+            shown = TestWorld.Play("wait 1\nclick Load\nclick SoltLine(Clone)/Delete#2\nclick DeleteMenu/Confirm\nwait 1\nshow\nclick SoltLine(Clone)/Open\nwait 3\n");
             Assert.Equal($"{left}", Moneys(shown));
             Assert.Single(GameFiles(save));
             Assert.Equal((left, "DormScene"), (GameSaveManager.Instance.GameData.money, SceneManager.GetActiveScene().name));
