@@ -75,6 +75,22 @@ namespace Tests
         public static readonly string OpeningToInterview =
             string.Concat(Enumerable.Repeat("key Dialog/Next\nwait 0.3\n", 10)) + "wait 3\nhold SecondaryPanel/Left/End 1\nwait 1\n";
 
+        /// <summary>A save folder whose one save slot is a new game on the evening of the given day (Normal, Skip tutorial on).</summary>
+        public static string SaveAt(int day, Action<ResumePlease.GameData> edit = null)
+        {
+            string save = Boot();
+            Play("wait 1\n");
+            var data = ResumePlease.GameSaveManager.Instance.NewGameData();
+            data.currentDay = day;
+            (data.gameMode, data.skipTutorial) = (ResumePlease.GameModeEnum.Normal, true);
+            edit?.Invoke(data);
+            ResumePlease.GameSaveManager.Instance.SaveNewSolt();
+            return save;
+        }
+
+        /// <summary>Continue of the saved evening, A02's line, then the bed's Sleep: the next day's interview.</summary>
+        public const string Sleep = "wait 1\nclick Continue\nwait 2\nclick Dialog\nclick Bed\nclick Option1\nwait 5\n";
+
         /// <summary>Calls the next applicant, spreads the documents on the desk and drops the CV in the hire or trash box.</summary>
         public static string Applicant(string box) =>
             $"click Next\nwait 5\ndrag SmallTable/Folder Desk\ndrag CV(Clone) {box}/InOutGroup/InBox\nclick {box}/BoxOut\nwait 5\n";

@@ -22,36 +22,21 @@ namespace Tests.Game
         private const string Staple = "drag CV(Clone) Stapler/InBox\nclick Stapler/Button\nwait 4\n";
 
         /// <summary>
-        /// Continue on the save of the day before (a new one unless given), then what the dorm's sleep does: the day on,
-        /// the Game scene, InterviewIn (the dorm is not on main yet).
+        /// Continue on the save of the evening before (a new one, level 2, unless given) and sleep: the day's interview,
+        /// then the script; what the console showed.
         /// </summary>
-        private static string StartDay(int day, string save = null, Action<GameData> edit = null)
+        private static string StartDay(int day, string script = "", string save = null, Action<GameData> edit = null)
         {
-            if (save == null)
-            {
-                save = TestWorld.Boot();
-                EngineLoop.RunSeconds(1);
-                var data = GameSaveManager.Instance.NewGameData();
-                (data.currentDay, data.gameMode, data.skipTutorial, data.level) = (day - 1, GameModeEnum.Normal, true, 2);
-                edit?.Invoke(data);
-                GameSaveManager.Instance.SaveNewSolt();
-            }
+            save ??= TestWorld.SaveAt(day - 1, data => { data.level = 2; edit?.Invoke(data); });
             TestWorld.Boot(save);
-            EngineLoop.RunSeconds(1);
-            GameManager.Instance.LoadGame(GameSaveManager.Instance.PlayerData.soltHeadDatas[0].id);
-            EngineLoop.RunSeconds(2);
-            GameSaveManager.Instance.GameData.currentDay++;
-            GameSceneManager.Instance.LoadScene("Game", () => GameManager.Instance.InterviewIn());
-            EngineLoop.RunSeconds(3);
-            return save;
+            return TestWorld.Play(TestWorld.Sleep + script);
         }
 
         [Fact]
         public void Scoring_counts_each_item_once_where_the_applicant_has_it_and_a_scored_hire_earns_the_tables_salary()
         {
-            StartDay(4);
             // the second click on the line and the department of a Northgate graduate score nothing
-            string shown = TestWorld.Play(ClockIn + Desk + "click ScoreBtn\nclick InterviewerScoreBubble(Clone)\nclick InterviewerScoreBubble(Clone)\n"
+            string shown = StartDay(4, ClockIn + Desk + "click ScoreBtn\nclick InterviewerScoreBubble(Clone)\nclick InterviewerScoreBubble(Clone)\n"
                 + "click GradCert(Clone)/DepartmentScore\nclick GradCert(Clone)/DepartmentScore\nwait 1\nshow\n" + Hire
                 + Desk + "click ScoreBtn\nclick GradCert(Clone)/DepartmentScore\nwait 1\nshow\n" + Hire + DayEnd);
             Assert.Contains(Panel + "RightToolbar/Score/Items/ScoreItem(Clone) \"Computer science or IT graduate: +10\"", shown);
@@ -66,8 +51,7 @@ namespace Tests.Game
         [Fact]
         public void A_department_letter_asks_for_two_referrals_and_the_referred_hires_complete_its_task()
         {
-            string save = StartDay(4);
-            string shown = TestWorld.Play(ClockIn + "click Top/News\nclick MailTab\nshow\nclick Top/News\n"
+            string shown = StartDay(4, ClockIn + "click Top/News\nclick MailTab\nshow\nclick Top/News\n"
                 + Desk + "click ScoreBtn\nclick InterviewerScoreBubble(Clone)\nclick GradCert(Clone)/DepartmentScore\nclick Stapler/Button\nshow\n" + Staple + Hire
                 + Desk + "click ScoreBtn\nclick InterviewerScoreBubble(Clone)\n" + Staple + "show\n" + Hire + DayEnd);
             Assert.Contains(Panel + "SecondaryPanel/Right/Mail/Title \"Referrals wanted\"", shown);
@@ -90,8 +74,7 @@ namespace Tests.Game
             Assert.Empty(TestWorld.Errors);
 
             // the next day the other task goes on, and the news that the accepted letter unlocks is in
-            StartDay(5, save);
-            shown = TestWorld.Play("show\n");
+            shown = StartDay(5, "show\n", UnityEngine.Application.persistentDataPath);
             Assert.Contains("Personnel thanks the desks that took its referral request.\"", shown);
             Assert.Equal("T4B", InterviewManager.Instance.taskContext.GetFirstActiveTaskId());
             Assert.Empty(TestWorld.Errors);
@@ -100,9 +83,8 @@ namespace Tests.Game
         [Fact]
         public void The_news_line_opens_the_days_news_and_the_wiki_unlocks_by_level_and_gives_its_item()
         {
-            StartDay(4);
             // a level 2 screener: the level 3 entry stays locked
-            string shown = TestWorld.Play(ClockIn + "click Top/News\nshow\nclick WikiTab\nwait 1\nclick WikiEntry(Clone)#3\nshow\n"
+            string shown = StartDay(4, ClockIn + "click Top/News\nshow\nclick WikiTab\nwait 1\nclick WikiEntry(Clone)#3\nshow\n"
                 + "click WikiEntry(Clone)#2\nwait 1\nclick Claim\nshow\n");
             Assert.Contains(Panel + "SecondaryPanel/Right/News/News2 \"Score sheets arrive at every desk.\"", shown);
             Assert.Contains(Panel + "SecondaryPanel/Right/News/Requirement \"Day 4: score the applicants and refer the best\"", shown);
@@ -120,9 +102,8 @@ namespace Tests.Game
         [Fact]
         public void Overtime_opens_at_the_day_end_runs_the_clock_on_and_the_settlement_counts_it()
         {
-            StartDay(5);
             // before the day ends the overtime button does nothing
-            string shown = TestWorld.Play(ClockIn + "hold SecondaryPanel/Left/Overtime 1\n" + Desk + Hire + "wait 200\nclick Next\nwait 1\nshow\n"
+            string shown = StartDay(5, ClockIn + "hold SecondaryPanel/Left/Overtime 1\n" + Desk + Hire + "wait 200\nclick Next\nwait 1\nshow\n"
                 + "hold SecondaryPanel/Left/Overtime 1\nwait 3\nshow\n" + Desk + Hire + "wait 60\nclick Next\nwait 2\nhold SecondaryPanel/Left/End 1\nwait 3\nshow\n");
             Assert.Contains(Panel + "SecondaryPanel/Left/Overtime [Button] \"Overtime\"\n", shown);
             Assert.Contains(Panel + "Top/Clock \"18:10\"", shown);
@@ -137,9 +118,8 @@ namespace Tests.Game
         [Fact]
         public void The_toolbar_shows_the_stamps_and_keeps_the_score_tool_shut_on_a_day_without_scoring()
         {
-            StartDay(5);
             // a clock-in button let go too soon clocks nothing in
-            string shown = TestWorld.Play("hold SecondaryPanel/Left/End 0.1\nwait 1\nshow\n" + ClockIn + "click ScoreBtn\nclick SchoolStampBtn\nshow\nclick CompanyStampBtn\nshow\n");
+            string shown = StartDay(5, "hold SecondaryPanel/Left/End 0.1\nwait 1\nshow\n" + ClockIn + "click ScoreBtn\nclick SchoolStampBtn\nshow\nclick CompanyStampBtn\nshow\n");
             Assert.Contains(Panel + "SecondaryPanel/Left/End [Button] \"Clock in\"", shown);
             Assert.Contains(Panel + "RightToolbar/ScoreBtn [Button] \"Score\" (not interactable)", shown);
             Assert.Equal(InspectState.Basic, InspectManager.Instance.InspectState);

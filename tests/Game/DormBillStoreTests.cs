@@ -18,7 +18,7 @@ namespace Tests.Game
 
         private static GameData Data => GameSaveManager.Instance.GameData;
 
-        private static string Day(int day, int money, System.Action<GameData> edit = null) => DormTests.SaveAt(day, data =>
+        private static string Day(int day, int money, System.Action<GameData> edit = null) => TestWorld.SaveAt(day, data =>
         {
             (data.money, data.skipTutorial) = (money, true);
             edit?.Invoke(data);

@@ -19,7 +19,7 @@ namespace Tests.Game
         private const string AskCheck = "click Assistant/Body\nwait 2\nclick Dialog\nclick Option2\n";
 
         /// <summary>A day-1 save after 3 applicants, with the day's bills paid and a kettle and a heater bought, not yet checked.</summary>
-        private static string Day1(bool skipTutorial = true) => DormTests.SaveAt(1, data =>
+        private static string Day1(bool skipTutorial = true) => TestWorld.SaveAt(1, data =>
         {
             data.skipTutorial = skipTutorial;
             data.settlementHistories.Add(new InterviewManager.SettlementModel { day = 1, totalCount = 3 });

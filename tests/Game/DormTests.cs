@@ -15,23 +15,10 @@ namespace Tests.Game
     {
         private const string Dorm = "UIPanelCanvas_Dorm/ResolutionSafeArea/Dorm(Clone)/";
 
-        /// <summary>A save folder whose one save slot is a new game on the given day.</summary>
-        internal static string SaveAt(int day, Action<GameData> edit = null)
-        {
-            string save = TestWorld.Boot();
-            TestWorld.Play("wait 1\n");
-            var data = GameSaveManager.Instance.NewGameData();
-            data.currentDay = day;
-            data.skipTutorial = true;
-            edit?.Invoke(data);
-            GameSaveManager.Instance.SaveNewSolt();
-            return save;
-        }
-
         [Fact]
         public void The_dorm_evening_opens_the_computer_and_the_window_pauses_and_sleeps_into_the_next_day()
         {
-            TestWorld.Boot(SaveAt(1));
+            TestWorld.Boot(TestWorld.SaveAt(1));
             string shown = TestWorld.Play("wait 1\nclick Continue\nwait 2\nshow\nclick Dialog\nclick Computer\nshow\nclick Quit\n" +
                                           "click Window\nshow\nclick Window\nkey escape\nshow\nclick Resume\nclick Bed\nclick Option2\nclick Bed\nshow\nclick Option1\nwait 2\n");
             Assert.Contains(Dorm + "Dialog/Text \"Welcome home.\"", shown);
@@ -48,7 +35,7 @@ namespace Tests.Game
         [Fact]
         public void The_dorm_pause_goes_back_to_the_main_menu()
         {
-            TestWorld.Boot(SaveAt(1));
+            TestWorld.Boot(TestWorld.SaveAt(1));
             string shown = TestWorld.Play("wait 1\nclick Continue\nwait 2\nclick Dialog\nkey escape\nclick MainMenu\nwait 2\nshow\n");
             Assert.Contains("Start(Clone)/Menu/Continue [Button]", shown);
             Assert.DoesNotContain("Dorm", shown);
@@ -77,7 +64,7 @@ namespace Tests.Game
         [Fact]
         public void The_evening_takes_its_days_config_and_calendar_and_the_sleep_confirm_ends_that_day_once()
         {
-            TestWorld.Boot(SaveAt(2, data =>
+            TestWorld.Boot(TestWorld.SaveAt(2, data =>
             {
                 data.settlementHistories.Add(new InterviewManager.SettlementModel { day = 1, rating = SettlementRatingEnum.A });
                 data.commoditySaveData.storage.Add(new CommodityModel { id = "Calendar", count = 1, buyDay = 1 });

@@ -13,15 +13,17 @@ namespace Tests.Game
     {
         private const string Panel = "UIPanelCanvas_Interview/ResolutionSafeArea/Interview(Clone)/";
 
-        /// <summary>A new game on the given day, entered as the opening and the dorm do, clocked in; the console's shows, one a section.</summary>
+        /// <summary>A save of the evening before, continued and slept through (entered: as the day begins), clocked in; the console's shows, one a section.</summary>
         private static string[] Day(int day, string script, System.Action entered = null)
         {
-            TestWorld.Boot();
-            EngineLoop.RunSeconds(1);
-            GameSaveManager.Instance.NewGameData().currentDay = day;
-            GameManager.Instance.InterviewIn();
-            entered?.Invoke();
-            return TestWorld.Play("wait 1\nhold SecondaryPanel/Left/End 1\nwait 1\n" + script).Split(Panel + "Top/Day").Skip(1).ToArray();
+            TestWorld.Boot(TestWorld.SaveAt(day - 1));
+            if (entered != null)
+            {
+                // once the interview has begun
+                void Hook() { if (InterviewManager.HasInstance()) { EngineLoop.onBeforeUpdate -= Hook; entered(); } }
+                EngineLoop.onBeforeUpdate += Hook;
+            }
+            return TestWorld.Play(TestWorld.Sleep + "hold SecondaryPanel/Left/End 1\nwait 1\n" + script).Split(Panel + "Top/Day").Skip(1).ToArray();
         }
 
         private static IEnumerable<InterviewRecord> Records => LevelManager.Instance.interviewRecordQueue;
