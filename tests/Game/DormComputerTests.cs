@@ -18,13 +18,17 @@ namespace Tests.Game
         private const string Evening = "wait 1\nclick Continue\nwait 2\nclick Dialog\n";
         private const string AskCheck = "click Assistant/Body\nwait 2\nclick Dialog\nclick Option2\n";
 
-        /// <summary>A day-1 save after 3 applicants, with the day's bills paid and a kettle and a heater bought, not yet checked.</summary>
-        private static string Day1(bool skipTutorial = true) => TestWorld.SaveAt(1, data =>
+        /// <summary>A day-1 save after 3 applicants, with the day's bills paid and a kettle and a heater bought (or 50P to buy them), not yet checked.</summary>
+        private static string Day1(bool skipTutorial = true, bool bought = true) => TestWorld.SaveAt(1, data =>
         {
             data.skipTutorial = skipTutorial;
             data.settlementHistories.Add(new InterviewManager.SettlementModel { day = 1, totalCount = 3 });
-            data.commoditySaveData.storage.Add(new CommodityModel { id = "Kettle", count = 1, buyDay = 1 });
-            data.commoditySaveData.storage.Add(new CommodityModel { id = "Heater", count = 1, buyDay = 1 });
+            if (bought)
+            {
+                data.commoditySaveData.storage.Add(new CommodityModel { id = "Kettle", count = 1, buyDay = 1 });
+                data.commoditySaveData.storage.Add(new CommodityModel { id = "Heater", count = 1, buyDay = 1 });
+            }
+            else data.money = 50;
             data.billSaveDatas.AddRange(new[] { "Electricity", "Rent" }.Select(id => new DormBillSaveData { id = id, pay = true }));
         });
 
@@ -75,10 +79,12 @@ namespace Tests.Game
         }
 
         [Fact]
-        public void The_assistant_talks_to_the_end_passes_the_kettle_and_fails_the_heater_then_sleep()
+        public void The_assistant_talks_to_the_end_passes_the_bought_kettle_and_fails_the_heater_then_sleep()
         {
-            TestWorld.Boot(Day1());
-            string shown = TestWorld.Play(Evening + "click Assistant/Body\nwait 2\nshow\nclick Dialog\nshow\nclick Option1\nwait 3\nshow\nclick Dialog\n" +
+            TestWorld.Boot(Day1(bought: false));
+            const string buy = "wait 1\nclick Buy\nwait 1\nclick GotItem/Close\n";
+            string shown = TestWorld.Play(Evening + "click Computer\nclick Home/Shop\nwait 1\nclick StoreProduct(Clone)#2\n" + buy + "click StoreProduct(Clone)#1\n" + buy + "click Quit\n" +
+                                          "click Assistant/Body\nwait 2\nshow\nclick Dialog\nshow\nclick Option1\nwait 3\nshow\nclick Dialog\n" +
                                           AskCheck + "wait 1\nshow\nclick Option1\nwait 2\nclick Dialog\nwait 3\nshow\nclick Dialog\n" +
                                           AskCheck + "click Option1\nwait 2\nclick Dialog\nwait 3\nshow\nclick Dialog\n" +
                                           AskCheck + "wait 3\nshow\nclick Dialog\nshow\nclick Bed\nclick Option1\nwait 2\n");
@@ -93,7 +99,7 @@ namespace Tests.Game
             // each dialog played to its end closes the box: the show after the last one has none
             Assert.DoesNotContain("Dialog/Text", shown.Substring(shown.LastIndexOf("needs a check.")));
             Assert.True(UTriggerManager.Instance.WasCompleted("VerifyFailed"));
-            Assert.Equal(2, GameSaveManager.Instance.GameData.currentDay);
+            Assert.Equal((2, 50 - 15 - 25), (GameSaveManager.Instance.GameData.currentDay, GameSaveManager.Instance.GameData.money));
             Assert.Empty(TestWorld.Errors);
         }
 
