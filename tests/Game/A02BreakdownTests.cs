@@ -12,12 +12,12 @@ namespace Tests.Game
     {
         private const string Panel = "UIPanelCanvas_A02SavePanel/ResolutionSafeArea/A02SavePanel(Clone)/";
 
-        /// <summary>Continue of a save made for day 17, A02's breakdown day: A02's dialog opens its save panel.</summary>
-        private static void BootOnDay17()
+        /// <summary>Continue of a save made on the evening of day 7, A02's breakdown (D17Dorm): A02's dialog opens its save panel.</summary>
+        private static void BootOnBreakdownEvening()
         {
             string save = TestWorld.Boot();
             TestWorld.Play("wait 1\n");
-            GameSaveManager.Instance.NewGameData().currentDay = 17;
+            GameSaveManager.Instance.NewGameData().currentDay = 7;
             GameSaveManager.Instance.SaveNewSolt();
             TestWorld.Boot(save);
         }
@@ -31,7 +31,7 @@ namespace Tests.Game
         [Fact]
         public void A02s_breakdown_restores_three_saves_refusing_each_wrong_move_and_goes_back_to_the_dorms_same_day()
         {
-            BootOnDay17();
+            BootOnBreakdownEvening();
             string shown = TestWorld.Play(ToSavePanel + "click Save2\nshow\n" + Save1 + "show\n" + OpenSave2 + "drag Junk1 Junk2\nshow\n"
                 + "drag Junk1 TrashBin\nclick Submit\ndrag Junk2 TrashBin\nshow\nwait 4\nclick Save3\nclick Yes\nwait 2\n"
                 + "drag Piece1 Slot2\ndrag Piece2 Slot2\nshow\ndrag Piece1 Slot1\nshow\nwait 4\nclick Delete\nwait 4\nshow\nclick Dialog\nwait 3\nshow\n");
@@ -50,14 +50,14 @@ namespace Tests.Game
             Assert.Contains(Panel + "Swap [Button]", shown);
             Assert.Contains(Panel + "Dialog/Text \"All three are back. Thank you. Let's go home.\"", shown);
             Assert.EndsWith("Dorm(Clone)/Dialog/ShowHistory [Button] \"Log\"\n", shown);
-            Assert.Equal((17, "D17Dorm"), (GameSaveManager.Instance.GameData.currentDay, DormContext.Instance.Config.id));
+            Assert.Equal((7, "D17Dorm"), (GameSaveManager.Instance.GameData.currentDay, DormContext.Instance.Config.id));
             Assert.Empty(TestWorld.Errors);
         }
 
         [Fact]
         public void A_shortcut_dropped_on_another_takes_the_nearest_free_cell_and_the_desktop_waits_for_the_report()
         {
-            BootOnDay17();
+            BootOnBreakdownEvening();
             TestWorld.Play(ToSavePanel + Save1 + OpenSave2);
             var junk1 = Find<A02TrashItem>("Junk1");
             GameObject junk2 = Find<A02TrashItem>("Junk2").gameObject, bin = Find<A02TrashBin>("TrashBin").gameObject;

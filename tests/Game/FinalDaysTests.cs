@@ -67,6 +67,8 @@ namespace Tests.Game
             Assert.Contains(panel + "Dialog/Choices/Option2 [Button] \"Take the seat yourself\"", shown);
             Assert.Contains(last, shown);
             Assert.Equal(scene, SceneManager.GetActiveScene().name);
+            // the dorm that evening is A02's breakdown evening
+            Assert.Equal(scene == "DormScene", ResumePlease.DormSystem.DormContext.HasInstance() && ResumePlease.DormSystem.DormContext.Instance.Config.id == "D17Dorm");
             Assert.Empty(TestWorld.Errors);
         }
 
