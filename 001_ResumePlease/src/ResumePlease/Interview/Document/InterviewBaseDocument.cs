@@ -119,7 +119,7 @@ namespace ResumePlease.Interview.Document
             {
                 return specialPrefab;
             }
-            if (CharacterEntity.Config.applicantCategory == InterviewCharacterConfig.ApplicantCategory.Adult)
+            if (CharacterEntity.Config.applicantCategory != InterviewCharacterConfig.ApplicantCategory.Intern)
             {
                 var adultConfig =
                     GameManager.Setting.adultDocumentBaseConfig.Find(item => type == item.document);
