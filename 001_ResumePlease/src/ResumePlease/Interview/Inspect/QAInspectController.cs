@@ -110,6 +110,9 @@ namespace ResumePlease.Interview.Inspect
                             : workContentConversationConfigs.correctWorkContentConversations;
                         break;
                     }
+                case InterviewQAItemEnum.JobApplicationReason:
+                case InterviewQAItemEnum.ResignReason:
+                case InterviewQAItemEnum.Teamwork:
                 case InterviewQAItemEnum.CV:
                 case InterviewQAItemEnum.EmployeeSheet:
                 case InterviewQAItemEnum.GradCert:
