@@ -11,6 +11,7 @@ namespace ResumePlease.Interview.Level.Requirements
         public SchoolSo school;
     }
 
+    [Requirement(RequirementEnum.R10006)]
     public class Requirement10006 : BaseRequirement
     {
         protected Requirement10006Config config => rz as Requirement10006Config;

@@ -10,6 +10,7 @@ namespace ResumePlease.Interview.Level.Requirements
         R10003 = 100030, // 带上校徽
         R10004 = 100040, // 带上专业相关装饰
         R10005 = 100050, // 穿好制服
+        R10006 = 100060,
 
         // 实习要求
         R10101 = 101010, // 获得实习证明
