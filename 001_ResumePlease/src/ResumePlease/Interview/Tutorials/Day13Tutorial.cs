@@ -37,7 +37,7 @@ namespace ResumePlease.Interview.Tutorials
             base.OnCmpAwake();
             // Steps and the listener are registered only on this tutorial's day. On other days the
             // list stays empty, and TutorialStart would fail.
-            if (GardeRen.Core.Singletons.SingletonEntity<InterviewManager>.Instance.currentDay == day)
+            if (GardeRen.Core.Singletons.SingletonEntity<InterviewManager>.Instance.currentDay == day && !GardeRen.Core.Singletons.SingletonEntity<GameSaveManager>.Instance.GameData.skipTutorial)
             {
                 AddStep(Step1In, Step1Out);
                 AddStep(Step2In, Step2Out);

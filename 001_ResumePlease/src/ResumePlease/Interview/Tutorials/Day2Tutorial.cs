@@ -31,7 +31,7 @@ namespace ResumePlease.Interview.Tutorials
             base.OnCmpAwake();
             // Registration happens only on this tutorial's day. Otherwise the step list stays
             // empty, and TutorialStart would fail.
-            if (SingletonEntity<InterviewManager>.Instance.currentDay == day)
+            if (SingletonEntity<InterviewManager>.Instance.currentDay == day && !SingletonEntity<GameSaveManager>.Instance.GameData.skipTutorial)
             {
                 AddStep(Step1In, Step1Out);
                 AddStep(Step2In, Step2Out);

@@ -29,7 +29,7 @@ namespace ResumePlease.Interview.Tutorials
         public override void OnCmpAwake()
         {
             base.OnCmpAwake();
-            if (InterviewManager.Instance.currentDay == day)
+            if (InterviewManager.Instance.currentDay == day && !GameSaveManager.Instance.GameData.skipTutorial)
             {
                 AddStep(Step1In, Step1Out);
                 AddStep(Step2In, Step2Out);

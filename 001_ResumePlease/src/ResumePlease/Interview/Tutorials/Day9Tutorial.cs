@@ -31,7 +31,7 @@ namespace ResumePlease.Interview.Tutorials
         public override void OnCmpAwake()
         {
             base.OnCmpAwake();
-            if (InterviewManager.Instance.currentDay == day)
+            if (InterviewManager.Instance.currentDay == day && !GameSaveManager.Instance.GameData.skipTutorial)
             {
                 AddStep(Step1In, Step1Out);
                 AddStep(Step1_01In, Step1_01Out);
