@@ -23,5 +23,16 @@ namespace Tests.Game
             Assert.Equal((false, 1f), paused[^1]);
             Assert.Empty(TestWorld.Errors);
         }
+
+        [Fact]
+        public void After_ES2_the_gallery_opens_its_entry()
+        {
+            FinalDaysTests.StartedRun();
+            GameManager.Instance.EndGame(GameEndingEnum.ES2);
+            string shown = TestWorld.Play("wait 2\nclick Dialog\nwait 1\nclick Option2\nwait 3\n" + string.Concat(System.Linq.Enumerable.Repeat("click Dialog\nwait 1\n", 4))
+                + "wait 8\nclick BackToMain\nwait 3\nclick CG\nclick CGEntry(Clone)#2\nshow\n");
+            Assert.Contains("CGPanel(Clone)/Display [Image] CG_Ending3_1", shown);
+            Assert.Empty(TestWorld.Errors);
+        }
     }
 }
