@@ -34,5 +34,18 @@ namespace Tests.Game
             Assert.Contains("CGPanel(Clone)/Display [Image] CG_Ending3_1", shown);
             Assert.Empty(TestWorld.Errors);
         }
+
+        /// <summary>Days 4 and 5 with overtime after three such days: the fifth evening's sleep ends the run.</summary>
+        [Fact]
+        public void Overtime_on_five_days_in_a_row_ends_in_the_overtime_death()
+        {
+            string day = "hold SecondaryPanel/Left/End 1\nwait 1\n" + TestWorld.Applicant("Hire") + "wait 200\nclick Next\nwait 1\nhold SecondaryPanel/Left/Overtime 1\nwait 200\nclick Next\nwait 2\n"
+                + "hold SecondaryPanel/Left/End 1\nwait 3\nclick NextDay\nwait 3\nclick Next\nwait 3\nclick Dialog\nclick Bed\nclick Option1\nwait 5\n";
+            TestWorld.Boot(TestWorld.SaveAt(3, data => data.consecutiveOTDays = 3));
+            string shown = TestWorld.Play(TestWorld.Sleep + day + day + "show\n");
+            Assert.Contains("Ending2LayOff(Clone)", shown);
+            Assert.Equal(1, GameSaveManager.Instance.PlayerData.statisticData.endingData[GameEndingEnum.Ending5OTdeath]);
+            Assert.Empty(TestWorld.Errors);
+        }
     }
 }
