@@ -119,7 +119,7 @@ namespace Tests.Game
         public void The_toolbar_shows_the_stamps_and_keeps_the_score_tool_shut_on_a_day_without_scoring()
         {
             // a clock-in button let go too soon clocks nothing in
-            string shown = StartDay(5, "hold SecondaryPanel/Left/End 0.1\nwait 1\nshow\n" + ClockIn + "click ScoreBtn\nclick SchoolStampBtn\nshow\nclick CompanyStampBtn\nshow\n");
+            string shown = StartDay(6, "hold SecondaryPanel/Left/End 0.1\nwait 1\nshow\n" + ClockIn + "click ScoreBtn\nclick SchoolStampBtn\nshow\nclick CompanyStampBtn\nshow\n");
             Assert.Contains(Panel + "SecondaryPanel/Left/End [Button] \"Clock in\"", shown);
             Assert.Contains(Panel + "RightToolbar/ScoreBtn [Button] \"Score\" (not interactable)", shown);
             Assert.Equal(InspectState.Basic, InspectManager.Instance.InspectState);

@@ -47,5 +47,22 @@ namespace Tests.Game
             Assert.Equal(1, GameSaveManager.Instance.PlayerData.statisticData.endingData[GameEndingEnum.Ending5OTdeath]);
             Assert.Empty(TestWorld.Errors);
         }
+
+        /// <summary>Day 4's Mail tab shows T4B's letter; on day 5 (T4A settled) the stapler serves T4B and day 5 scores.</summary>
+        [Fact]
+        public void Referral_task_T4B_is_read_on_day_4_and_done_on_day_5()
+        {
+            const string clockIn = "hold SecondaryPanel/Left/End 1\nwait 1\n", dayEnd = "wait 200\nclick Next\nwait 2\nhold SecondaryPanel/Left/End 1\nwait 3\n";
+            TestWorld.Boot(TestWorld.SaveAt(3));
+            string shown = TestWorld.Play(TestWorld.Sleep + clockIn + "click Top/News\nclick MailTab\nshow\nclick Top/News\n" + TestWorld.Applicant("Trash") + dayEnd
+                + "click NextDay\nwait 3\nclick Next\nwait 3\nclick Dialog\nclick Bed\nclick Option1\nwait 5\n" + clockIn + TestWorld.Applicant("Hire") + TestWorld.Applicant("Hire")
+                + "click Next\nwait 5\ndrag SmallTable/Folder Desk\nclick ScoreBtn\nclick GradCert(Clone)/DepartmentScore\ndrag CV(Clone) Stapler/InBox\nclick Stapler/Button\nwait 4\n"
+                + "drag CV(Clone) Hire/InOutGroup/InBox\nclick Hire/BoxOut\nwait 5\n" + dayEnd + "show\n");
+            Assert.Contains("SecondaryPanel/Right/Mail/T4BTitle \"One more for tomorrow\"", shown);
+            Assert.Contains("InterviewSettlement(Clone)/Referral/Title \"Referral bonus\"", shown);
+            var task = GameSaveManager.Instance.GameData.departmentTaskProgressSaveData.completedTasks.Find(t => t.taskId == "T4B");
+            Assert.Equal(ResumePlease.Interview.Department.InterviewDepartmentTaskProgressSaveData.TaskProgress.State.Completed, task.state);
+            Assert.Empty(TestWorld.Errors);
+        }
     }
 }
