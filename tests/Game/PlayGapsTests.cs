@@ -64,5 +64,20 @@ namespace Tests.Game
             Assert.Equal(ResumePlease.Interview.Department.InterviewDepartmentTaskProgressSaveData.TaskProgress.State.Completed, task.state);
             Assert.Empty(TestWorld.Errors);
         }
+
+        /// <summary>Shortcut key 1 bought in the evening's shop opens the school stamps at the next interview; key 2, not bought, does nothing.</summary>
+        [Fact]
+        public void A_bought_shortcut_makes_its_key_act()
+        {
+            TestWorld.Boot(TestWorld.SaveAt(1, data => data.money = 3));
+            string shown = TestWorld.Play("wait 1\nclick Continue\nwait 2\nclick Dialog\nclick Computer\nclick Home/Shop\nwait 1\nclick StoreProduct(Clone)#10\nshow\nclick Buy\nwait 1\nclick GotItem/Close\nclick Quit\n"
+                + "click Bed\nclick Option1\nwait 5\nhold SecondaryPanel/Left/End 1\nwait 1\nkey 2\nshow\nkey 1\nshow\n");
+            // the shop lists it tenth, after day 1's goods; key 2 opens no company stamps, key 1 the school stamps (one show lists them)
+            Assert.Contains("Store/Purchase/Name \"Shortcut key 1: school stamps\"", shown);
+            Assert.DoesNotContain("RightToolbar/CompanyStamp/", shown);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(shown, "RightToolbar/SchoolStamp/Stamp1/Name \"Northgate University\""));
+            Assert.Equal(new[] { (int)ResumePlease.DormSystem.Config.CTRLType.CTRL_1 }, GameSaveManager.Instance.GameData.unlockCTRLs);
+            Assert.Empty(TestWorld.Errors);
+        }
     }
 }
