@@ -79,5 +79,30 @@ namespace Tests.Game
             Assert.Equal(new[] { (int)ResumePlease.DormSystem.Config.CTRLType.CTRL_1 }, GameSaveManager.Instance.GameData.unlockCTRLs);
             Assert.Empty(TestWorld.Errors);
         }
+
+        /// <summary>A dorm track and an interview track bought in the shop: the room's music player and the desk's Music button show and switch the music.</summary>
+        [Fact]
+        public void Bought_tracks_show_the_music_item_and_switch_the_dorm_and_interview_music()
+        {
+            TestWorld.Boot(TestWorld.SaveAt(1, data =>
+            {
+                data.money = 6;
+                data.commoditySaveData.storage.Add(new ResumePlease.DormSystem.CommodityModel { id = "BlackCard", count = 1, verified = true });
+                data.commoditySaveData.verifieds.Add("BlackCard");
+            }));
+            var clips = new System.Collections.Generic.HashSet<string>();
+            void Record() => clips.Add(GameAudioManager.Instance.bgmSource.clip?.name);
+            EngineLoop.onEndOfFrame += Record;
+            const string buy = "click Buy\nwait 1\nclick GotItem/Close\n";
+            string shown = TestWorld.Play("wait 1\nclick Continue\nwait 2\nclick Dialog\nshow\nclick Computer\nclick Home/Shop\nwait 1\nclick StoreProduct(Clone)#15\n" + buy
+                + "click BlackMarket\nwait 1\nclick StoreProduct(Clone)#3\n" + buy + "click Quit\nshow\nclick Mp3\nwait 3\nclick Bed\nclick Option1\nwait 5\nhold SecondaryPanel/Left/End 1\nwait 1\nclick Next\nwait 3\nshow\nclick Top/Music\nwait 3\n");
+            EngineLoop.onEndOfFrame -= Record;
+            // the first show, with the one dorm track, has no music player; the one after the purchases has it
+            Assert.Equal(2, shown.Split(Dorm + "Room/Mp3/Label \"Music player\"").Length);
+            Assert.Contains("Interview(Clone)/Top/Music [Button] \"Music\"", shown);
+            Assert.Contains("Dormitory2", clips);
+            Assert.Contains("Interview2", clips);
+            Assert.Empty(TestWorld.Errors);
+        }
     }
 }
