@@ -104,5 +104,28 @@ namespace Tests.Game
             Assert.Contains("Interview2", clips);
             Assert.Empty(TestWorld.Errors);
         }
+
+        /// <summary>
+        /// Evening 1 (clear): the window shows the default background and the clear weather, and 20P buy the room upgrade;
+        /// an evening after it (day 2, rain) shows the city background and the city's rain.
+        /// </summary>
+        [Fact]
+        public void The_window_shows_the_evenings_weather_and_the_city_after_the_upgrade()
+        {
+            const string window = "wait 1\nclick Continue\nwait 2\nclick Dialog\nclick Window\nwait 1\nshow\nclick Window\n", view = "DormWindows(Clone)/Window/Outside/";
+            TestWorld.Boot(TestWorld.SaveAt(1, data => data.money = 20));
+            string shown = TestWorld.Play(window + "click Computer\nclick Home/Shop\nwait 1\nclick StoreProduct(Clone)#9\nshow\nclick Buy\nwait 1\n");
+            Assert.Contains(view + "Background/Background_Default(Clone) [Image] Window_Background", shown);
+            Assert.Contains(view + "Weather/Weather_Clear(Clone) [Image] Window_Clear", shown);
+            Assert.Contains("Store/Purchase/Price \"20P\"", shown);
+            Assert.Contains(GameSaveManager.Instance.GameData.commoditySaveData.storage, c => c.id == "DormUpgrade");
+            Assert.Empty(TestWorld.Errors);
+
+            TestWorld.Boot(TestWorld.SaveAt(2, data => data.commoditySaveData.storage.Add(new ResumePlease.DormSystem.CommodityModel { id = "DormUpgrade", count = 1 })));
+            shown = TestWorld.Play(window);
+            Assert.Contains(view + "Background/Background_City(Clone) [Image] Window_Background_City", shown);
+            Assert.Contains(view + "Weather/City_Rain(Clone) [Image] Window_City_Rain", shown);
+            Assert.Empty(TestWorld.Errors);
+        }
     }
 }
