@@ -80,7 +80,7 @@ namespace Tests.Game
             Assert.Empty(TestWorld.Errors);
         }
 
-        /// <summary>A dorm track and an interview track bought in the shop: the room's music player and the desk's Music button show and switch the music.</summary>
+        /// <summary>A dorm track (shop) and an interview track (black market) bought: the room's music player and the desk's Music button show and switch the music.</summary>
         [Fact]
         public void Bought_tracks_show_the_music_item_and_switch_the_dorm_and_interview_music()
         {
