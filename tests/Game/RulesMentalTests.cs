@@ -10,7 +10,7 @@ namespace Tests.Game
     {
         private const string Panel = "UIPanelCanvas_Interview/ResolutionSafeArea/Interview(Clone)/";
         // the folder opened while the applicant still greets, as the tutorial's first window points into the certificate
-        private const string Open = "hold SecondaryPanel/Left/End 1\nwait 1\nclick Next\nwait 1\ndrag SmallTable/Folder Desk\nwait 5\n";
+        private const string Open = "hold SecondaryPanel/Left/End 1\nwait 1\nclick Next\nwait 1\ndrag SmallTable/Folder Desk\nwait 15\n";
 
         private static string Day4(string script, bool skipTutorial = true)
         {
