@@ -4,6 +4,8 @@ using ResumePlease;
 using ResumePlease.Interview.Level;
 using UnityEngine.SceneManagement;
 using Xunit;
+using ResultType = ResumePlease.Interview.InterviewRecord.ResultType;
+using static ResumePlease.Interview.InterviewRecord.ResultType;
 
 namespace Tests.Game
 {
@@ -31,21 +33,24 @@ namespace Tests.Game
             return shown.Split(Panel + "Top/Day").Skip(1).Select(s => Regex.Match(s, @"([^/]+/Step[0-9_]+)/Text """) is { Success: true } m ? m.Groups[1].Value : "-").ToArray();
         }
 
-        public static TheoryData<int, int, string[], string[]> Days => new()
+        public static TheoryData<int, ResultType[], string[], string[]> Days => new()
         {
-            // day 2: the school mismatch (Day4Tutorial), the lie about the work (Day13Tutorial), the inspect basics (Day2Tutorial)
-            { 2, 3, new[] { Desk, "click Requirement(Clone)#2", "click CV(Clone)/School", "click GradCert(Clone)/School\nclick Thanks", "drag Letter(Clone) CV(Clone)\nwait 4",
-                  "drag CV(Clone) Trash/InOutGroup/InBox", "click Trash/BoxOut\nwait 5\n" + Desk, "click Day13Tutorial/Step1", "click QAMode",
-                  "click InternCret(Clone)/QA/Questions/QAQuestion(Clone)\nwait 4", "click InterviewerCanSelectBubble(Clone)", "click Requirement(Clone)#3", "click Thanks",
-                  "click QAMode\ndrag Letter(Clone) CV(Clone)\nwait 4\ndrag CV(Clone) Trash/InOutGroup/InBox\nclick Trash/BoxOut\nwait 5\n" + Desk,
-                  "click Day2Tutorial/Step1", "click Day2Tutorial/Step2", "click Day2Tutorial/Step3", "click TutorialPoint1/Step4", "click Day2Tutorial/Step5",
-                  "drag CV(Clone) Hire/InOutGroup/InBox\nclick Hire/BoxOut\nwait 5\nclick Next\nwait 5" },
+            // day 2: the school mismatch (Day4Tutorial), the lie about the work (Day13Tutorial; the question's line is the 7th), the good applicant and
+            // R10003's breaker, then the inspect basics on R10004's breaker (Day2Tutorial: its rule selected for real, no inspect point for the
+            // missing certificate, so the rest by a click)
+            { 2, new[] { FaultTrashWithInspectPoint, FaultTrashWithInspectPoint, PerfectionHire, FaultTrash, FaultTrash }, new[] { Desk, "click Requirement(Clone)#2",
+                  "click CV(Clone)/School", "click GradCert(Clone)/School\nclick Thanks", "drag Letter(Clone) CV(Clone)\nwait 4", "drag CV(Clone) Trash/InOutGroup/InBox",
+                  "click Trash/BoxOut\nwait 5\n" + Desk, "click Day13Tutorial/Step1", "click QAMode", "click InternCret(Clone)/QA/Questions/QAQuestion(Clone)\nwait 4",
+                  "click InterviewerCanSelectBubble(Clone)", "click Requirement(Clone)#7", "click Thanks",
+                  "click QAMode\ndrag Letter(Clone) CV(Clone)\nwait 4\ndrag CV(Clone) Trash/InOutGroup/InBox\nclick Trash/BoxOut\nwait 5\n" + TestWorld.Applicant("Hire")
+                  + TestWorld.Applicant("Trash") + Desk, "click Requirement(Clone)#4", "click Day2Tutorial/Step2", "click Day2Tutorial/Step3", "click TutorialPoint1/Step4",
+                  "drag CV(Clone) Trash/InOutGroup/InBox\nclick Trash/BoxOut\nwait 5\nclick Next\nwait 5" },
               new[] { "Day4Tutorial/Step1", "TutorialPoint2/Step2", "Day4Tutorial/Step3", "Day4Tutorial/Step4", "Day4Tutorial/Step5", "-",
                   "Day13Tutorial/Step1", "Day13Tutorial/Step2", "TutorialPoint4/Step3", "Day13Tutorial/Step4", "Day13Tutorial/Step5", "Day13Tutorial/Step6", "-",
-                  "Day2Tutorial/Step1", "Day2Tutorial/Step2", "Day2Tutorial/Step3", "TutorialPoint1/Step4", "Day2Tutorial/Step5", "-", "-" } },
+                  "Day2Tutorial/Step1", "Day2Tutorial/Step2", "Day2Tutorial/Step3", "TutorialPoint1/Step4", "Day2Tutorial/Step5", "-" } },
             // day 4: the mental certificate's applicant first (Day5Tutorial, walked in RulesMentalTests; here flagged and trashed), then score (Day8Tutorial) and
             // score and referral (Day9Tutorial; its Step4 passes at once, as the referral advances it twice)
-            { 4, 3, new[] { Desk + "\nwait 10", "click MentalCert(Clone)/Name\nclick CV(Clone)/Name\nclick Thanks\nwait 1\ndrag Letter(Clone) CV(Clone)\nwait 4\ndrag CV(Clone) Trash/InOutGroup/InBox\nclick Trash/BoxOut\nwait 5\n" + Desk, "click ScoreBtn", "click Day8Tutorial/Step2",
+            { 4, new[] { FaultTrashWithInspectPoint, PerfectionHire, PerfectionHire }, new[] { Desk + "\nwait 10", "click MentalCert(Clone)/Name\nclick CV(Clone)/Name\nclick Thanks\nwait 1\ndrag Letter(Clone) CV(Clone)\nwait 4\ndrag CV(Clone) Trash/InOutGroup/InBox\nclick Trash/BoxOut\nwait 5\n" + Desk, "click ScoreBtn", "click Day8Tutorial/Step2",
                   "click CV(Clone)/SchoolScore", "click Day8Tutorial/Step4", "click Day8Tutorial/Step5", "click Day8Tutorial/Step6", "drag CV(Clone) Hire/InOutGroup/InBox",
                   "click Hire/BoxOut\nwait 5\n" + Desk, "click ScoreBtn", "click CV(Clone)/SchoolScore", "click GradCert(Clone)/DepartmentScore", "click Day9Tutorial/Step2",
                   "drag CV(Clone) Stapler/InBox\nclick Stapler/Button\nwait 4", "drag CV(Clone) Hire/InOutGroup/InBox", "click Day9Tutorial/Step5", "click Hire/BoxOut\nwait 5\nclick Next\nwait 5" },
@@ -53,7 +58,7 @@ namespace Tests.Game
                   "Day8Tutorial/Step6", "Day8Tutorial/Step66", "-", "Day9Tutorial/Step1", "TutorialPoint5/Step1_01", "TutorialPoint2/Step1_02", "Day9Tutorial/Step2",
                   "Day9Tutorial/Step3", "Day9Tutorial/Step1_03", "Day9Tutorial/Step5", "-", "-" } },
             // day 5: the school stamp (Day3Tutorial); the applicant's stamps agree, so Thanks flags nothing and the window is clicked on
-            { 5, 1, new[] { Desk, "click SchoolStampBtn", "click SchoolStamp/Stamp1/Icon", "click GradCert(Clone)/SchoolImage", "click Thanks", "click Day3Tutorial/Step4",
+            { 5, new[] { PerfectionHire }, new[] { Desk, "click SchoolStampBtn", "click SchoolStamp/Stamp1/Icon", "click GradCert(Clone)/SchoolImage", "click Thanks", "click Day3Tutorial/Step4",
                   "click Day3Tutorial/Step5", "drag CV(Clone) Hire/InOutGroup/InBox", "click Hire/BoxOut\nwait 5\nclick Next\nwait 5" },
               new[] { "Day3Tutorial/Step1", "Day3Tutorial/Step2", "TutorialPoint1/Step3", "Day3Tutorial/Step4", "Day3Tutorial/Step4", "Day3Tutorial/Step5",
                   "Day3Tutorial/Step6", "-", "-" } },
@@ -61,13 +66,13 @@ namespace Tests.Game
 
         [Theory]
         [MemberData(nameof(Days))]
-        public void Each_tool_tutorial_walks_its_steps_on_its_applicant_and_the_day_goes_on(int day, int decided, string[] actions, string[] windows)
+        public void Each_tool_tutorial_walks_its_steps_on_its_applicant_and_the_day_goes_on(int day, ResultType[] decided, string[] actions, string[] windows)
         {
             Assert.Equal(windows, Windows(day, false, actions));
             // the decided applicants as the day has them, and the next one in
             var records = LevelManager.Instance.interviewRecordQueue;
-            Assert.Equal(decided + 1, records.Count);
-            Assert.All(records.Take(decided), r => Assert.True(r.accurate));
+            Assert.Equal(decided, records.Take(decided.Length).Select(r => r.resultType));
+            Assert.Equal(decided.Length + 1, records.Count);
             Assert.Empty(TestWorld.Errors);
         }
 
