@@ -189,7 +189,6 @@ namespace UnityEngine.InputSystem.Controls
     {
         internal bool pressed;
         internal int pressFrame = -1;
-        internal int releaseFrame = -1;
 
         public bool isPressed
         {
@@ -209,15 +208,6 @@ namespace UnityEngine.InputSystem.Controls
             }
         }
 
-        public bool wasReleasedThisFrame
-        {
-            get
-            {
-                InputSystem.Sync();
-                return releaseFrame == Time.frameCount;
-            }
-        }
-
         public override float ReadValue() => isPressed ? 1f : 0f;
 
         internal override void WriteValue(float value) => Set(value >= 0.5f, Time.frameCount);
@@ -227,13 +217,12 @@ namespace UnityEngine.InputSystem.Controls
             if (down == pressed) return;
             pressed = down;
             if (down) pressFrame = frame;
-            else releaseFrame = frame;
         }
 
         internal void Clear()
         {
             pressed = false;
-            pressFrame = releaseFrame = -1;
+            pressFrame = -1;
         }
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Screen, Resolution, QualitySettings, Cursor, the legacy Input class, KeyCode
 // and SystemInfo: plain values that keep what they were set to. The screen is 1920x1080 until
-// SetResolution; the legacy Input reports the Input System keyboard's Escape release (the console's `key escape`).
+// SetResolution; the legacy Input reports no key and no mouse button.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -51,7 +51,7 @@ namespace UnityEngine
         Escape = 27
     }
 
-    /// <summary>Legacy input manager: only the Escape key's release is seen.</summary>
+    /// <summary>Legacy input manager: nothing is pressed.</summary>
     public static class Input
     {
         private static readonly HashSet<int> s_held = new();
@@ -62,7 +62,7 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button) => s_held.Contains(button);
         public static bool GetMouseButtonUp(int button) { Sync(); return s_up.Contains(button); }
-        public static bool GetKeyUp(KeyCode key) => key == KeyCode.Escape && InputSystem.Keyboard.current[InputSystem.Key.Escape].wasReleasedThisFrame;
+        public static bool GetKeyUp(KeyCode key) => false;
 
         // The this-frame sets hold only for the frame in which they were set.
         private static void Sync()
