@@ -59,7 +59,7 @@ namespace Tests.Game
         {
             var shows = Day(2, TestWorld.Applicant("Trash") + "click Next\nwait 5\ndrag SmallTable/Folder Desk\nclick QAMode\n" +
                                "click InternCret(Clone)/QA/Questions/QAQuestion(Clone)\nwait 4\nclick InterviewerCanSelectBubble(Clone)\n" +
-                               "click Requirement(Clone)#7\nclick Thanks\nclick QAMode\nshow\nclick CV(Clone)/QA/Questions/QAQuestion(Clone)\nwait 4\n" +
+                               "click Requirement(Clone)#5\nclick Thanks\nclick QAMode\nshow\nclick CV(Clone)/QA/Questions/QAQuestion(Clone)\nwait 4\n" +
                                "drag Letter(Clone) CV(Clone)\nwait 4\nshow\n" + "drag CV(Clone) Trash/InOutGroup/InBox\nclick Trash/BoxOut\nwait 5\n");
             Assert.Contains("InterviewerCanSelectBubble(Clone) \"I ran the whole company, more or less.\"", shows[0]);
             Assert.Contains(Panel + "Letters/Letter(Clone)/Text \"The work described does not match the internship.\"", shows[0]);

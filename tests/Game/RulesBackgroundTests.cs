@@ -3,7 +3,6 @@ using ResumePlease.Interview;
 using ResumePlease.Interview.Level;
 using Xunit;
 using static ResumePlease.Interview.InterviewRecord.ResultType;
-using ApplicantCategory = ResumePlease.Interview.Configs.InterviewCharacterConfig.ApplicantCategory;
 
 namespace Tests.Game
 {
@@ -20,27 +19,25 @@ namespace Tests.Game
         }
 
         /// <summary>
-        /// Day 6 (L_6) after its first two applicants: one breaker a background rule (no residence card, a card not for work,
-        /// a citizen without a certificate, a banned symbol, a temporary card), each hired, but the second flagged and rejected.
+        /// Day 6 (L_6): its first applicant, the second flagged by its school (R10002), then one breaker a background rule (a card not for work, a banned symbol, a temporary
+        /// card), the first flagged and rejected, the others hired; then the day's default applicant, who meets every rule.
         /// </summary>
         [Fact]
         public void Day_6_hiring_a_background_breaker_costs_the_rules_warning_and_penalty_and_the_residence_card_is_inspected()
         {
-            string[] shows = Day(6, TestWorld.Applicant("Hire") + TestWorld.Applicant("Trash")
-                + TestWorld.Applicant("Hire") + Open + "click PermanentID(Clone)/Reason\nclick Requirement(Clone)#4\nclick Thanks\nwait 1\ndrag Letter(Clone) CV(Clone)\nwait 4\nshow\n"
-                + "drag CV(Clone) Trash/InOutGroup/InBox\nclick Trash/BoxOut\nwait 5\n" + TestWorld.Applicant("Hire") + TestWorld.Applicant("Hire")
-                + Open + "show\ndrag CV(Clone) Hire/InOutGroup/InBox\nclick Hire/BoxOut\nwait 5\nshow\n");
+            string[] shows = Day(6, TestWorld.Applicant("Hire") + Open + "click CV(Clone)/School\nclick Requirement(Clone)#2\nclick Thanks\nwait 1\ndrag Letter(Clone) CV(Clone)\nwait 4\n"
+                + "drag CV(Clone) Trash/InOutGroup/InBox\nclick Trash/BoxOut\nwait 5\n" + Open + "click PermanentID(Clone)/Reason\nclick Requirement(Clone)#3\nclick Thanks\nwait 1\ndrag Letter(Clone) CV(Clone)\nwait 4\nshow\n"
+                + "drag CV(Clone) Trash/InOutGroup/InBox\nclick Trash/BoxOut\nwait 5\n" + TestWorld.Applicant("Hire")
+                + Open + "show\ndrag CV(Clone) Hire/InOutGroup/InBox\nclick Hire/BoxOut\nwait 5\nshow\n" + TestWorld.Applicant("Hire"));
             Assert.Contains("CV(Clone)/LetterPosition/Letter(Clone)/Text \"The residence card is not issued for work.\"", shows[0]);
             Assert.Contains("InterviewerBubble(Clone) \"I was told nobody checks that.\"", shows[0]);
             Assert.Contains(Panel + "Desk/PermanentID(Clone)/Title \"TEMPORARY RESIDENCE CARD\"", shows[1]);
-            foreach (var warning in new[] { "wearing a banned symbol", "with a temporary residence card", "who does not meet the requirements" })
+            foreach (var warning in new[] { "wearing a banned symbol", "with a temporary residence card" })
                 Assert.Contains($"Warnings/Warning(Clone)/Text \"Hired an applicant {warning}.\nPenalty: 5p\"", shows[2]);
             var records = LevelManager.Instance.interviewRecordQueue;
-            Assert.Equal(new[] { PerfectionHire, FaultTrash, FaultHire, FaultTrashWithInspectPoint, FaultHire, FaultHire, FaultHire }, records.Select(r => r.resultType));
-            Assert.Equal(new[] { 0, 5, 5, 0, 5, 5, 5 }, records.Select(r => r.penalty));
-            Assert.Equal(InspectPointType.I504, records.ElementAt(3).pointType);
-            // the citizen's documents reach the desk as an adult's
-            Assert.Equal(ApplicantCategory.CAN, records.ElementAt(4).character.information.applicantCategory);
+            Assert.Equal(new[] { PerfectionHire, FaultTrashWithInspectPoint, FaultTrashWithInspectPoint, FaultHire, FaultHire, PerfectionHire }, records.Take(6).Select(r => r.resultType));
+            Assert.Equal(new[] { 0, 0, 0, 5, 5, 0 }, records.Take(6).Select(r => r.penalty));
+            Assert.Equal(new[] { InspectPointType.SchoolSucks, InspectPointType.I504 }, records.Skip(1).Take(2).Select(r => r.pointType));
             Assert.Empty(TestWorld.Errors);
         }
     }

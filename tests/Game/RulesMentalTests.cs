@@ -5,7 +5,7 @@ using static ResumePlease.Interview.InterviewRecord.ResultType;
 
 namespace Tests.Game
 {
-    /// <summary>Day 4's mental certificate: its rule decides a hire, and its tutorial (Day5Tutorial) when Skip tutorial was off.</summary>
+    /// <summary>Day 4's mental certificate: its day's line, and its tutorial (Day5Tutorial) when Skip tutorial was off.</summary>
     public class RulesMentalTests
     {
         private const string Panel = "UIPanelCanvas_Interview/ResolutionSafeArea/Interview(Clone)/";
@@ -18,17 +18,16 @@ namespace Tests.Game
             return TestWorld.Play(TestWorld.Sleep + script);
         }
 
+        /// <summary>R10304 stays on day 4 for the certificate it brings (its breaker is day 3's); every applicant meets it.</summary>
         [Fact]
-        public void A_breakdown_index_over_the_days_line_costs_a_warning_and_its_penalty_and_a_good_certificate_none()
+        public void The_certificate_shows_the_days_line_and_a_good_certificate_costs_nothing()
         {
             string shown = Day4("hold SecondaryPanel/Left/End 1\nwait 1\n" + string.Concat(Enumerable.Repeat(TestWorld.Applicant("Hire"), 3))
-                + "click Next\nwait 5\ndrag SmallTable/Folder Desk\nshow\ndrag CV(Clone) Hire/InOutGroup/InBox\nclick Hire/BoxOut\nwait 5\nshow\n" + TestWorld.Applicant("Hire"));
+                + "click Next\nwait 5\ndrag SmallTable/Folder Desk\nshow\ndrag CV(Clone) Hire/InOutGroup/InBox\nclick Hire/BoxOut\nwait 5\n" + TestWorld.Applicant("Hire"));
             Assert.Contains(Panel + "Desk/MentalCert(Clone)/StandardLine [Slider] 0.35", shown);
             Assert.Contains(Panel + "Requirements/Requirement(Clone) [Toggle] off \"Breakdown index on the mental certificate under 35%.\"", shown);
-            Assert.Contains("Hired an applicant who does not meet the requirements.\nPenalty: 5p", shown);
             var records = LevelManager.Instance.interviewRecordQueue;
-            Assert.Equal(new[] { PerfectionHire, PerfectionHire, PerfectionHire, FaultHire, PerfectionHire }, records.Select(r => r.resultType));
-            Assert.Equal(new[] { 0, 0, 0, 5, 0 }, records.Select(r => r.penalty));
+            Assert.Equal(Enumerable.Repeat((PerfectionHire, 0), 5), records.Select(r => (r.resultType, r.penalty)));
             Assert.Empty(TestWorld.Errors);
         }
 

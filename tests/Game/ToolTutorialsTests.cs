@@ -35,15 +35,14 @@ namespace Tests.Game
 
         public static TheoryData<int, ResultType[], string[], string[]> Days => new()
         {
-            // day 2: the school mismatch (Day4Tutorial), the lie about the work (Day13Tutorial; the question's line is the 7th), the good applicant and
-            // R10003's breaker, then the inspect basics on R10004's breaker (Day2Tutorial: its rule selected for real, no inspect point for the
-            // missing certificate, so the rest by a click)
-            { 2, new[] { FaultTrashWithInspectPoint, FaultTrashWithInspectPoint, PerfectionHire, FaultTrash, FaultTrash }, new[] { Desk, "click Requirement(Clone)#2",
+            // day 2: the school mismatch (Day4Tutorial), the lie about the work (Day13Tutorial; the question's line is the 5th), the good applicant, then
+            // the inspect basics on R10004's breaker (Day2Tutorial: its rule selected, then flagged by its school and R10002, the letter dragged)
+            { 2, new[] { FaultTrashWithInspectPoint, FaultTrashWithInspectPoint, PerfectionHire, FaultTrashWithInspectPoint }, new[] { Desk, "click Requirement(Clone)#2",
                   "click CV(Clone)/School", "click GradCert(Clone)/School\nclick Thanks", "drag Letter(Clone) CV(Clone)\nwait 4", "drag CV(Clone) Trash/InOutGroup/InBox",
                   "click Trash/BoxOut\nwait 5\n" + Desk, "click Day13Tutorial/Step1", "click QAMode", "click InternCret(Clone)/QA/Questions/QAQuestion(Clone)\nwait 4",
-                  "click InterviewerCanSelectBubble(Clone)", "click Requirement(Clone)#7", "click Thanks",
+                  "click InterviewerCanSelectBubble(Clone)", "click Requirement(Clone)#5", "click Thanks",
                   "click QAMode\ndrag Letter(Clone) CV(Clone)\nwait 4\ndrag CV(Clone) Trash/InOutGroup/InBox\nclick Trash/BoxOut\nwait 5\n" + TestWorld.Applicant("Hire")
-                  + TestWorld.Applicant("Trash") + Desk, "click Requirement(Clone)#4", "click Day2Tutorial/Step2", "click Day2Tutorial/Step3", "click TutorialPoint1/Step4",
+                  + Desk, "click Requirement(Clone)#3", "click CV(Clone)/School\nclick Requirement(Clone)#2\nclick Thanks", "drag Letter(Clone) CV(Clone)\nwait 4", "click TutorialPoint1/Step4",
                   "drag CV(Clone) Trash/InOutGroup/InBox\nclick Trash/BoxOut\nwait 5\nclick Next\nwait 5" },
               new[] { "Day4Tutorial/Step1", "TutorialPoint2/Step2", "Day4Tutorial/Step3", "Day4Tutorial/Step4", "Day4Tutorial/Step5", "-",
                   "Day13Tutorial/Step1", "Day13Tutorial/Step2", "TutorialPoint4/Step3", "Day13Tutorial/Step4", "Day13Tutorial/Step5", "Day13Tutorial/Step6", "-",
