@@ -3,13 +3,13 @@ using ResumePlease.Interview;
 using ResumePlease.Interview.Level;
 using Xunit;
 using static ResumePlease.Interview.InterviewRecord.ResultType;
+using static Tests.Game.RulesBackgroundTests;
 
 namespace Tests.Game
 {
     /// <summary>Day 7's personality rules (L_7: R10501, R10502) and the personality certificate they bring to the desk.</summary>
     public class RulesPersonalityTests
     {
-        private const string Open = "click Next\nwait 5\ndrag SmallTable/Folder Desk\n";
         private const string Hire = "drag CV(Clone) Hire/InOutGroup/InBox\nclick Hire/BoxOut\nwait 5\n";
 
         [Fact]
