@@ -457,6 +457,10 @@ public class A02ComputerDrag : MonoBehaviour, IPointerDownHandler, IBeginDragHan
         float pivotYOffset = height * gameobjectShortCut.pivot.y;
         float pivotTopOffset = height * (1f - gameobjectShortCut.pivot.y);
 
+        Vector2 anchorRef = GetAnchorReferenceInParentSpace();
+        areaMin -= anchorRef;
+        areaMax -= anchorRef;
+
         float validMinX = areaMin.x + pivotXOffset;
         float validMaxX = areaMax.x - pivotRightOffset;
         float validMinY = areaMin.y + pivotYOffset;
@@ -494,6 +498,10 @@ public class A02ComputerDrag : MonoBehaviour, IPointerDownHandler, IBeginDragHan
         float pivotYOffset = height * gameobjectShortCut.pivot.y;
         float pivotTopOffset = height * (1f - gameobjectShortCut.pivot.y);
 
+        Vector2 anchorRef = GetAnchorReferenceInParentSpace();
+        areaMin -= anchorRef;
+        areaMax -= anchorRef;
+
         minX = areaMin.x + pivotXOffset;
         maxX = areaMax.x - pivotRightOffset;
         minY = areaMin.y + pivotYOffset;
@@ -529,6 +537,17 @@ public class A02ComputerDrag : MonoBehaviour, IPointerDownHandler, IBeginDragHan
         min = new Vector2(Mathf.Min(local0.x, local2.x), Mathf.Min(local0.y, local2.y));
         max = new Vector2(Mathf.Max(local0.x, local2.x), Mathf.Max(local0.y, local2.y));
         return true;
+    }
+
+    /// <summary>
+    /// The point in parent space that the shortcut's anchoredPosition is measured from.
+    /// </summary>
+    private Vector2 GetAnchorReferenceInParentSpace()
+    {
+        Rect r = _shortcutParent.rect;
+        Vector2 anchor = gameobjectShortCut.anchorMin +
+            Vector2.Scale(gameobjectShortCut.anchorMax - gameobjectShortCut.anchorMin, gameobjectShortCut.pivot);
+        return r.min + Vector2.Scale(r.size, anchor);
     }
 
     private Vector2Int LocalPosToGridCell(Vector2 localPos)
