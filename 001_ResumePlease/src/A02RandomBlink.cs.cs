@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class A02RandomBlink : MonoBehaviour
 {
@@ -46,6 +47,10 @@ public class A02RandomBlink : MonoBehaviour
 			StopCoroutine(_blinkCo);
 			_blinkCo = null;
 		}
+		if (targetObject == ((Component)this).gameObject)
+		{
+			GetComponent<Graphic>().enabled = true;
+		}
 	}
 
 	private IEnumerator BlinkLoop()
@@ -57,7 +62,14 @@ public class A02RandomBlink : MonoBehaviour
 			float interval = Random.Range(minInterval, maxInterval);
 			yield return new WaitForSeconds(interval);
 			// An object that is already hidden is left alone, but the loop keeps waiting.
-			if (targetObject != null && targetObject.activeSelf)
+			if (targetObject == ((Component)this).gameObject)
+			{
+				// Hiding its own object would stop this loop, so its image blinks instead.
+				GetComponent<Graphic>().enabled = false;
+				yield return new WaitForSeconds(blinkOffDuration);
+				GetComponent<Graphic>().enabled = true;
+			}
+			else if (targetObject != null && targetObject.activeSelf)
 			{
 				targetObject.SetActive(false);
 				yield return new WaitForSeconds(blinkOffDuration);

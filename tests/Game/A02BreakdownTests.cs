@@ -72,6 +72,8 @@ namespace Tests.Game
             Find<Button>("Submit").onClick.Invoke();
             EngineLoop.RunSeconds(4);
             Assert.True(save3.interactable);
+            // past A02's first blink (5 to 10 s after the panel opened) its image is still there
+            Assert.True(Find<A02RandomBlink>("A02").gameObject.activeSelf);
             Assert.Empty(TestWorld.Errors);
         }
     }
