@@ -24,6 +24,7 @@ public class BadSummary : MonoBehaviour
     private void OnEnable()
     {
         timer = 0;
+        currentPos = 0;
         // Clamped to at least 0.1 s per character.
         charsPerSecond = Mathf.Max(0.1f, charsPerSecond);
         myText.text = "";
@@ -87,7 +88,7 @@ public class BadSummary : MonoBehaviour
     {
         isActive = false;
         timer = 0;
-        // currentPos is reset here, not in OnEnable, so the next enable starts typing from the
+        // currentPos is reset here and in OnEnable, so the next enable starts typing from the
         // first character.
         currentPos = 0;
         OVER.SetActive(true);
