@@ -79,6 +79,7 @@ public class ButtonNext : MonoBehaviour
         if (_transitionObject == null || _transitionPlayer == null)
         {
             _button.interactable = true;
+            _lock.SetActive(false);
             return;
         }
 
@@ -95,7 +96,10 @@ public class ButtonNext : MonoBehaviour
     IEnumerator DelayLockButton()
     {
         yield return new WaitForSeconds(0.1f);
-        _button.interactable = false;
+        if (isCharacterIn || _isPlayingTransition)
+        {
+            _button.interactable = false;
+        }
     }
     
     private void OnNextButtonClicked()
