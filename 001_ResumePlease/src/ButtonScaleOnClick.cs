@@ -40,7 +40,7 @@ public class ButtonScaleOnClick : MonoBehaviour
                 isScaling = true;
             }
         }
-        else if (InputCompat.LeftClickDown() && isScaling)
+        else if (Input.GetMouseButtonUp(0) && isScaling)
         {
             ResetScale();
             isScaling = false;
