@@ -295,6 +295,8 @@ public class CursorManager : MonoBehaviour
             return;
         }
         _isUsingJoystick = usingJoystick;
+        _lastSrcCursorTex = null;
+        _lastAppliedCursorPixelSize = 0;
         UpdateVmiState();
 
         Debug.Log(_isUsingJoystick ? "use joystick" : "use keyboard");
