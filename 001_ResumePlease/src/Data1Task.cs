@@ -78,14 +78,16 @@ public class Data1Task : MonoBehaviour
 
     private System.Collections.IEnumerator BlackTransitionThenDisable()
     {
-        // 先关闭物体
-        if (objectToDisable)
+        // 先关闭物体（若本组件在其下，则在转场结束后关闭）
+        bool disableAtEnd = objectToDisable && transform.IsChildOf(objectToDisable.transform);
+        if (objectToDisable && !disableAtEnd)
         {
             objectToDisable.SetActive(false);
         }
 
         // 黑幕拦截点击
-        blackGroup.blocksRaycasts = true;
+        if (blackGroup)
+            blackGroup.blocksRaycasts = true;
 
         // 等待黑幕出现前的延迟
         if (delayBeforeTransition > 0f)
@@ -107,12 +109,18 @@ public class Data1Task : MonoBehaviour
         // 黑幕淡出
         yield return FadeCanvasGroup(blackGroup, 1f, 0f, fadeOutDuration);
 
-        blackGroup.blocksRaycasts = false;
+        if (blackGroup)
+            blackGroup.blocksRaycasts = false;
         _transitionCo = null;    
+        if (disableAtEnd)
+            objectToDisable.SetActive(false);
     }
 
     private System.Collections.IEnumerator FadeCanvasGroup(CanvasGroup cg, float from, float to, float duration)
     {
+        if (cg == null)
+            yield break;
+
         cg.alpha = from;
 
         if (duration <= 0.0001f)
