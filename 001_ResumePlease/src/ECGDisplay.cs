@@ -283,7 +283,7 @@ public class ECGDisplay : MonoBehaviour
 
     int ValueToPixel(float value)
     {
-        int y = (int)((0.5f - value) * textureHeight);
+        int y = (int)((0.5f + value) * textureHeight);
         return Mathf.Clamp(y, 0, textureHeight - 1);
     }
 
