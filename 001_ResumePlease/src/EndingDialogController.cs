@@ -245,7 +245,7 @@ public class EndingDialogController : MonoBehaviour, IPointerClickHandler
             return;
         }
 
-        if (!_inLabelNode)
+        if (!_inLabelNode || (_playLabelCo != null && talkingText != null))
             return;
 
         if (typewriter != null && typewriter.IsTyping)
