@@ -121,7 +121,7 @@ public class ErasableHoverImage : MonoBehaviour, IPointerDownHandler, IEventSyst
 		if (_initialized)
 		{
 			_pressed = false;
-			// This is checked only on release, not while dragging. At 512 and 0.85, about 222,823
+			// Pressed erasing is checked only on release, not while dragging. At 512 and 0.85, about 222,823
 			// erased pixels are needed.
 			float erasedRatio = ((_totalPixels <= 0) ? 0f : ((float)_erasedPixels / (float)_totalPixels));
 			if (!_erasedTriggered && erasedRatio >= eraseThreshold)
@@ -150,6 +150,12 @@ public class ErasableHoverImage : MonoBehaviour, IPointerDownHandler, IEventSyst
 				position = (Vector2)Input.mousePosition
 			};
 			TryErase(eventData);
+			if (!_erasedTriggered && _totalPixels > 0 && (float)_erasedPixels / (float)_totalPixels >= eraseThreshold)
+			{
+				_erasedTriggered = true;
+				onErased?.Invoke();
+				((Component)this).gameObject.SetActive(false);
+			}
 		}
 	}
 
