@@ -34,8 +34,12 @@ public class FrameAnimationPlayer : MonoBehaviour
         if (!targetImage || frames == null || frames.Length == 0) return;
         if (!loop)
         {
-            if (!reverse && _idx >= frames.Length) return;
-            if (reverse && _idx < 0) return;
+            if ((!reverse && _idx >= frames.Length) || (reverse && _idx < 0))
+            {
+                enabled = false;
+                _onComplete?.Invoke();
+                return;
+            }
         }
 
         float interval = 1f / Mathf.Max(frameRate, 0.0001f);
