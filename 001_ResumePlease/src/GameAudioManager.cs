@@ -305,7 +305,7 @@ public class GameAudioManager : SingletonGlobalBehaviour<GameAudioManager>
         {
             if (withFade && source.isPlaying)
             {
-                yield return StartCoroutine(FadeOut(source, _fadeOutDuration));
+                yield return FadeOut(source, _fadeOutDuration);
             }
 
             source.Stop();
@@ -336,14 +336,14 @@ public class GameAudioManager : SingletonGlobalBehaviour<GameAudioManager>
         // 淡出当前音效（如果正在播放）
         if (source.isPlaying)
         {
-            yield return StartCoroutine(FadeOut(source, _fadeOutDuration));
+            yield return FadeOut(source, _fadeOutDuration);
         }
 
         // 设置新clip并淡入
         source.clip = targetClip;
         source.volume = 0f;
         source.Play();
-        yield return StartCoroutine(FadeIn(source, _fadeInDuration));
+        yield return FadeIn(source, _fadeInDuration);
         _switchCoroutineMap[source] = null;
     }
 
@@ -375,7 +375,7 @@ public class GameAudioManager : SingletonGlobalBehaviour<GameAudioManager>
         }
 
         // 淡出后暂停
-        yield return StartCoroutine(FadeOut(source, _fadeOutDuration));
+        yield return FadeOut(source, _fadeOutDuration);
         source.Pause();
         // 恢复音量以便下次播放时正常使用
         source.volume = 1f;
@@ -402,7 +402,7 @@ public class GameAudioManager : SingletonGlobalBehaviour<GameAudioManager>
         {
             if (withFade && source.volume < 1f)
             {
-                yield return StartCoroutine(FadeIn(source, _fadeInDuration));
+                yield return FadeIn(source, _fadeInDuration);
             }
 
             _switchCoroutineMap[source] = null;
@@ -422,7 +422,7 @@ public class GameAudioManager : SingletonGlobalBehaviour<GameAudioManager>
 
         // 淡入恢复
         source.volume = 0f;
-        yield return StartCoroutine(FadeIn(source, _fadeInDuration));
+        yield return FadeIn(source, _fadeInDuration);
         _switchCoroutineMap[source] = null;
     }
 
