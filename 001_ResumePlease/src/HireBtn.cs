@@ -87,8 +87,8 @@ public class HireBtn : MonoBehaviour, IPointerEnterHandler , IPointerExitHandler
         
         HireConfirm.SetActive(isContact);
         HireHint.SetActive(false);
-        HireConfirm.SetActive(true);
-        hireConfirm = true;
+        HireConfirm.SetActive(Hiring && isContact);
+        hireConfirm = Hiring && isContact;
 
         Debug.Log($"物品放下时接触区域: {isContact}");
     }
@@ -154,6 +154,7 @@ public class HireBtn : MonoBehaviour, IPointerEnterHandler , IPointerExitHandler
                 HireHint.SetActive(false);
                 HireConfirm.SetActive(false);
                 Hiring = false;
+                onCancel?.Invoke();
                 
             }
         }
