@@ -23,6 +23,11 @@ public class OpacityLooper : MonoBehaviour
         StartCoroutine(OpacityLoop());
     }
 
+    void OnDisable()
+    {
+        StopAllCoroutines();
+    }
+
     private IEnumerator OpacityLoop()
     {
         while (true)
