@@ -27,9 +27,8 @@ namespace ResumePlease.Cursors
             }
             else
             {
-                _state = CursorState.Default;
+                _state = Input.GetMouseButton(0) ? CursorState.Click : CursorState.Default;
             }
-            _state = Input.GetMouseButton(0) ? CursorState.Click : CursorState.Default;
             base.UpdateCursor();
         }
 
