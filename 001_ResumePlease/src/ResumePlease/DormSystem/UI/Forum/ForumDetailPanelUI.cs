@@ -221,7 +221,7 @@ namespace ResumePlease.DormSystem.UI.Forum
             {
                 if (comment.randomPlayerUser)
                 {
-                    int cacheKey = nextReplyIndex + 10 * _forumItemIndex;
+                    int cacheKey = (nextReplyIndex + _forumItemIndex) * (nextReplyIndex + _forumItemIndex + 1) / 2 + nextReplyIndex;
                     if (!_playerNameCacheDict.ContainsKey(cacheKey))
                     {
                         string randomPlayerName = PlayerNameHelper.GetNextPlayerName();
