@@ -17,6 +17,11 @@ namespace ResumePlease.DormSystem.UI.Store
                 targetImage = GetComponent<Image>();
             }
 
+            if (storePanel == null)
+            {
+                ResolvePanel();
+            }
+
             if (storePanel != null)
             {
                 if (storePanel.shopButton != null)
