@@ -32,6 +32,7 @@ namespace ResumePlease.DormSystem.UI.Store
         private Vector2 _basePosB;
         private bool _hoverRaised;
         private bool _isSelected;
+        private Sprite _normalPaidSprite;
 
         protected override void Awake()
         {
@@ -153,9 +154,9 @@ namespace ResumePlease.DormSystem.UI.Store
                 if (paidImage != null)
                 {
                     var image = paidImage.GetComponent<Image>();
-                    if (image != null && image.sprite != null && soldOutSelectedSprite != null)
+                    if (image != null && _normalPaidSprite != null && image.sprite == soldOutSelectedSprite)
                     {
-                        image.sprite = image.sprite;
+                        image.sprite = _normalPaidSprite;
                     }
                 }
             }
@@ -168,6 +169,7 @@ namespace ResumePlease.DormSystem.UI.Store
                 var img = paidImage.GetComponent<Image>();
                 if (img != null && soldOutSelectedSprite != null)
                 {
+                    if (img.sprite != soldOutSelectedSprite) _normalPaidSprite = img.sprite;
                     img.sprite = soldOutSelectedSprite;
                 }
             }
