@@ -5,7 +5,7 @@ namespace ResumePlease
 {
     public class GameTimeScaleManager : SingletonEntity<GameTimeScaleManager>
     {
-        public bool isDefault;
+        public bool isDefault = true;
 
         public void ResetToDefault()
         {
