@@ -99,12 +99,12 @@ namespace ResumePlease.Interview.Document
         {
             _cvBhv =
                 this.GetInterviewUIPanel().CreateDocument(GetDocumentPrefab()) as CVDocumentBhv;
-            if (companyName1 is null && _cvBhv.TryFindFieldBhv(CVFieldEnum.CompanyName1, out var fieldBhv1))
+            if (this.characterEntity.information.intern.Count < 1 && _cvBhv.TryFindFieldBhv(CVFieldEnum.CompanyName1, out var fieldBhv1))
             {
                 UnityEngine.Object.Destroy(fieldBhv1.gameObject);
             }
 
-            if (companyName2 is null && _cvBhv.TryFindFieldBhv(CVFieldEnum.CompanyName2, out var fieldBhv2))
+            if (this.characterEntity.information.intern.Count < 2 && _cvBhv.TryFindFieldBhv(CVFieldEnum.CompanyName2, out var fieldBhv2))
             {
                 UnityEngine.Object.Destroy(fieldBhv2.gameObject);
             }
