@@ -36,5 +36,17 @@ namespace Tests.Game
             Assert.Equal(InspectPointType.QA_JobApplicationReason, records.ElementAt(4).pointType);
             Assert.Empty(TestWorld.Errors);
         }
+
+        [Fact]
+        public void An_answer_flagged_against_another_questions_rule_is_refused_even_from_that_rules_liar()
+        {
+            TestWorld.Boot(TestWorld.SaveAt(4));
+            string shown = TestWorld.Play(TestWorld.Sleep + "hold SecondaryPanel/Left/End 1\nwait 1\n" + string.Concat(Enumerable.Repeat(TestWorld.Applicant("Hire"), 4))
+                + "click Next\nwait 5\ndrag SmallTable/Folder Desk\nclick QAMode\nclick MentalCert(Clone)/QA/Questions/QAQuestion(Clone)#2\nwait 4\n"
+                + "click InterviewerCanSelectBubble(Clone)\nclick Requirement(Clone)#6\nclick Thanks\nshow\n");
+            Assert.Contains("InspectTip/Group/Text \"Nothing to flag in this selection.\"", shown);
+            Assert.DoesNotContain("Letter(Clone)", shown);
+            Assert.Empty(TestWorld.Errors);
+        }
     }
 }

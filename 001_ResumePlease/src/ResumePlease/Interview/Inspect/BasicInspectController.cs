@@ -140,6 +140,7 @@ namespace ResumePlease.Interview.Inspect
             {
                 Publish(new UIEvent_InterviewShowThanksWarningTip(UIEvent_InterviewShowThanksWarningTip.ThanksWarningType.FaultSelect));
                 Log.Debug("无有效质询");
+                return;
             }
             if (qaRequirement.IsFault())
             {
