@@ -178,6 +178,14 @@ namespace Tests.Game
             Assert.Equal((max + 10f, true), (level.officeTimer.MaxTime, level.DayEnd));
             EngineLoop.Step();
             Assert.Equal(new[] { "已经加班过了，不能再加班了" }, TestWorld.Errors);
+
+            // easy mode's two-minute day: its half hour is shorter in proportion
+            StartDay(5, edit: data => data.gameMode = GameModeEnum.Easy);
+            level = LevelManager.Instance;
+            EndDay();
+            max = level.officeTimer.MaxTime;
+            level.ContinueWork();
+            Assert.Equal(max + 20f / 3, level.officeTimer.MaxTime, 3);
         }
 
         [Fact]

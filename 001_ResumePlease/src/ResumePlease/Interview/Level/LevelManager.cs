@@ -352,7 +352,9 @@ namespace ResumePlease.Interview.Level
 
             // 计算to60Seconds = 一分钟内的秒数
             var totalminutes = endTime - startTime;
-            double levelMins2secsRatio = _levelConfig.officeTime / totalminutes.TotalMinutes;
+            double levelMins2secsRatio = (GameManager.Instance.GameMode == GameModeEnum.Easy
+                ? _levelConfig.easyModeOfficeTime
+                : _levelConfig.officeTime) / totalminutes.TotalMinutes;
 
             // timer计时器增加ExtraHour
             float addMinute = addHour * 60f;
