@@ -45,7 +45,7 @@ namespace ResumePlease.Interview.Level.Requirements
                     information.intern.Clear();
                     break;
                 case 1:
-                    if (information.intern.Count > 1)
+                    while (information.intern.Count > 1)
                     {
                         information.intern.RemoveAt(1);
                     }
