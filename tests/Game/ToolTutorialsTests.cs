@@ -48,14 +48,14 @@ namespace Tests.Game
                   "Day13Tutorial/Step1", "Day13Tutorial/Step2", "TutorialPoint4/Step3", "Day13Tutorial/Step4", "Day13Tutorial/Step5", "Day13Tutorial/Step6", "-",
                   "Day2Tutorial/Step1", "Day2Tutorial/Step2", "Day2Tutorial/Step3", "TutorialPoint1/Step4", "Day2Tutorial/Step5", "-" } },
             // day 4: the mental certificate's applicant first (Day5Tutorial, walked in RulesMentalTests; here flagged and trashed), then score (Day8Tutorial) and
-            // score and referral (Day9Tutorial; its Step4 passes at once, as the referral advances it twice)
+            // score and referral (Day9Tutorial)
             { 4, new[] { FaultTrashWithInspectPoint, PerfectionHire, PerfectionHire }, new[] { Desk + "\nwait 10", "click MentalCert(Clone)/Name\nclick CV(Clone)/Name\nclick Thanks\nwait 1\ndrag Letter(Clone) CV(Clone)\nwait 4\ndrag CV(Clone) Trash/InOutGroup/InBox\nclick Trash/BoxOut\nwait 5\n" + Desk, "click ScoreBtn", "click Day8Tutorial/Step2",
                   "click CV(Clone)/SchoolScore", "click Day8Tutorial/Step4", "click Day8Tutorial/Step5", "click Day8Tutorial/Step6", "drag CV(Clone) Hire/InOutGroup/InBox",
                   "click Hire/BoxOut\nwait 5\n" + Desk, "click ScoreBtn", "click CV(Clone)/SchoolScore", "click GradCert(Clone)/DepartmentScore", "click Day9Tutorial/Step2",
-                  "drag CV(Clone) Stapler/InBox\nclick Stapler/Button\nwait 4", "drag CV(Clone) Hire/InOutGroup/InBox", "click Day9Tutorial/Step5", "click Hire/BoxOut\nwait 5\nclick Next\nwait 5" },
+                  "drag CV(Clone) Stapler/InBox\nclick Stapler/Button\nwait 4", "click Day9Tutorial/Step4", "drag CV(Clone) Hire/InOutGroup/InBox", "click Day9Tutorial/Step5", "click Hire/BoxOut\nwait 5\nclick Next\nwait 5" },
               new[] { "TutorialPoint1/Step1", "Day8Tutorial/Step1", "Day8Tutorial/Step2", "TutorialPoint3/Step3", "Day8Tutorial/Step4", "Day8Tutorial/Step5",
                   "Day8Tutorial/Step6", "Day8Tutorial/Step66", "-", "Day9Tutorial/Step1", "TutorialPoint5/Step1_01", "TutorialPoint2/Step1_02", "Day9Tutorial/Step2",
-                  "Day9Tutorial/Step3", "Day9Tutorial/Step1_03", "Day9Tutorial/Step5", "-", "-" } },
+                  "Day9Tutorial/Step3", "Day9Tutorial/Step4", "Day9Tutorial/Step1_03", "Day9Tutorial/Step5", "-", "-" } },
             // day 5: the school stamp (Day3Tutorial); the applicant's stamps agree, so Thanks flags nothing and the window is clicked on
             { 5, new[] { PerfectionHire }, new[] { Desk, "click SchoolStampBtn", "click SchoolStamp/Stamp1/Icon", "click GradCert(Clone)/SchoolImage", "click Thanks", "click Day3Tutorial/Step4",
                   "click Day3Tutorial/Step5", "drag CV(Clone) Hire/InOutGroup/InBox", "click Hire/BoxOut\nwait 5\nclick Next\nwait 5" },

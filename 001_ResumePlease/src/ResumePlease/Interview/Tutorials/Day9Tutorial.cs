@@ -192,7 +192,6 @@ namespace ResumePlease.Interview.Tutorials
         void OnReferral()
         {
             hasReferred = true;
-            NextStep();
         }
         void Step3Out()
         {
