@@ -48,6 +48,7 @@ namespace ResumePlease.Interview.UTrigger
         {
             base.Complete();
             GameManager.Instance.UnSubscribe<Event_InterviewIn>(InterviewIn);
+            GameManager.Instance.UnSubscribe<Event_InterviewOut>(InterviewOut);
             InterviewManager.Instance.UnSubscribe<Event_InterviewCharacterCompleteHelloConversion>(HelloComplete);
         }
 
