@@ -49,6 +49,7 @@ namespace ResumePlease.Interview.UTrigger
         {
             base.Complete();
             GameManager.Instance.UnSubscribe<Event_InterviewIn>(InterviewIn);
+            GameManager.Instance.UnSubscribe<Event_InterviewOut>(InterviewOut);
             LevelManager.Instance.UnSubscribe<Event_InterviewOperate>(InterviewOperate);
         }
 
