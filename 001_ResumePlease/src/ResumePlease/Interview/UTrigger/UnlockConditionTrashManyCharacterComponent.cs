@@ -35,6 +35,7 @@ namespace ResumePlease.Interview.UTrigger
         {
             base.Complete();
             GameManager.Instance.UnSubscribe<Event_InterviewIn>(InterviewIn);
+            GameManager.Instance.UnSubscribe<Event_InterviewOut>(InterviewOut);
             LevelManager.Instance.UnSubscribe<Event_InterviewOperate>(InterviewOperate);
         }
 
@@ -61,6 +62,10 @@ namespace ResumePlease.Interview.UTrigger
         public override void OnDestroy()
         {
             base.OnDestroy();
+            GameManager.Instance.UnSubscribe<Event_InterviewIn>(InterviewIn);
+            GameManager.Instance.UnSubscribe<Event_InterviewOut>(InterviewOut);
+            if (SingletonEntity<InterviewManager>.HasInstance())
+                LevelManager.Instance.UnSubscribe<Event_InterviewOperate>(InterviewOperate);
         }
     }
 }
