@@ -65,6 +65,7 @@ namespace ResumePlease
         public void BackToMainMenu()
         {
             Time.timeScale = 1f;
+            GameIsPaused = false;
             if (SingletonEntity<InterviewManager>.HasInstance())
             {
                 // Teardown runs inside the loading panel's callback, behind the loading screen.
