@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using ResumePlease;
 using ResumePlease.Statistic;
@@ -18,6 +19,13 @@ namespace Tests.Game
                 unlocked.Add(achievement.steamIdentifier);
                 return true;
             }
+        }
+
+        /// <summary>The platform's statistics back end, recording what reaches it.</summary>
+        private class RecordingStats : DrmFreeService_Stats
+        {
+            public readonly List<(string, int)> sent = new();
+            public override void SetStatistic(string statName, int value) => sent.Add((statName, value));
         }
 
         [Fact]
@@ -44,7 +52,12 @@ namespace Tests.Game
             TestWorld.Play("wait 1\n");
             // as the demo's assessment and the day's settlement set them
             GameStatisticManager.Instance.SetStatistic(GameStatisticType.DemoEnd, 1);
+            var stats = new RecordingStats();
+            typeof(GameService).GetField("_statsService", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GameService.instance, stats);
             GameStatisticManager.Instance.SetDayStatistic(7, 5, 100);
+            // a replay of the day with fewer hires keeps the best count, and so does the platform
+            GameStatisticManager.Instance.SetDayStatistic(7, 3, 50);
+            Assert.Equal(("Day7Count", 5), stats.sent.Last(s => s.Item1 == "Day7Count"));
 
             TestWorld.Boot(save);
             TestWorld.Play("wait 1\n");

@@ -101,7 +101,7 @@ namespace ResumePlease.Statistic
                     }
                     Log.Debug(
                         $"GameStatisticManager: SetStatistic {type} to {_playerStatisticData.statisticData[type.ToString()]}");
-                    VallaLio.GameService.statsService.SetStatistic(type.ToString(),value);
+                    VallaLio.GameService.statsService.SetStatistic(type.ToString(),_playerStatisticData.statisticData[type.ToString()]);
                     break;
                 //叠加数值
                 case GameStatisticType.SumSalary:
