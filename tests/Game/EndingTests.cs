@@ -83,6 +83,8 @@ namespace Tests.Game
             Assert.Equal(Statistics.RatingLevel.C, Rate(4, 10));
             Assert.Equal(Statistics.RatingLevel.D, Rate(3, 10));
             Assert.Equal(Statistics.RatingLevel.D, Rate(0, 10));
+            // a run with no interview at all
+            Assert.Equal(Statistics.RatingLevel.D, Rate(0, 0));
         }
 
         [Fact]

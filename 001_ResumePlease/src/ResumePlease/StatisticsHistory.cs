@@ -62,7 +62,7 @@ namespace ResumePlease
         {
             var ratingConfigs = GameManager.Setting.demoAssessmentConfig.ratingConfig;
             // Percentage of accurate calls. Example: 8 accurate out of 10 gives 80. With no
-            // interviews this is 0/0, which is NaN, so every comparison fails and entry 0 is
+            // interviews this is 0/0, which is NaN, so every comparison fails and the last entry is
             // returned.
             var accuracy = totalAccurateInterviewCount / (float)totalInterviewCount * 100;
             // The first entry whose threshold is met wins. Entries must therefore be ordered from
@@ -74,7 +74,7 @@ namespace ResumePlease
             }
 
             // Fallback when no threshold is met. It assumes the list is not empty.
-            return ratingConfigs[0];
+            return ratingConfigs[ratingConfigs.Count - 1];
         }
     }
 
