@@ -124,9 +124,12 @@ namespace ResumePlease.UI.FinalInterview
             }
 
             _pendingCharacterSo = characterSo;
-            _hasPendingDialogReplay = false;
-            _pendingDialogCharacterIndex = -1;
-            _pendingDialogFullText = "";
+            if (!_hasDeferredHeadChange)
+            {
+                _hasPendingDialogReplay = false;
+                _pendingDialogCharacterIndex = -1;
+                _pendingDialogFullText = "";
+            }
             _hasDeferredHeadChange = false;
             _deferredCharacterSo = null;
 
@@ -138,6 +141,7 @@ namespace ResumePlease.UI.FinalInterview
                 {
                     dialogContentRoot.SetActive(true);
                 }
+                ReplayPendingDialogIfNeeded();
                 return;
             }
 
