@@ -160,6 +160,7 @@ namespace ResumePlease.UI.Interview.Components
             GetComponent<DragControllerUIComponent>().enabled = false;
             GetComponent<Animator>().enabled = true;
             GetComponent<Animator>().Play(letterDisappearAnimationName);
+            GetComponent<Animator>().Update(0f);
             var stateInfo = GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
             var time = stateInfo.length;
             var sequence = DOTween.Sequence();
