@@ -87,6 +87,7 @@ namespace ResumePlease.UI.Interview
             var content = new StringBuilder();
             var news = LevelManager.Instance.LevelConfig.news;
             var newsCount = news.Count;
+            var hasShownEntry = false;
             // Entries with a trigger are shown only once that trigger has completed, and entries
             // without one are always shown. Kept entries are joined in config order by a run of
             // spaces.
@@ -98,14 +99,15 @@ namespace ResumePlease.UI.Interview
                     continue;
                 }
 
-                // 添加条目内容
-                content.Append(news[i].label.Value);
-
-                // 如果不是最后一个条目，添加分隔符
-                if (i < newsCount - 1)
+                // 如果不是第一个显示的条目，先添加分隔符
+                if (hasShownEntry)
                 {
                     content.Append("        ");
                 }
+
+                // 添加条目内容
+                content.Append(news[i].label.Value);
+                hasShownEntry = true;
             }
 
             newsLine.SetLocalizationFont();
@@ -327,7 +329,7 @@ namespace ResumePlease.UI.Interview
             if (oldState == InspectState.Score)
             {
                 staplerAnimator.Play(staplerHideAnimationName);
-                tanksLetterAnimator.Update(0);
+                staplerAnimator.Update(0);
                 animationDelayCoroutine = StartCoroutine(DelayAnimation(staplerAnimator, tanksLetterAnimator, showAnimationName));
             }
         }
