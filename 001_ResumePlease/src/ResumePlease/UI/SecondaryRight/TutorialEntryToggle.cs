@@ -27,6 +27,7 @@ namespace ResumePlease.UI.SecondaryRight
         public void ManuallyToggle()
         {
             _toggle.group.SetAllTogglesOff(true);
+            _toggle.isOn = true;
             _toggle.group.NotifyToggleOn(_toggle);
         }
     }
