@@ -45,11 +45,16 @@ namespace ResumePlease.UTrigger.Conditions
             base.Complete();
             DormMailContext.Instance.UnSubscribe<Event_Dorm_MaillEventTrigger>(EventTrigger);
             GameManager.Instance.UnSubscribe<Event_DormIn>(DormIn);
+            GameManager.Instance.UnSubscribe<Event_DormOut>(DormOut);
         }
 
         public override void OnDestroy()
         {
             base.OnDestroy();
+            GameManager.Instance?.UnSubscribe<Event_DormIn>(DormIn);
+            GameManager.Instance?.UnSubscribe<Event_DormOut>(DormOut);
+            if (SingletonEntity<DormMailContext>.HasInstance())
+                DormMailContext.Instance?.UnSubscribe<Event_Dorm_MaillEventTrigger>(EventTrigger);
         }
     }
 }
