@@ -39,6 +39,11 @@ public class ScrollRectBounce : MonoBehaviour
         contentRect = scrollRect.content; // content rectTransform
     }
 
+    void OnDisable()
+    {
+        isBouncing = false;
+    }
+
     void Update()
     {
         if (!isBouncing)
