@@ -39,8 +39,22 @@ public class TMPFix : MonoBehaviour
             if (textMeshPro.preferredWidth > maxWidth)
             {
                 // 如果超過，則先加入當前行，並重置 tempLine
-                result += tempLine + "\n";
-                tempLine = word; // 開始新的一行
+                if (tempLine != "")
+                    result += tempLine + "\n";
+                tempLine = ""; // 開始新的一行
+                foreach (char c in word)
+                {
+                    textMeshPro.text = tempLine + c;
+                    if (tempLine != "" && textMeshPro.preferredWidth > maxWidth)
+                    {
+                        result += tempLine + "\n";
+                        tempLine = c.ToString();
+                    }
+                    else
+                    {
+                        tempLine += c;
+                    }
+                }
             }
             else
             {
