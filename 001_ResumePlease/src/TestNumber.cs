@@ -45,6 +45,7 @@ public class TestNumber : MonoBehaviour
             // Replaced on the next pass, so the p suffix stays only after the loop ends.
             numberText.text = Mathf.FloorToInt(currentValue).ToString() + "p";
         }
+        numberText.text = Mathf.FloorToInt(target).ToString() + "p";
     }
     private void Next()
     {
