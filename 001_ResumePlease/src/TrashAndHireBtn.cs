@@ -192,6 +192,11 @@ public class TrashAndHireBtn : MonoBehaviour
         _coldDownSetInCVCoroutine = null;
     }
 
+    private void OnDisable()
+    {
+        _coldDownSetInCVCoroutine = null;
+    }
+
     private IEnumerator PlayHighlightAnimationAfterOut()
     {
         yield return PlayAnimationAndWait(outAnimationName);
