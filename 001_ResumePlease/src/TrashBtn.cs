@@ -89,12 +89,12 @@ public class TrashBtn : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         var isContact = IsBoundaryContact(item.GetComponent<RectTransform>());
         OnItemDropped?.Invoke(isContact, item); // 将接触状态传递出去
 
-        TrashConfirm.SetActive(isContact);
+        TrashConfirm.SetActive(isContact && Trashing);
         TrashHint.SetActive(false);
 
-        TrashConfirm.SetActive(true);
+        trashConfirm = isContact && Trashing;
 
-        trashConfirm = true;
+        TrashConfirm.SetActive(trashConfirm);
         Debug.Log("物品放下时接触区域: " + isContact);
     }
 
@@ -168,6 +168,7 @@ public class TrashBtn : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 TrashHint.SetActive(false);
                 TrashConfirm.SetActive(false);
                 Trashing = false;
+                onCancel?.Invoke();
             }
         }
     }
