@@ -4,7 +4,7 @@ namespace GardeRen.Attributes
     {
         protected override void DoUpdate()
         {
-            BigDouble final = (_baseValue + _finalAdd) * _finalPctAdd;
+            BigDouble final = (_baseValue + _finalAdd) * (new BigDouble(1) + _finalPctAdd);
             _value = final;
         }
     }
