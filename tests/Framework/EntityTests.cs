@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using GardeRen.Core;
 using GardeRen.Core.Singletons;
 using UnityEngine;
@@ -49,6 +50,12 @@ namespace Tests.Framework
             entity.UnSubscribe(high);
             entity.Publish(new Ping());
             Assert.Equal(new[] { "zero", "low" }, calls);
+
+            // a second handler of the same owner at the same weight runs too
+            calls.Clear();
+            entity.Subscribe<Ping>(_ => calls.Add("zero again"));
+            entity.Publish(new Ping());
+            Assert.Equal(new[] { "low", "zero", "zero again" }, calls.OrderBy(c => c));
         }
 
         [Fact]

@@ -37,9 +37,19 @@ namespace GardeRen.Core
                 int weightComparison = other.Weight.CompareTo(this.Weight);
                 if (weightComparison == 0)
                 {
-                    return this.Action.GetHashCode().CompareTo(other.Action.GetHashCode());
+                    int hashComparison = this.Action.GetHashCode().CompareTo(other.Action.GetHashCode());
+                    if (hashComparison == 0)
+                    {
+                        return string.CompareOrdinal(MethodKey(this.Action), MethodKey(other.Action));
+                    }
+                    return hashComparison;
                 }
                 return weightComparison;
+            }
+
+            private static string MethodKey(Delegate d)
+            {
+                return d.Method.DeclaringType?.FullName + " " + d.Method;
             }
         }
 
