@@ -21,7 +21,7 @@ namespace GardeRen.Core
             if (BaseRevertTicks == 0)
             {
                 long ticks = DateTime.UtcNow.Ticks;
-                BaseRevertTicks = int.Parse(string.Concat(ticks.ToString().Reverse()));
+                BaseRevertTicks = (int)(long.Parse(string.Concat(ticks.ToString().Reverse())) % int.MaxValue);
             }
             BaseRevertTicks++;
             return BaseRevertTicks;
