@@ -94,6 +94,12 @@ namespace GardeRen.Utils.CommandLine
         {
             _commandLineClient.receiveCallback -= ReceiveCallback;
 
+            if (!flag)
+            {
+                _state = ClientState.ConnecctBroken;
+                return;
+            }
+
             // The response carries its type name in "_t". Only the two known event types are
             // accepted; anything else throws.
             var jsonData = JsonMapper.ToObject(response);
