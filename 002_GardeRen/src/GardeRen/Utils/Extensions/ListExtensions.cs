@@ -60,7 +60,7 @@ namespace GardeRen.Utils.Extensions
 
             var filteredItems = predicate == null
                 ? items
-                : items.Where(item => !predicate(item)).ToList();
+                : items.Where(item => predicate(item)).ToList();
 
             if (filteredItems.Count == 0)
                 return null;
