@@ -136,11 +136,13 @@ namespace VallaLio
             _saveService.Destroy();
             _achievement.Destroy();
             _dlcService.Destroy();
+            _statsService.Destroy();
             if (_instance != null)
             {
                 Destroy(_instance.gameObject);
             }
             _instance = null;
+            initialized = false;
         }
  
         protected virtual void Update()
@@ -148,6 +150,7 @@ namespace VallaLio
             _saveService.Update();
             _achievement.Update();
             _dlcService.Update();
+            _statsService.Update();
         }
  
         protected void OnAuthSessionTicketResponse(GameAuthTicket ticket)
