@@ -91,6 +91,7 @@ namespace GardeRen4unity.DialogSystem
                 return;
             }
             _inDialoging = false;
+            _timer = null;
             if (callBack)
             {
                 dialogCompleteCallback?.Invoke();
@@ -107,6 +108,7 @@ namespace GardeRen4unity.DialogSystem
                 return;
             }
             _inDialoging = false;
+            _timer = null;
             dialogCompleteCallback?.Invoke();
         }
 
