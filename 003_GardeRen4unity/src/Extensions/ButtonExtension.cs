@@ -29,10 +29,13 @@ namespace GardeRen4unity.Extensions
             eventSystem.SetSelectedGameObject(button.gameObject);
             ExecuteEvents.Execute(button.gameObject, pointerEventData, ExecuteEvents.pointerDownHandler);
             ExecuteEvents.Execute(button.gameObject, pointerEventData, ExecuteEvents.pointerUpHandler);
-            ExecuteEvents.Execute(button.gameObject, pointerEventData, ExecuteEvents.pointerClickHandler);
+            var clicked = ExecuteEvents.Execute(button.gameObject, pointerEventData, ExecuteEvents.pointerClickHandler);
 
-            var baseEventData = new BaseEventData(eventSystem);
-            ExecuteEvents.Execute(button.gameObject, baseEventData, ExecuteEvents.submitHandler);
+            if (!clicked)
+            {
+                var baseEventData = new BaseEventData(eventSystem);
+                ExecuteEvents.Execute(button.gameObject, baseEventData, ExecuteEvents.submitHandler);
+            }
         }
     }
     
