@@ -59,6 +59,7 @@ namespace ResumePlease.UI.Interview.Components
             }
             GameAudioManager.Instance.PlaySoundEffect(AudioTagEnum.Interaction9);
             _animator.Play(_onOldScoreRollOutAnimationName, 0, 0);
+            _animator.Update(0);
             coroutine = StartCoroutine(WaitAndPlayNewScoreAnimation());
         }
 
