@@ -67,6 +67,8 @@ namespace ResumePlease.Interview.UTrigger
         public override void OnDestroy()
         {
             base.OnDestroy();
+            GameManager.Instance.UnSubscribe<Event_DormIn>(DormIn);
+            GameManager.Instance.UnSubscribe<Event_DormOut>(DormOut);
         }
     }
 }

@@ -91,5 +91,13 @@ namespace ResumePlease.Interview.UTrigger
             GameManager.Instance.UnSubscribe<Event_InterviewOut>(InterviewOut);
             GameManager.Instance.UnSubscribe<Event_DepartmentMailOptionSelected>(DepartmentMailOptionSelected);
         }
+
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+            GameManager.Instance.UnSubscribe<Event_InterviewIn>(InterviewIn);
+            GameManager.Instance.UnSubscribe<Event_InterviewOut>(InterviewOut);
+            GameManager.Instance.UnSubscribe<Event_DepartmentMailOptionSelected>(DepartmentMailOptionSelected);
+        }
     }
 }

@@ -62,6 +62,8 @@ namespace ResumePlease.Interview.UTrigger
         public override void OnDestroy()
         {
             base.OnDestroy();
+            GameManager.Instance.UnSubscribe<Event_InterviewIn>(InterviewIn);
+            GameManager.Instance.UnSubscribe<Event_InterviewOut>(InterviewOut);
         }
     }
 }
