@@ -4,8 +4,8 @@ using Xunit;
 
 namespace Tests.Game
 {
-    /// <summary>Parts the code offers that play reached only once the data (or the stand-in) let it: issue 20.</summary>
-    public class PlayGapsTests
+    /// <summary>Parts the code offers that play reaches once the data (or the stand-in) lets it.</summary>
+    public class OfferedPartsTests
     {
         private const string Dorm = "UIPanelCanvas_Dorm/ResolutionSafeArea/Dorm(Clone)/";
 
