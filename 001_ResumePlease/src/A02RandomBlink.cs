@@ -24,7 +24,7 @@ public class A02RandomBlink : MonoBehaviour
 	{
 		if (targetObject == null)
 		{
-			targetObject = ((Component)this).gameObject;
+			targetObject = gameObject;
 		}
 	}
 
@@ -47,7 +47,7 @@ public class A02RandomBlink : MonoBehaviour
 			StopCoroutine(_blinkCo);
 			_blinkCo = null;
 		}
-		if (targetObject == ((Component)this).gameObject)
+		if (targetObject == gameObject)
 		{
 			GetComponent<Graphic>().enabled = true;
 		}
@@ -62,7 +62,7 @@ public class A02RandomBlink : MonoBehaviour
 			float interval = Random.Range(minInterval, maxInterval);
 			yield return new WaitForSeconds(interval);
 			// An object that is already hidden is left alone, but the loop keeps waiting.
-			if (targetObject == ((Component)this).gameObject)
+			if (targetObject == gameObject)
 			{
 				// Hiding its own object would stop this loop, so its image blinks instead.
 				GetComponent<Graphic>().enabled = false;

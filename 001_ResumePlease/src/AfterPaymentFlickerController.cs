@@ -19,7 +19,7 @@ public class AfterPaymentFlickerController : MonoBehaviour
 		// of step.
 		foreach (Image star in array)
 		{
-			((MonoBehaviour)this).StartCoroutine(FlickerLoop(star));
+			StartCoroutine(FlickerLoop(star));
 		}
 	}
 
@@ -35,9 +35,9 @@ public class AfterPaymentFlickerController : MonoBehaviour
 			float fadeDuration = Random.Range(fadeDurationRange.x, fadeDurationRange.y);
 			float hold = Random.Range(holdDurationRange.x, holdDurationRange.y);
 			yield return new WaitForSeconds(delay);
-			yield return ((MonoBehaviour)this).StartCoroutine(Fade(star, 0f, 1f, fadeDuration));
+			yield return StartCoroutine(Fade(star, 0f, 1f, fadeDuration));
 			yield return new WaitForSeconds(hold);
-			yield return ((MonoBehaviour)this).StartCoroutine(Fade(star, 1f, 0f, fadeDuration));
+			yield return StartCoroutine(Fade(star, 1f, 0f, fadeDuration));
 		}
 	}
 

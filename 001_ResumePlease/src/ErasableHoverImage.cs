@@ -57,12 +57,12 @@ public class ErasableHoverImage : MonoBehaviour, IPointerDownHandler, IEventSyst
 		{
 			return;
 		}
-		_img = ((Component)this).GetComponent<Image>();
+		_img = GetComponent<Image>();
 		Shader shader = ((erasableMaskShader != null) ? erasableMaskShader : Shader.Find("UI/ErasableMask"));
 		if (shader == null)
 		{
 			Debug.LogError("[ErasableHoverImage] Shader 'UI/ErasableMask' not found. ");
-			((Behaviour)this).enabled = false;
+			enabled = false;
 			return;
 		}
 		_mat = new Material(shader);
@@ -129,7 +129,7 @@ public class ErasableHoverImage : MonoBehaviour, IPointerDownHandler, IEventSyst
 				// onErased fires at most once until ResetMask, then the object hides itself.
 				_erasedTriggered = true;
 				onErased?.Invoke();
-				((Component)this).gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 		}
 	}
@@ -154,7 +154,7 @@ public class ErasableHoverImage : MonoBehaviour, IPointerDownHandler, IEventSyst
 			{
 				_erasedTriggered = true;
 				onErased?.Invoke();
-				((Component)this).gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 		}
 	}
@@ -231,7 +231,7 @@ public class ErasableHoverImage : MonoBehaviour, IPointerDownHandler, IEventSyst
 		_erasedTriggered = false;
 		_maskTex.SetPixels32(_maskPixels);
 		_maskTex.Apply(false, false);
-		((Component)this).gameObject.SetActive(true);
+		gameObject.SetActive(true);
 	}
 
 	/// <summary>

@@ -15,7 +15,7 @@ public class MouseOverHandler : MonoBehaviour, IPointerEnterHandler, IEventSyste
 	private void Awake()
 	{
 		// This overwrites any buttonImage set in the Inspector with the Image on this object.
-		buttonImage = ((Component)this).GetComponent<Image>();
+		buttonImage = GetComponent<Image>();
 		defaultSprite = buttonImage.sprite;
 	}
 
