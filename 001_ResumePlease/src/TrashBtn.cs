@@ -89,7 +89,7 @@ public class TrashBtn : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         var isContact = IsBoundaryContact(item.GetComponent<RectTransform>());
         OnItemDropped?.Invoke(isContact, item); // 将接触状态传递出去
 
-        TrashConfirm.SetActive(isContact && Trashing);
+        TrashConfirm.SetActive(isContact);
         TrashHint.SetActive(false);
 
         trashConfirm = isContact && Trashing;
