@@ -1,5 +1,9 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 using UnityEngine;
 using GardeRen.Utils;
 
@@ -11,6 +15,38 @@ namespace GardeRen.Save
         {
             TypeNameHandling = TypeNameHandling.All
         };
+
+        /// <summary>
+        /// 读档时只还原存档根类型与本程序集中的类型，以及由它们组成的泛型集合
+        /// </summary>
+        private class SaveSerializationBinder : DefaultSerializationBinder
+        {
+            private readonly Assembly[] _assemblies;
+
+            public SaveSerializationBinder(params Assembly[] assemblies)
+            {
+                _assemblies = assemblies;
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = base.BindToType(assemblyName, typeName);
+                if (!IsSaveType(type))
+                {
+                    throw new JsonSerializationException($"存档中的类型 {typeName} 不能读取");
+                }
+                return type;
+            }
+
+            private bool IsSaveType(Type type)
+            {
+                if (type.IsArray) return IsSaveType(type.GetElementType());
+                if (type.IsGenericType)
+                    return (type.Namespace == "System.Collections.Generic" || _assemblies.Contains(type.Assembly))
+                           && type.GetGenericArguments().All(IsSaveType);
+                return type.IsPrimitive || type == typeof(string) || type == typeof(object) || _assemblies.Contains(type.Assembly);
+            }
+        }
 
         /// <summary>
         /// 序列化对象并加密
@@ -31,7 +67,11 @@ namespace GardeRen.Save
         /// <typeparam name="T"></typeparam>
         public static T JsonDeserializeObject<T>(byte[] str, JsonSerializerSettings setting = null)
         {
-            setting ??= GameSaveHelper.setting;
+            setting ??= new JsonSerializerSettings()
+            {
+                TypeNameHandling = TypeNameHandling.All,
+                SerializationBinder = new SaveSerializationBinder(typeof(T).Assembly, typeof(GameSaveHelper).Assembly)
+            };
             return JsonConvert.DeserializeObject<T>(GameSaveCrypt.DecryptByteToStr(str), setting);
         }
 
