@@ -68,7 +68,7 @@ namespace ResumePlease.Interview
                 Log.Warning("{0} 角色 因 {1} 理由而被拒绝时没有找到对应理由的对话，从默认对话中随机",
                     character.Config.GetID(),
                     pointType);
-                PlayTrashDefault(character);
+                PlayTrashDefault(character, completeCallback);
                 return;
             }
 
