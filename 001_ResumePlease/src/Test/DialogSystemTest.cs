@@ -63,15 +63,16 @@ namespace Test
 
         private void Select(int index)
         {
-            // The choice goes to the manager before the option is looked up. Find matches on
-            // option.index, not list position, and returns null when nothing matches.
-            SingletonEntity<DialogSystemManager>.Instance.SelectOption(index);
+            // The option is looked up and the buttons hidden before the choice goes to the
+            // manager, which may show the next selector at once. Find matches on option.index,
+            // not list position, and returns null when nothing matches.
             var option = options.Find(item => item.index == index);
             text.text += "[选择]" +option.label.Value+ "\n";
             foreach (var button in buttons)
             {
                 button.gameObject.SetActive(false);
             }
+            SingletonEntity<DialogSystemManager>.Instance.SelectOption(index);
         }
     }
 }
