@@ -27,13 +27,20 @@ namespace Tests.Framework
 
     public class PanelStackTests
     {
-        [Fact]
-        public void Push_instantiates_the_prefab_Pop_resumes_and_DisposeAll_keeps_globals()
+        /// <summary>A manager with the three test panels' prefabs from Data/ui.</summary>
+        private static TestUIManager Manager()
         {
             TestWorld.Start(Path.Combine(System.AppContext.BaseDirectory, "Data"));
             var manager = TestUIManager.CreateInstance();
             foreach (var prefab in AssetReader.LoadAll<GameObject>("ui"))
                 manager.prefabs[prefab.GetComponent<TestPanelBhv>().PanelType] = prefab;
+            return manager;
+        }
+
+        [Fact]
+        public void Push_instantiates_the_prefab_Pop_resumes_and_DisposeAll_keeps_globals()
+        {
+            var manager = Manager();
 
             var global = manager.AddGlobalPanel(TestPanel.Global);
             var main = manager.PushPanel(TestPanel.Main);
@@ -60,6 +67,24 @@ namespace Tests.Framework
             Assert.Same(global, manager.GetGlobalPanel(TestPanel.Global));
             Assert.True(global.CanvasGameObject != null);
             Assert.Equal(new[] { TestPanel.Global }, manager.panelDict.Keys.ToArray());
+            TestUIManager.DestroyInstance();
+        }
+
+        [Fact]
+        public void Disposing_the_top_resumes_the_panel_below_and_a_disposed_global_can_be_added_again()
+        {
+            var manager = Manager();
+            var main = manager.PushPanel(TestPanel.Main);
+            manager.PushPanel(TestPanel.Other);
+            manager.DisposePanel(TestPanel.Other);
+            Assert.Same(main, manager.GetTopmostPanel());
+            Assert.True(main.CanvasGameObject.activeSelf);
+            manager.PopPanel();
+            Assert.Null(manager.GetTopmostPanel());
+
+            var global = manager.AddGlobalPanel(TestPanel.Global);
+            manager.DisposeGlobalPanel(global);
+            Assert.NotSame(global, manager.AddGlobalPanel(TestPanel.Global));
             TestUIManager.DestroyInstance();
         }
 

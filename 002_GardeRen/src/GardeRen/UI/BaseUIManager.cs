@@ -38,6 +38,7 @@ namespace GardeRen.UI
             // Once removed from the global list, DisposeAllPanel no longer keeps this panel.
             globalPanelStatck.Remove(panel);
             panel.OnDispose();
+            panelDict.Remove(panel.PanelType);
         }
         /// <summary>
         /// 添加侧重保存至GlobalPanelStack的全局面板
@@ -124,7 +125,7 @@ namespace GardeRen.UI
             if (panelStack.Count <= 0) return;
             PanelType resumePanel = panelStack.Peek();
             topmostPanel = resumePanel;
-            resumePanel.OnEnter(resumePanel);
+            resumePanel.OnEnter();
         }
         /// <summary>
         /// 获取最顶层的面板
@@ -255,6 +256,12 @@ namespace GardeRen.UI
             }
             panel.OnDispose();
             panelDict.Remove(panel.PanelType);
+            // A disposed top hands over to the panel below it, which resumes as after PopPanel.
+            if (topmostPanel == null && panelStack.Count > 0)
+            {
+                topmostPanel = panelStack.Peek();
+                topmostPanel.OnEnter();
+            }
         }
         /// <summary>
         /// Manager中的tick 一般用来每帧更新topmostPanel
